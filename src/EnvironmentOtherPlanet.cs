@@ -1,0 +1,10 @@
+using UnityEngine;
+namespace SpaceCraft
+{
+    /// <summary>
+    /// Empty component; it carries no behaviour.
+    /// </summary>
+    public class EnvironmentOtherPlanet: MonoBehaviour
+    {
+    }
+}
