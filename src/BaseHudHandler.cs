@@ -124,7 +124,7 @@ namespace SpaceCraft
             }
         }
 
-        public void DisplayCursorText(string _localizationCode, float _timeStayDisplayer, string _moreText = "")
+        public void DisplayCursorText(string _localizationCode, float _timeStayDisplayer = 3f, string _moreText = "")
         {
             DisplayInfoText(_localizationCode, _timeStayDisplayer, _moreText);
         }

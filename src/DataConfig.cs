@@ -125,7 +125,8 @@ namespace SpaceCraft
             SurfaceWater,
             DisableConstruction,
             NoFlyZone,
-            StopCameraShaking
+            StopCameraShaking,
+            Respawn
         }
         
         public enum ItemCategory { 

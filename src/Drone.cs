@@ -55,7 +55,7 @@ namespace SpaceCraft
         public Inventory GetDroneInventory() { return droneInventory; }
         public LogisticTask GetLogisticTask() { return logisticTask; }
         /// <summary>
-        /// Only a New task is moved to ToSupply, so a task handed over in a later state resumes
+        /// Only a NotAttributed task is moved to ToSupply, so a task handed over in a later state resumes
         /// where it was. Clearing isAtStation makes a later docking reach the station again first.
         /// </summary>
         public void SetLogisticTask(LogisticTask _droneTask)
@@ -66,7 +66,7 @@ namespace SpaceCraft
 
                 LogisticData.TaskState _newState = logisticTask.GetTaskState();
                 
-                if (_newState == LogisticData.TaskState.New) {
+                if (_newState == LogisticData.TaskState.NotAttributed) {
                     logisticTask.SetTaskState(LogisticData.TaskState.ToSupply);
                 }
             }

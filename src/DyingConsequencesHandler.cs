@@ -15,7 +15,7 @@ namespace SpaceCraft
 		public static void HandleDyingConsequences(PlayerMainController _playerMainController, Group _containerGroup)
 		{
 			DataConfig.GameSettingDyingConsequences _dyingSetting = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetDyingConsequences();
-			if (_dyingSetting == DataConfig.GameSettingDyingConsequences.DoNothing)
+			if (_dyingSetting == DataConfig.GameSettingDyingConsequences.NoConsequences)
 			{
 				return;
 			}

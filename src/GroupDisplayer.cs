@@ -1,4 +1,4 @@
-using DataConfig;
+using static SpaceCraft.DataConfig;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +20,7 @@ namespace SpaceCraft
 
         public GameObject ifLocked;
 
-        public void SetGroupAndUpdateDisplay(Group _group, bool _greyed, bool _showName, bool _isLocked = false)
+        public void SetGroupAndUpdateDisplay(Group _group, bool _greyed = false, bool _showName = false, bool _isLocked = false)
         {
             if (_group != null)
             {

@@ -15,7 +15,7 @@ namespace SpaceCraft
 
         private GroupDisplayer groupDisplayer;
 
-        public void SetDisplayLoadingGroup(Group _group, bool _rotate, bool _showInterogationPoint = false)
+        public void SetDisplayLoadingGroup(Group _group, bool _rotate, bool giveMatterBack = false)
         {
             // Turns rotation on or off for every auto-rotating child.
             foreach (RectTransformAutoRotate componentsInChild in GetComponentsInChildren<RectTransformAutoRotate>())
@@ -39,7 +39,7 @@ namespace SpaceCraft
             groupDisplayerContainer.SetActive(value: true);
             // The question mark is reset first and then set from the argument.
             interoContainer.SetActive(value: false);
-            SetShowInterogationPoint(_showInterogationPoint);
+            SetShowInterogationPoint(giveMatterBack);
         }
 
         private void SetShowInterogationPoint(bool _show)

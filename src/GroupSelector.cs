@@ -38,7 +38,7 @@ namespace SpaceCraft
             groupList.ClearGrid();
         }
 
-        public void AddGroup(Group _group, GroupInfosDisplayerBlocksSwitches _infosGroupDisplayer = null)
+        public void AddGroup(Group _group = null, GroupInfosDisplayerBlocksSwitches _infosGroupDisplayer = null)
         {
             // Each group is added at most once; a repeat call leaves the grid and its handlers
             // unchanged.
@@ -173,7 +173,7 @@ namespace SpaceCraft
                 // unlocked.
                 if (_onlyUnlocked && !engineerMode
                                   && (group.GetUnlockingInfos().GetIsUnlockedViaBlueprint() && !GroupsHandler.IsGloballyUnlocked(group)
-                                  || group.GetUnlockingInfos().GetWorldUnit() != DataConfig.WorldUnitType.None && !group.GetUnlockingInfos().GetIsUnlocked()))
+                                  || group.GetUnlockingInfos().GetWorldUnit() != DataConfig.WorldUnitType.Null && !group.GetUnlockingInfos().GetIsUnlocked()))
                 {
                     continue;
                 }

@@ -85,7 +85,7 @@ namespace SpaceCraft
         /// Removes one object per entry in _groups, so a group listed twice removes two objects.
         /// Scanning backwards takes the last matching object.
         /// </summary>
-        public void RemoveItems(List<Group> _groups, bool _destroyWorldObjects, bool _displayInformation)
+        public void RemoveItems(List<Group> _groups, bool _destroyWorldObjects = true, bool _displayInformation = false)
         {
             List<WorldObject> _destroyedObjs = new List<WorldObject>();
             // Group use

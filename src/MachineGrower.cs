@@ -221,7 +221,7 @@ namespace SpaceCraft
             // a chance of 0 still succeeds one time in a hundred.
             if(chanceOfGettingSeedsOnHundred >= Random.Range(0,100))
             {
-                PlayerController player = Managers.GetManager<PlayersManager>().GetActivePlayerController();
+                PlayerMainController player = Managers.GetManager<PlayersManager>().GetActivePlayerController();
                 // The lock is cleared before re-adding so the returned item can be taken out
                 // again.
                 worldObjectFromInventory.SetLockInInventoryTime(0);

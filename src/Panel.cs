@@ -96,7 +96,7 @@ namespace SpaceCraft
             return this.worldObjectAssociated;
         }
 
-        public Panel GetContingousPanels(float distanceToDetect)
+        public Panel GetContingousPanels(float distanceToDetect = 2f)
         {
             // Walls look along their negative right axis, floors along their negative up axis.
             Vector3 directionToCheck = this.panelType == DataConfig.BuildPanelType.Wall ? this.transform.right * -1f : this.transform.up * -1f;

@@ -5,6 +5,15 @@ namespace SpaceCraft
 
     public static class Performances
     {
+        /// <summary>
+        /// Percentages by which a value is reduced at each level of lower graphic quality.
+        /// </summary>
+        public static class LowFPSLevel
+        {
+            public const int low = 10;
+            public const int medium = 20;
+            public const int high = 30;
+        }
 
         public static int ReduceIntAccordingToLevel(int _valueToReduce, int _percentReduceByLevel)// we need to put a negative float for perf to increase
         {

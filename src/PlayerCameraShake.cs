@@ -67,7 +67,7 @@ namespace SpaceCraft
             isShaking = _isShaking;
         }
 
-        public void SetShaking(bool _isShaking, float _shakeValue, float _decreaseValue)
+        public void SetShaking(bool _isShaking, float _shakeValue, float _decreaseValue = 0f)
         {
             isShaking = _isShaking;
             // The strength is scaled by the user option, so a sensitivity of 0 gives no shake, and

@@ -100,7 +100,7 @@ namespace SpaceCraft
                 // none, the player is not moved.
                 foreach (HomemadeTag thisTag in tagsInOrder)
                 {
-                    if (thisTag.GetHomemadeTag() == DataConfig.BuildingType.Respawn)
+                    if (thisTag.GetHomemadeTag() == DataConfig.HomemadeTag.Respawn)
                     {
                         Vector3 respawnObjectCenterPosition = thisTag.gameObject.GetComponent<Collider>().bounds.center;
                         GetComponent<PlayerMainController>().SetPlayerPlacement(respawnObjectCenterPosition, Quaternion.identity);

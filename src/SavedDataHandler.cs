@@ -293,7 +293,7 @@ namespace SpaceCraft
 		{
 			PlayerMainController playerMainController = Managers.GetManager<PlayersManager>().GetActivePlayerController();
 			PlayerGaugesHandler playerGaugesHandler = playerMainController.GetPlayerGaugesHandler();
-			List<string> unlockedStringIds = GroupsHandler.GetGroupsStringIds(GroupsHandler.GetUnlockedGroups());
+			string unlockedStringIds = GroupsHandler.GetGroupsStringIds(GroupsHandler.GetUnlockedGroups());
 			return new JsonablePlayerState(
 				playerMainController.transform.position,
 				playerMainController.transform.rotation,

@@ -12,7 +12,7 @@ namespace SpaceCraft
 		public static PositionAndRotation GetPositionDepedingOnSpawnSetting(DataConfig.GameSettingStartLocation _spawnSetting)
 		{
 			List<PositionAndRotation> _availableSpawnLocations = new List<PositionAndRotation>();
-			if(_spawnSetting == DataConfig.GameSettingStartLocation.Plateau)
+			if(_spawnSetting == DataConfig.GameSettingStartLocation.Standard)
 			{
 				_availableSpawnLocations = GameConfig.positionsForEscapePod;
 			}

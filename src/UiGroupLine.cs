@@ -1,5 +1,5 @@
 using System;
-using DataConfig;
+using static SpaceCraft.DataConfig;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

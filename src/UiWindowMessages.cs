@@ -87,7 +87,7 @@ namespace SpaceCraft
                     titleBlock.SetDisplay(i, message.GetMessageData(), message.GetIsRead());
 
                     // Add event on each title considering index in the refreshed list
-                    instantiated.AddComponent<EventGamepadAction>().SetEventGamepadAction(action1: OnItemClickedViaGamepad, referenceInt: i, group: null);
+                    instantiated.AddComponent<EventGamepadAction>().SetEventGamepadAction(_callBackAction: OnItemClickedViaGamepad, _referenceInt: i, _group: null);
 
                     // Add the object to list
                     windowsHandler.SelectForController(instantiated);

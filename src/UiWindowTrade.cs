@@ -103,7 +103,7 @@ namespace SpaceCraft
 
             foreach (Group group in allGroups)
             {
-                if (group.GetTradeCategory() == DataConfig.GroupTradeCategory.None)
+                if (group.GetTradeCategory() == DataConfig.TradeCategory.Null)
                     continue;
 
                 // Items whose unlock target is already globally unlocked are hidden.
@@ -258,7 +258,7 @@ namespace SpaceCraft
             {
                 // The valuables panel lists unlocked items that sell for tokens but cannot be
                 // bought.
-                if (item.GetUnlockingInfos().GetIsUnlocked() && item.GetTradeValue() > 0 && item.GetTradeCategory() == DataConfig.GroupTradeCategory.None)
+                if (item.GetUnlockingInfos().GetIsUnlocked() && item.GetTradeValue() > 0 && item.GetTradeCategory() == DataConfig.TradeCategory.Null)
                 {
                     groupListForValuables.AddGroup(item, null);
                 }

@@ -41,7 +41,7 @@ namespace SpaceCraft
         {
             SetWorldUnitHandler();
             // special case where no unlockind required
-            if (worldUnitType == DataConfig.WorldUnitType.None) { return false; }
+            if (worldUnitType == DataConfig.WorldUnitType.Null) { return false; }
 
             // right case toward simulated worldunit
             return unlockingValue <= worldUnitsHandler.GetUnit(worldUnitType).GetValue();

@@ -109,7 +109,7 @@ namespace SpaceCraft
         /// Returns null when the group or its prefab is missing, so callers must handle a null
         /// result.
         /// </summary>
-        public static GameObject InstantiateWorldObject(WorldObject _worldObject, bool _fromDb)
+        public static GameObject InstantiateWorldObject(WorldObject _worldObject, bool _fromDb = false)
         {
             if (_worldObject.GetGroup() == null)
             {

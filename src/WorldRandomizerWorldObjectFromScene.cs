@@ -1,5 +1,4 @@
 using UnityEngine;
-using SpaceCraft.WorldMap;
 
 namespace SpaceCraft
 {

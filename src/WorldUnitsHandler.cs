@@ -122,7 +122,7 @@ namespace SpaceCraft
         /// True when the start stage is reached (at or above its value) and the stop stage is not;
         /// a null stage is ignored. Both false before units exist.
         /// </summary>
-        public bool IsWorldValuesAreBetweenStages(TerraformStage _eventStageStart, TerraformStage _eventStageStop)
+        public bool IsWorldValuesAreBetweenStages(TerraformStage _eventStageStart, TerraformStage _eventStageStop = null)
         {
             if (AreUnitsInited() == false) return false;
             // If no unit of the stage's type exists, GetUnit returns null and this throws.

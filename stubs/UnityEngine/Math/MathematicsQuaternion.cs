@@ -2,6 +2,9 @@
 using System;
 using System.Globalization;
 
+// The package's own type name is lower-case.
+#pragma warning disable CS8981
+
 namespace Unity.Mathematics
 {
     /// <summary>

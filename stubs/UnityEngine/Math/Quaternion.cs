@@ -434,21 +434,23 @@ namespace UnityEngine
             double z = q.z;
             double w = q.w;
 
-            // Entries of the rotation matrix M = Ry * Rx * Rz; M[1,2] is -sin(angle about X).
+            // Entries of the rotation matrix M = Ry * Rx * Rz: M[1,2] is -sin(X), and
+            // (M[1,0], M[1,1]) is cos(X) * (sin(Z), cos(Z)).
             double sinX = 2.0 * (w * x - y * z);
-            double angleX;
+            double m10 = 2.0 * (x * y + w * z);
+            double m11 = 1.0 - 2.0 * (x * x + z * z);
+            double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
+            double angleX = Math.Atan2(sinX, cosX);
             double angleY;
             double angleZ;
-            if (Math.Abs(sinX) < 0.999999)
+            if (cosX > 1e-6)
             {
-                angleX = Math.Asin(sinX);
                 angleY = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-                angleZ = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
+                angleZ = Math.Atan2(m10, m11);
             }
             else
             {
                 // Looking straight up or down: Y and Z turn about the same axis, so put it all in Y.
-                angleX = sinX > 0.0 ? Math.PI / 2.0 : -Math.PI / 2.0;
                 angleY = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
                 angleZ = 0.0;
             }
