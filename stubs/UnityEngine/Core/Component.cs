@@ -78,6 +78,11 @@ namespace UnityEngine
             }
         }
 
+        internal void SetEnabledWithoutNotify(bool _value)
+        {
+            isEnabled = _value;
+        }
+
         public bool isActiveAndEnabled
         {
             get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; }

@@ -112,11 +112,11 @@ namespace UnityEngine
             selfActive = _value;
         }
 
-        public void SetActive(bool _value)
+        public void SetActive(bool value)
         {
-            if (selfActive == _value) { return; }
+            if (selfActive == value) { return; }
             bool wasActive = activeInHierarchy;
-            selfActive = _value;
+            selfActive = value;
             bool isActive = activeInHierarchy;
             if (wasActive == isActive) { return; }
             if (isActive)

@@ -23,6 +23,12 @@ namespace UnityEngine
         HideAndDontSave = 61
     }
 
+    public enum FindObjectsInactive
+    {
+        Exclude = 0,
+        Include = 1
+    }
+
     public class Object
     {
         private static int nextInstanceId = 1;
@@ -155,6 +161,16 @@ namespace UnityEngine
             return FindObjectsOfType<T>(_includeInactive).FirstOrDefault();
         }
 
+        public static T FindAnyObjectByType<T>() where T : Object
+        {
+            return FindObjectOfType<T>(false);
+        }
+
+        public static T FindAnyObjectByType<T>(FindObjectsInactive _findObjectsInactive) where T : Object
+        {
+            return FindObjectOfType<T>(_findObjectsInactive == FindObjectsInactive.Include);
+        }
+
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return FindObjectsOfType<T>(false);
@@ -252,6 +268,7 @@ namespace UnityEngine
                     clone.transform.rotation = source.transform.rotation;
                 }
             }
+            PlayerLoop.WakeHierarchy(clone);
             if (_original is GameObject) { return clone; }
             int index = source.GetComponentsInternal().IndexOf((Component)_original);
             return clone.GetComponentsInternal()[index];
@@ -322,6 +339,10 @@ namespace UnityEngine
 
         private static void CopyFields(Component _source, Component _target, Dictionary<Object, Object> _map)
         {
+            if (_source is Behaviour sourceBehaviour)
+            {
+                ((Behaviour)_target).SetEnabledWithoutNotify(sourceBehaviour.enabled);
+            }
             foreach (FieldInfo field in AllFields(_source.GetType()))
             {
                 if (field.DeclaringType == typeof(Object) || field.DeclaringType == typeof(Component)
