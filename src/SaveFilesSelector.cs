@@ -75,14 +75,13 @@ namespace SpaceCraft
 
         /// <summary>
         /// Strips the folder and the .json extension. It needs the path to start with
-        /// persistentDataPath and then a separator. Only the Linux editor uses '/'; every other
-        /// platform splits on '\\'.
+        /// persistentDataPath and then the system's directory separator.
         /// </summary>
         public string GetNameOfSave(string _file)
         {
             string saveFileName = _file.Split(new[] { Application.persistentDataPath }, System.StringSplitOptions.None)[1];
             saveFileName = saveFileName.Split(new[] { ".json" }, System.StringSplitOptions.None)[0];
-            if (Application.platform == RuntimePlatform.LinuxEditor)
+            if (Path.DirectorySeparatorChar == '/')
             {
                 saveFileName = saveFileName.Split('/')[1];
             }

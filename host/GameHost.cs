@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+
+namespace SpaceCraft.Host
+{
+    /// <summary>
+    /// Registers the scenes, runs the player loop at a fixed frame time and turns typed lines into input.
+    /// </summary>
+    public class GameHost
+    {
+        public const float frameTime = 0.05f;
+        private readonly TextWriter output;
+        private int exceptionCount;
+
+        public GameHost(TextWriter _output)
+        {
+            output = _output;
+            PlayerLoop.onException += _exception => exceptionCount++;
+        }
+
+        public int GetExceptionCount()
+        {
+            return exceptionCount;
+        }
+
+        public bool HasQuit()
+        {
+            return Application.isQuitting;
+        }
+
+        public void Start()
+        {
+            foreach (Type type in typeof(GameConfig).Assembly.GetTypes())
+            {
+                foreach (MethodInfo method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (method.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null)
+                    {
+                        method.Invoke(null, null);
+                    }
+                }
+            }
+            Scenes.Register();
+            SceneManager.LoadScene("Intro");
+            RunFrames(1);
+        }
+
+        public void RunFrames(int _count)
+        {
+            for (int i = 0; i < _count && !HasQuit(); i++)
+            {
+                PlayerLoop.Tick(frameTime);
+            }
+        }
+
+        public void Wait(float _seconds)
+        {
+            RunFrames(Mathf.Max(1, Mathf.RoundToInt(_seconds / frameTime)));
+        }
+
+        public void Quit()
+        {
+            if (!HasQuit())
+            {
+                Application.Quit();
+            }
+        }
+
+        /// <summary>Carries out one typed line; unknown words are sent as input actions of the player.</summary>
+        public void Execute(string _line)
+        {
+            string line = _line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) { return; }
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string rest = line.Substring(words[0].Length).Trim();
+            switch (words[0])
+            {
+                case "wait":
+                    Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                    return;
+                case "quit":
+                    Quit();
+                    return;
+                case "screen":
+                    PrintScreen();
+                    return;
+                case "click":
+                    Report(PointerInput.Click(FindTarget(rest)), "click", rest);
+                    RunFrames(1);
+                    return;
+                case "type":
+                    Report(PointerInput.Type(FindTarget(words[1]), rest.Substring(words[1].Length).Trim()), "type", words[1]);
+                    RunFrames(1);
+                    return;
+                case "aim":
+                    Aim(FindTarget(rest), rest);
+                    RunFrames(1);
+                    return;
+                default:
+                    SendAction(words[0], words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
+                    return;
+            }
+        }
+
+        private void Report(bool _done, string _what, string _name)
+        {
+            if (!_done)
+            {
+                output.WriteLine("(" + _what + " " + _name + ": nothing there)");
+            }
+        }
+
+        /// <summary>An active object by path or name, the UI first.</summary>
+        public static GameObject FindTarget(string _name)
+        {
+            GameObject found = GameObject.Find(_name);
+            if (found != null) { return found; }
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+                .FirstOrDefault(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// An action of the player by the name PlayerInput sends. Without a value it is pressed for one frame; with one
+        /// the value is held until another is typed.
+        /// </summary>
+        private void SendAction(string _action, float[] _values)
+        {
+            object value = _values.Length == 0 ? 1f : _values.Length == 1 ? _values[0] : (object)new Vector2(_values[0], _values[1]);
+            PlayerInput playerInput = UnityEngine.Object.FindObjectOfType<PlayerInput>();
+            InputAction.SetValue(_action, value);
+            if (playerInput != null)
+            {
+                playerInput.SendAction(_action, value);
+            }
+            else
+            {
+                output.WriteLine("(no player input here)");
+            }
+            RunFrames(1);
+            if (_values.Length == 0)
+            {
+                InputAction.SetValue(_action, 0f);
+            }
+        }
+
+        /// <summary>Turns the player and its view to the object, as the mouse would.</summary>
+        private void Aim(GameObject _target, string _name)
+        {
+            PlayerLookable lookable = UnityEngine.Object.FindObjectOfType<PlayerLookable>();
+            if (_target == null || lookable == null)
+            {
+                Report(false, "aim", _name);
+                return;
+            }
+            Collider collider = _target.GetComponentInChildren<Collider>();
+            Vector3 point = collider != null ? collider.bounds.center : _target.transform.position;
+            Vector3 direction = point - lookable.m_Camera.position;
+            Vector3 flat = new Vector3(direction.x, 0f, direction.z);
+            if (flat.sqrMagnitude > 0f)
+            {
+                lookable.transform.rotation = Quaternion.LookRotation(flat);
+            }
+            float pitch = -Mathf.Atan2(direction.y, flat.magnitude) * Mathf.Rad2Deg;
+            lookable.m_Camera.localEulerAngles = new Vector3(pitch, 0f, 0f);
+        }
+
+        /// <summary>Prints the texts that the active UI shows, one a line.</summary>
+        public void PrintScreen()
+        {
+            foreach (string text in ScreenTexts())
+            {
+                output.WriteLine(text);
+            }
+        }
+
+        public static List<string> ScreenTexts()
+        {
+            List<string> texts = new List<string>();
+            foreach (TMP_Text text in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
+            {
+                if (!text.enabled || string.IsNullOrWhiteSpace(text.text)) { continue; }
+                texts.Add(text.gameObject.name + ": " + text.GetParsedText().Replace("\n", " | "));
+            }
+            return texts;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace SpaceCraft.Host
+{
+    /// <summary>
+    /// The scenes the game loads, built in code as the editor would have saved them.
+    /// </summary>
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            SceneManager.RegisterScene("Intro", BuildIntro);
+        }
+
+        private static void BuildIntro()
+        {
+            new GameObject("Intro");
+        }
+    }
+}
