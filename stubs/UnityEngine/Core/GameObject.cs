@@ -32,6 +32,7 @@ namespace UnityEngine
         private bool selfActive = true;
         private string gameObjectTag = "Untagged";
         internal Scene gameObjectScene;
+        internal bool isAsset;
 
         public GameObject() : this("New Game Object")
         {
@@ -59,7 +60,7 @@ namespace UnityEngine
         internal static List<GameObject> AllGameObjects()
         {
             allGameObjects.RemoveAll(g => g.isDestroyed);
-            return allGameObjects.ToList();
+            return allGameObjects.Where(g => !g.transform.root.gameObject.isAsset).ToList();
         }
 
         public Transform transform
@@ -94,7 +95,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return selfActive && (transform.parent == null ? !isAsset : transform.parent.gameObject.activeInHierarchy); }
         }
 
         public bool CompareTag(string _tag)

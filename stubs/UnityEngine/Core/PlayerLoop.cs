@@ -51,6 +51,16 @@ namespace UnityEngine
             return new DeferScope();
         }
 
+        /// <summary>
+        /// Makes a hierarchy a prefab asset, as a prefab file is in Unity: it never wakes, no Find sees it, no scene
+        /// load destroys it, and Instantiate makes live copies of it.
+        /// </summary>
+        public static void MakeAsset(GameObject _root)
+        {
+            _root.transform.SetParent(null, false);
+            _root.isAsset = true;
+        }
+
         private static State GetState(Component _component)
         {
             if (!states.TryGetValue(_component, out State state))

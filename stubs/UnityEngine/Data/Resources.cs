@@ -71,6 +71,7 @@ namespace UnityEngine
                 prefabs.Remove(key);
                 return;
             }
+            PlayerLoop.MakeAsset(_prefab);
             prefabs[key] = _prefab;
         }
 
