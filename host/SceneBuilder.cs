@@ -31,6 +31,12 @@ namespace SpaceCraft.Host
             return go;
         }
 
+        /// <summary>A UI object with no parent, as a UI prefab's root is.</summary>
+        public static GameObject UiRoot(string _name)
+        {
+            return new GameObject(_name, typeof(RectTransform));
+        }
+
         /// <summary>A UI root: a canvas whose children are UI objects.</summary>
         public static GameObject Canvas(string _name, GameObject _parent = null)
         {

@@ -10,12 +10,8 @@ namespace SpaceCraft.Host
     {
         public static void Register()
         {
-            SceneManager.RegisterScene("Intro", BuildIntro);
-        }
-
-        private static void BuildIntro()
-        {
-            new GameObject("Intro");
+            SceneManager.RegisterScene("Intro", IntroScene.Build);
+            SceneManager.RegisterScene(GameConfig.mainSceneName, GameScene.Build);
         }
     }
 }
