@@ -39,6 +39,7 @@ namespace SpaceCraft.Host
 
         public void Start()
         {
+            Catalogue.RegisterPrefabs();
             foreach (Type type in typeof(GameConfig).Assembly.GetTypes())
             {
                 foreach (MethodInfo method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

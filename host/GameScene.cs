@@ -16,12 +16,17 @@ namespace SpaceCraft.Host
     {
         public static void Build()
         {
+            // The session starts first, as the project's script execution order has it: the others' Start read
+            // the save it loads.
+            Make<SessionController>("SessionController");
             Make<EventSystem>("EventSystem");
             GameObject hud = Canvas("Hud");
+            PrefabForField("informationDisplayerGameObject", GameData.InformationDisplayerPrefab);
             GameObject player = Player(hud);
             Managers(hud);
             Windows.Build(hud);
-            Make<SessionController>("SessionController");
+            GameData.Managers();
+            GameData.Player(player);
         }
 
         private static T Manager<T>(string _name) where T : Component
@@ -107,7 +112,9 @@ namespace SpaceCraft.Host
             Add<PlayerBuilder>(player);
             Add<PlayerEquipment>(player);
             Add<PlayerBackpack>(player);
-            Add<PlayerEffects>(player);
+            PlayerEffects effects = player.AddComponent<PlayerEffects>();
+            effects.listOfEffects = Go("Effects", _hud);
+            Add<UiActiveEffectIcon>(Go("EffectIcon", effects.listOfEffects));
             PlayerGaugesHandler gauges = player.AddComponent<PlayerGaugesHandler>();
             GameObject gaugesHud = Go("Gauges", _hud);
             gauges.gOxygen = Add<PlayerGaugeOxygen>(Go("Oxygen", gaugesHud));

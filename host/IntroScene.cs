@@ -50,10 +50,11 @@ namespace SpaceCraft.Host
             Button("BackFromSaves", selector.filesListContainer, intro.ShowMainMenu);
 
             GameSettingsUi settingsUi = GameSettings(Go("GameSettings", canvas));
-            SaveFilesCreateNew createNew = selector.newGameContainer.AddComponent<SaveFilesCreateNew>();
+            UiDropDownAndHover gameMode = Instantiate(Prefab("UiDropDownAndHover", DropDownAndHover), selector.newGameContainer, "GameMode").GetComponent<UiDropDownAndHover>();
+            SaveFilesCreateNew createNew = Go("NewGameForm", selector.newGameContainer).AddComponent<SaveFilesCreateNew>();
             createNew.saveFilesSelector = selector;
             createNew.newNameInput = Add<TMP_InputField>(Go("SaveName", selector.newGameContainer));
-            createNew.dropDownGameMode = Instantiate(Prefab("UiDropDownAndHover", DropDownAndHover), selector.newGameContainer, "GameMode").GetComponent<UiDropDownAndHover>();
+            createNew.dropDownGameMode = gameMode;
             createNew.gameSettingsUi = settingsUi;
             createNew.standardGameSettingPreset = Resources.Load<JsonableGameState>("GameModes/Standard");
             Wire(createNew);

@@ -12,6 +12,7 @@ namespace SpaceCraft.Host
         {
             SceneManager.RegisterScene("Intro", IntroScene.Build);
             SceneManager.RegisterScene(GameConfig.mainSceneName, GameScene.Build);
+            SceneManager.RegisterScene(PrimeScene.sceneName, PrimeScene.Build);
         }
     }
 }

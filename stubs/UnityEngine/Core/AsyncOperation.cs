@@ -32,8 +32,20 @@ namespace UnityEngine
         internal void Complete()
         {
             isDone = true;
-            completedHandlers?.Invoke(this);
+            Action<AsyncOperation> handlers = completedHandlers;
             completedHandlers = null;
+            if (handlers == null) { return; }
+            foreach (Action<AsyncOperation> handler in handlers.GetInvocationList())
+            {
+                try
+                {
+                    handler(this);
+                }
+                catch (Exception e)
+                {
+                    PlayerLoop.Report(e);
+                }
+            }
         }
     }
 }

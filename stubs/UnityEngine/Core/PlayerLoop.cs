@@ -313,7 +313,9 @@ namespace UnityEngine
 
         private static bool Runs(Component _component)
         {
-            return !_component.isDestroyed && _component.gameObject.activeInHierarchy && (!(_component is Behaviour b) || b.enabled);
+            // A component or object destroyed earlier in the frame gets no more calls before it goes.
+            if (_component.isDestroyed || _component.isPendingDestroy || _component.gameObject.isPendingDestroy) { return false; }
+            return _component.gameObject.activeInHierarchy && (!(_component is Behaviour b) || b.enabled);
         }
 
         /// <summary>Runs one frame of <paramref name="_deltaTime"/> seconds of real time.</summary>

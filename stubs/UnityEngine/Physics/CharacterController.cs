@@ -133,7 +133,6 @@ namespace UnityEngine
             transform.position = start + offset;
             controllerVelocity = Time.deltaTime > 0f ? offset / Time.deltaTime : Vector3.zero;
             lastCollisionFlags = flags;
-            Physics.UpdateTriggersOf(this);
             return flags;
         }
 

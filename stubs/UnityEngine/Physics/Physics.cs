@@ -309,45 +309,6 @@ namespace UnityEngine
             Send(stayed, "OnTriggerStay");
         }
 
-        /// <summary>
-        /// Updates at once the pairs of one collider that has just moved (CharacterController.Move): OnTriggerEnter for
-        /// the triggers it now overlaps, OnTriggerExit for those it has left.
-        /// </summary>
-        internal static void UpdateTriggersOf(Collider _mover)
-        {
-            if (!_mover.IsLive())
-            {
-                return;
-            }
-            Bounds moverBounds = _mover.ComputeWorldBounds();
-            Rigidbody moverBody = _mover.attachedRigidbody;
-            List<TriggerPair> entered = new List<TriggerPair>();
-            List<TriggerPair> exited = new List<TriggerPair>();
-            foreach (Collider other in Collider.LiveColliders())
-            {
-                if (ReferenceEquals(other, _mover) || (!_mover.isTrigger && !other.isTrigger))
-                {
-                    continue;
-                }
-                long key = PairKey(_mover, other);
-                bool wasTouching = overlappingPairs.TryGetValue(key, out TriggerPair pair);
-                bool isTouching = Collider.Overlap(moverBounds, other.ComputeWorldBounds()) && CanTouch(_mover, moverBody, other, other.attachedRigidbody);
-                if (isTouching && !wasTouching)
-                {
-                    pair = new TriggerPair(_mover, other);
-                    overlappingPairs[key] = pair;
-                    entered.Add(pair);
-                }
-                else if (!isTouching && wasTouching)
-                {
-                    overlappingPairs.Remove(key);
-                    exited.Add(pair);
-                }
-            }
-            Send(exited, "OnTriggerExit");
-            Send(entered, "OnTriggerEnter");
-        }
-
         private static Rigidbody BodyOf(List<Collider> _live, Rigidbody[] _bodies, bool[] _known, int _index)
         {
             if (!_known[_index])
