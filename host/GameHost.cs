@@ -191,6 +191,15 @@ namespace SpaceCraft.Host
                 if (!text.enabled || string.IsNullOrWhiteSpace(text.text)) { continue; }
                 texts.Add(text.gameObject.name + ": " + text.GetParsedText().Replace("\n", " | "));
             }
+            foreach (TMP_InputField input in UnityEngine.Object.FindObjectsOfType<TMP_InputField>())
+            {
+                texts.Add(input.gameObject.name + ": [" + input.text + "]");
+            }
+            foreach (TMP_Dropdown dropdown in UnityEngine.Object.FindObjectsOfType<TMP_Dropdown>())
+            {
+                string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
+                texts.Add(dropdown.transform.parent.name + ": [" + selected + "]");
+            }
             return texts;
         }
     }

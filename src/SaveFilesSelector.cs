@@ -109,11 +109,9 @@ namespace SpaceCraft
 
         void ShowLoading(bool _show)
         {
-            // Always activates the objects and never reads _show, so the call in Start also shows
-            // them.
             foreach (GameObject go in toShowOnLoading)
             {
-                go.SetActive(true);
+                go.SetActive(_show);
             }
         }
 
