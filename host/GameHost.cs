@@ -120,13 +120,14 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>An active object by path or name, the UI first.</summary>
+        /// <summary>An active object by path or name; of several with that name, the one nearest the player.</summary>
         public static GameObject FindTarget(string _name)
         {
-            GameObject found = GameObject.Find(_name);
-            if (found != null) { return found; }
+            Vector3 from = Camera.main != null ? Camera.main.transform.position : Vector3.zero;
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-                .FirstOrDefault(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase));
+                .Where(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase))
+                .OrderBy(g => (g.transform.position - from).sqrMagnitude)
+                .FirstOrDefault() ?? GameObject.Find(_name);
         }
 
         /// <summary>
@@ -190,6 +191,11 @@ namespace SpaceCraft.Host
             {
                 if (!text.enabled || string.IsNullOrWhiteSpace(text.text)) { continue; }
                 texts.Add(text.gameObject.name + ": " + text.GetParsedText().Replace("\n", " | "));
+            }
+            foreach (UnityEngine.UI.Slider slider in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Slider>())
+            {
+                texts.Add(slider.transform.parent.name + "/" + slider.gameObject.name + ": " + slider.value.ToString("0.#", CultureInfo.InvariantCulture)
+                    + " of " + slider.maxValue.ToString("0.#", CultureInfo.InvariantCulture));
             }
             foreach (TMP_InputField input in UnityEngine.Object.FindObjectsOfType<TMP_InputField>())
             {

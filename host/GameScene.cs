@@ -27,6 +27,7 @@ namespace SpaceCraft.Host
             Windows.Build(hud);
             GameData.Managers();
             GameData.Player(player);
+            Object.FindObjectOfType<BaseHudHandler>().subjectPositionDecoration = player;
         }
 
         private static T Manager<T>(string _name) where T : Component
@@ -68,6 +69,16 @@ namespace SpaceCraft.Host
             Manager<InventoryLootHandler>("InventoryLootHandler");
             PlanetLoader planetLoader = Manager<PlanetLoader>("PlanetLoader");
             Add<TextMeshProUGUI>(Go("LoadingText", planetLoader.loadingScreen)).text = "Loading planet...";
+        }
+
+        /// <summary>A HUD gauge: its slider and value, and the decrease text in a box the gauge hides at start.</summary>
+        private static T Gauge<T>(string _name, GameObject _parent) where T : PlayerGauge
+        {
+            GameObject gauge = Go(_name, _parent);
+            T component = gauge.AddComponent<T>();
+            component.decreaseText = Add<TextMeshProUGUI>(Go("DecreaseText", Go("Decrease", gauge)));
+            Wire(component);
+            return component;
         }
 
         private static GameObject Player(GameObject _hud)
@@ -117,9 +128,9 @@ namespace SpaceCraft.Host
             Add<UiActiveEffectIcon>(Go("EffectIcon", effects.listOfEffects));
             PlayerGaugesHandler gauges = player.AddComponent<PlayerGaugesHandler>();
             GameObject gaugesHud = Go("Gauges", _hud);
-            gauges.gOxygen = Add<PlayerGaugeOxygen>(Go("Oxygen", gaugesHud));
-            gauges.gThirst = Add<PlayerGaugeThirst>(Go("Thirst", gaugesHud));
-            gauges.gHealth = Add<PlayerGaugeHealth>(Go("Health", gaugesHud));
+            gauges.gOxygen = Gauge<PlayerGaugeOxygen>("Oxygen", gaugesHud);
+            gauges.gThirst = Gauge<PlayerGaugeThirst>("Thirst", gaugesHud);
+            gauges.gHealth = Gauge<PlayerGaugeHealth>("Health", gaugesHud);
             Wire(gauges);
             Add<PlayerStatus>(player);
             Add<PlayerView>(player);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using static SpaceCraft.Host.SceneBuilder;
 
@@ -11,8 +12,6 @@ namespace SpaceCraft.Host
     public static class PrimeScene
     {
         public const string sceneName = "Prime";
-        private static readonly Vector3 landingSite = GameConfig.positionsForEscapePod[0].position;
-
         public static void Build()
         {
             PlanetScene planet = Make<PlanetScene>("Planet");
@@ -28,32 +27,45 @@ namespace SpaceCraft.Host
             Add<HomemadeTag>(ground).homemadeTag = DataConfig.HomemadeTag.SurfaceTerrain;
 
             GameObject water = Go("Lake");
-            water.transform.position = new Vector3(landingSite.x + 60f, -1f, landingSite.z);
+            water.transform.position = GameConfig.positionsForEscapePod[0].position + new Vector3(60f, -3.47f, 0f);
             BoxCollider waterCollider = water.AddComponent<BoxCollider>();
             waterCollider.isTrigger = true;
             waterCollider.size = new Vector3(40f, 4f, 40f);
             Add<WaterVolume>(water);
             Add<HomemadeTag>(water).homemadeTag = DataConfig.HomemadeTag.IsUnderWater;
+            int id = 1000001;
+            foreach (PositionAndRotation site in GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift)
+                .Concat(GameConfig.positionsForEscapePodSandFalls).Concat(GameConfig.positionsForEscapePodCrater)
+                .Concat(GameConfig.positionsForEscapePodWaterfall).Concat(GameConfig.positionsForEscapePodRandomOthers))
+            {
+                id = LandingSite(site.position, Quaternion.Euler(0f, site.rotation.eulerAngles.y, 0f), id);
+            }
+        }
+
+        /// <summary>Around a landing site, turned as its pod: a ring of ores, a water source and a loot crate.</summary>
+        private static int LandingSite(Vector3 _site, Quaternion _turn, int _id)
+        {
+            GameObject ground = Go("SiteGround");
+            ground.transform.position = new Vector3(_site.x, _site.y - 5f, _site.z);
+            ground.AddComponent<BoxCollider>().size = new Vector3(60f, 10f, 60f);
+            Add<HomemadeTag>(ground).homemadeTag = DataConfig.HomemadeTag.SurfaceTerrain;
             GameObject waterSource = Go("WaterSource");
-            waterSource.transform.position = new Vector3(landingSite.x + 6f, 0.5f, landingSite.z - 6f);
+            waterSource.transform.position = _site + _turn * new Vector3(6f, 0.5f, -6f);
             waterSource.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
             ActionDrink drink = Add<ActionDrink>(waterSource);
             drink.drinkValue = 10;
             drink.groupDataWaterFilter = GameData.Group("WaterFilter1");
-
-            int id = 1000001;
             string[] ores = { "Iron", "Iron", "Cobalt", "Titanium", "Silicon", "Magnesium", "Aluminium", "Ice", "Iron", "Silicon" };
             for (int i = 0; i < ores.Length; i++)
             {
                 float angle = i * Mathf.PI * 2f / ores.Length;
-                Vector3 position = landingSite + new Vector3(Mathf.Cos(angle) * 8f, 0f, Mathf.Sin(angle) * 8f);
-                position.y = 0.25f;
-                FromScene(ores[i], ores[i] + "Rock" + (i + 1), position, id++);
+                FromScene(ores[i], ores[i] + "Rock" + (i + 1), _site + _turn * new Vector3(Mathf.Cos(angle) * 8f, 0f, Mathf.Sin(angle) * 8f), _id++);
             }
-            GameObject loot = FromScene("Container1", "LootCrate", landingSite + new Vector3(0f, 0f, 14f), id++);
+            GameObject loot = FromScene("Container1", "LootCrate", _site + _turn * new Vector3(0f, 0f, 14f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
             Set(lootInventory, "everyTimeGroups", GameData.Groups("Iron", "OxygenCapsule1", "WaterBottle1"));
+            return _id;
         }
 
         /// <summary>A world object placed in the scene, known by its unique id.</summary>
@@ -61,7 +73,7 @@ namespace SpaceCraft.Host
         {
             GameObject placed = Object.Instantiate(Catalogue.GetPrefab(_groupId));
             placed.name = _name;
-            placed.transform.position = new Vector3(_position.x, Mathf.Max(_position.y, 0f), _position.z);
+            placed.transform.position = _position;
             Set(placed.AddComponent<WorldUniqueId>(), "worldUniqueId", _uniqueId);
             WorldObjectFromScene fromScene = placed.AddComponent<WorldObjectFromScene>();
             Set(fromScene, "groupData", GameData.Group(_groupId));

@@ -6,6 +6,7 @@ namespace UnityEngine
     /// it starts by itself when enabled if main.playOnAwake is set (the default), and Play and Stop also act on
     /// the particle systems below it.
     /// </summary>
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
         private bool playing;
