@@ -38,19 +38,19 @@ namespace SpaceCraft.Host
                 .Concat(GameConfig.positionsForEscapePodSandFalls).Concat(GameConfig.positionsForEscapePodCrater)
                 .Concat(GameConfig.positionsForEscapePodWaterfall).Concat(GameConfig.positionsForEscapePodRandomOthers))
             {
-                id = LandingSite(site.position, Quaternion.Euler(0f, site.rotation.eulerAngles.y, 0f), id);
+                id = LandingSite(site.position, id);
             }
         }
 
-        /// <summary>Around a landing site, turned as its pod: a ring of ores, a water source and a loot crate.</summary>
-        private static int LandingSite(Vector3 _site, Quaternion _turn, int _id)
+        /// <summary>West of a landing site: an arc of ores, a water source and a loot crate; north and east stay open.</summary>
+        private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
             ground.transform.position = new Vector3(_site.x, _site.y - 5f, _site.z);
             ground.AddComponent<BoxCollider>().size = new Vector3(60f, 10f, 60f);
             Add<HomemadeTag>(ground).homemadeTag = DataConfig.HomemadeTag.SurfaceTerrain;
             GameObject waterSource = Go("WaterSource");
-            waterSource.transform.position = _site + _turn * new Vector3(6f, 0.5f, -6f);
+            waterSource.transform.position = _site + new Vector3(-6f, 0.5f, 6f);
             waterSource.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
             ActionDrink drink = Add<ActionDrink>(waterSource);
             drink.drinkValue = 10;
@@ -58,10 +58,10 @@ namespace SpaceCraft.Host
             string[] ores = { "Iron", "Iron", "Cobalt", "Titanium", "Silicon", "Magnesium", "Aluminium", "Ice", "Iron", "Silicon" };
             for (int i = 0; i < ores.Length; i++)
             {
-                float angle = i * Mathf.PI * 2f / ores.Length;
-                FromScene(ores[i], ores[i] + "Rock" + (i + 1), _site + _turn * new Vector3(Mathf.Cos(angle) * 8f, 0f, Mathf.Sin(angle) * 8f), _id++);
+                float angle = (180f + (i % 2 == 0 ? 1 : -1) * 14f * ((i + 1) / 2)) * Mathf.Deg2Rad;
+                FromScene(ores[i], ores[i] + "Rock" + (i + 1), _site + new Vector3(Mathf.Cos(angle) * 8f, 0f, Mathf.Sin(angle) * 8f), _id++);
             }
-            GameObject loot = FromScene("Container1", "LootCrate", _site + _turn * new Vector3(0f, 0f, 14f), _id++);
+            GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(-12f, 0f, -8f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
             Set(lootInventory, "everyTimeGroups", GameData.Groups("Iron", "OxygenCapsule1", "WaterBottle1"));

@@ -12,7 +12,7 @@ namespace SpaceCraft
         [Header("Speeds")]
         public float moveSpeed = 5f;
         public float runMultiplier = 1.6f;
-        public float jumpSpeed = 5f;
+        public float jumpSpeed = 6f;
         public float gravity = 12f;
         public float flySpeed = 12f;
         public float jetpackSpeed = 6f;
