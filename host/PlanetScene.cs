@@ -42,7 +42,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, a water source and a loot crate; north and east stay open.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items, a water source and a loot crate; north and east stay open.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
@@ -61,6 +61,8 @@ namespace SpaceCraft.Host
                 float angle = (180f + (i % 2 == 0 ? 1 : -1) * 14f * ((i + 1) / 2)) * Mathf.Deg2Rad;
                 FromScene(ores[i], ores[i] + "Rock" + (i + 1), _site + new Vector3(Mathf.Cos(angle) * 8f, 0f, Mathf.Sin(angle) * 8f), _id++);
             }
+            FromScene("WaterBottle1", "LooseWaterBottle", _site + new Vector3(-4f, 0f, -3f), _id++);
+            FromScene("OxygenCapsule1", "LooseOxygenCapsule", _site + new Vector3(-4f, 0f, 3f), _id++);
             GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(-12f, 0f, -8f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);

@@ -312,22 +312,29 @@ namespace UnityEngine
         internal void DestroyHierarchy()
         {
             if (isDestroyed) { return; }
-            for (int i = transform.childCount - 1; i >= 0; i--)
+            List<GameObject> hierarchy = GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
+            // As in Unity, every OnDisable and OnDestroy runs while the hierarchy's components can still be found.
+            foreach (GameObject go in hierarchy)
             {
-                transform.GetChild(i).gameObject.DestroyHierarchy();
-            }
-            foreach (Component c in components.ToList())
-            {
-                if (c is Transform) { continue; }
-                DestroyComponent(c);
+                foreach (Component c in go.components.ToList())
+                {
+                    if (!(c is Transform) && !c.isDestroyed) { PlayerLoop.RetireComponent(c); }
+                }
             }
             if (transform.parent != null)
             {
                 transform.SetParent(null, true);
             }
-            gameObjectTransform.isDestroyed = true;
-            isDestroyed = true;
-            allGameObjects.Remove(this);
+            foreach (GameObject go in hierarchy)
+            {
+                foreach (Component c in go.components)
+                {
+                    c.isDestroyed = true;
+                }
+                go.components.Clear();
+                go.isDestroyed = true;
+                allGameObjects.Remove(go);
+            }
         }
 
         // ---- Static finders ----
