@@ -206,6 +206,7 @@ namespace SpaceCraft.Host
                 string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
                 texts.Add(dropdown.transform.parent.name + ": [" + selected + "]");
             }
+            texts.AddRange(Windows.ShownIcons());
             return texts;
         }
     }

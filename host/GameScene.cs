@@ -22,6 +22,7 @@ namespace SpaceCraft.Host
             Make<EventSystem>("EventSystem");
             GameObject hud = Canvas("Hud");
             PrefabForField("informationDisplayerGameObject", GameData.InformationDisplayerPrefab);
+            WindowPrefabs.Register();
             GameObject player = Player(hud);
             Managers(hud);
             Windows.Build(hud);
