@@ -11,8 +11,8 @@ namespace SpaceCraft.Tests
     {
         public static List<Vector3> Positions(string _output)
         {
-            return _output.Split('\n').Where(l => l.StartsWith("textPositionDecoration: "))
-                .Select(l => l.Substring("textPositionDecoration: ".Length).Trim().Split(':'))
+            return _output.Split('\n').Where(l => l.StartsWith("Position: "))
+                .Select(l => l.Substring("Position: ".Length).Trim().Split(':'))
                 .Select(p => new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture)))
                 .ToList();
         }
