@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static SpaceCraft.Host.SceneBuilder;
 
@@ -39,8 +40,8 @@ namespace SpaceCraft.Host
                 GameObject root = UiRoot("UiGroupLine");
                 UiGroupLine line = root.AddComponent<UiGroupLine>();
                 line.plusMinusContainer = Go("PlusMinus", root);
-                Button("Plus", line.plusMinusContainer, null).onClick.AddPersistentListener<int>(line.OnClickPlusMinus, 1);
-                Button("Minus", line.plusMinusContainer, null).onClick.AddPersistentListener<int>(line.OnClickPlusMinus, -1);
+                ButtonWith("Plus", line.plusMinusContainer, line.OnClickPlusMinus, 1);
+                ButtonWith("Minus", line.plusMinusContainer, line.OnClickPlusMinus, -1);
                 Wire(line);
                 return root;
             });
@@ -85,8 +86,8 @@ namespace SpaceCraft.Host
             logistics.groupListDemand = GroupList("DemandGroups", settings);
             logistics.clearDemandIcon = Button("DemandClear", settings, logistics.OnClearDemand).gameObject;
             logistics.priority = Text("Priority", settings);
-            Button("PriorityUp", settings, null).onClick.AddPersistentListener<int>(logistics.OnChangePriority, 1);
-            Button("PriorityDown", settings, null).onClick.AddPersistentListener<int>(logistics.OnChangePriority, -1);
+            ButtonWith("PriorityUp", settings, logistics.OnChangePriority, 1);
+            ButtonWith("PriorityDown", settings, logistics.OnChangePriority, -1);
             Button("LogisticsClose", settings, logistics.OnCloseLogisticSelector);
             Wire(logistics);
             Wire(displayer);
@@ -96,6 +97,14 @@ namespace SpaceCraft.Host
         }
 
         // ---- Parts ----
+
+        /// <summary>A button whose click calls _action with _argument, as a persistent listener with an argument.</summary>
+        public static Button ButtonWith<TArg>(string _name, GameObject _parent, UnityAction<TArg> _action, TArg _argument)
+        {
+            Button button = Button(_name, _parent, null);
+            button.onClick.AddPersistentListener(_action, _argument);
+            return button;
+        }
 
         /// <summary>A text, translated from _textId when one is given (LocalizedText), else empty until the code fills it.</summary>
         public static TextMeshProUGUI Text(string _name, GameObject _parent, string _textId = null)

@@ -55,26 +55,6 @@ namespace SpaceCraft.Host
             Hud.Build(_hud);
         }
 
-        /// <summary>
-        /// The icons that the open windows show (an image with a sprite, not transparent), one a line as "part of the
-        /// window > parent/name: [sprite]": the items of an inventory, the recipes of a craft window, the
-        /// constructibles, the groups of a list.
-        /// </summary>
-        public static List<string> ShownIcons()
-        {
-            List<string> icons = new List<string>();
-            foreach (Image image in Object.FindObjectsOfType<Image>())
-            {
-                UiWindow window = image.GetComponentInParent<UiWindow>();
-                if (!image.enabled || image.sprite == null || image.color.a <= 0f || window == null || image.transform == window.transform) { continue; }
-                Transform part = image.transform;
-                while (part.parent != window.transform) { part = part.parent; }
-                string name = image.transform.parent.name + "/" + image.gameObject.name;
-                icons.Add((part == image.transform.parent ? "" : part.name + " > ") + name + ": [" + image.sprite.name + (image.color.a < 1f ? ", dimmed]" : "]"));
-            }
-            return icons;
-        }
-
         /// <summary>A window named _name with its title and a button that closes it (its name less "Window", then "Close").</summary>
         private static T Window<T>(GameObject _windows, string _name, string _titleId) where T : UiWindow
         {
@@ -83,13 +63,6 @@ namespace SpaceCraft.Host
             window.title = Text("Title", go, _titleId);
             Button(_name.Replace("Window", "") + "Close", go, window.CloseAll);
             return window;
-        }
-
-        private static Button ButtonWith<TArg>(string _name, GameObject _parent, UnityEngine.Events.UnityAction<TArg> _action, TArg _argument)
-        {
-            Button button = Button(_name, _parent, null);
-            button.onClick.AddPersistentListener(_action, _argument);
-            return button;
         }
 
         private static void Pause(GameObject _windows)
@@ -135,7 +108,7 @@ namespace SpaceCraft.Host
             UiContainerSettingOnOffButton setting = Go("Setting" + _type, _parent).AddComponent<UiContainerSettingOnOffButton>();
             setting.settingType = _type;
             setting.localisationLabelIdentifier = _labelId;
-            setting.localisationLabelText = Text("Label", setting.gameObject);
+            setting.localisationLabelText = Text("SettingLabel", setting.gameObject);
             UiOnOffButtons buttons = Go("OnOff", setting.gameObject).AddComponent<UiOnOffButtons>();
             setting.uiOnOffButtons = buttons;
             buttons.onCheckMark = Button(_type + "On", buttons.gameObject, buttons.OnClickOn).gameObject.AddComponent<Image>();
@@ -281,6 +254,7 @@ namespace SpaceCraft.Host
             mapCamera.transform.position = new Vector3(0f, 1000f, 0f);
             mapCamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
             map.cameraMap = mapCamera.AddComponent<Camera>();
+            mapCamera.SetActive(false);
             map.rocket2Icon = Go("Rocket2Icon", go);
             map.rocket3Icon = Go("Rocket3Icon", go);
             map.rocket4Icon = Go("Rocket4Icon", go);
@@ -493,6 +467,30 @@ namespace SpaceCraft.Host
             devBranch.uiType = DataConfig.UiType.DevBranch;
             Text("DevBranchText", devBranch.gameObject);
             Wire(devBranch);
+        }
+
+        /// <summary>
+        /// The icons that the open windows show (an image with a sprite, not transparent), one a line as "part of the
+        /// window > parent/name: [sprite]": the items of an inventory, the recipes of a craft window, the
+        /// constructibles, the groups of a list. GameHost.ScreenTexts adds them to the texts.
+        /// </summary>
+        public static List<string> ShownIcons()
+        {
+            List<string> icons = new List<string>();
+            foreach (Image image in Object.FindObjectsOfType<Image>())
+            {
+                UiWindow window = image.GetComponentInParent<UiWindow>();
+                if (window == null || image.transform == window.transform || !image.enabled || image.sprite == null || image.color.a <= 0f) { continue; }
+                Transform part = image.transform;
+                while (part.parent != window.transform)
+                {
+                    part = part.parent;
+                }
+                string where = part == image.transform.parent ? "" : part.name + " > ";
+                string dimmed = image.color.a < 1f ? ", dimmed" : "";
+                icons.Add(where + image.transform.parent.name + "/" + image.gameObject.name + ": [" + image.sprite.name + dimmed + "]");
+            }
+            return icons;
         }
     }
 }
