@@ -95,7 +95,9 @@ namespace SpaceCraft.Host
                     PrintScreen();
                     return;
                 case "click":
-                    Report(PointerInput.Click(FindTarget(rest)), "click", rest);
+                    bool right = words.Length > 2 && words[words.Length - 1] == "right";
+                    string target = right ? rest.Substring(0, rest.Length - "right".Length).Trim() : rest;
+                    Report(PointerInput.Click(FindTarget(target), right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left), "click", target);
                     RunFrames(1);
                     return;
                 case "type":
@@ -120,14 +122,19 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>An active object by path or name; of several with that name, the one nearest the player.</summary>
+        /// <summary>
+        /// An active object by path or name (of several, the one nearest the player), else the UI object showing that
+        /// icon (an item's id) or that text.
+        /// </summary>
         public static GameObject FindTarget(string _name)
         {
             Vector3 from = Camera.main != null ? Camera.main.transform.position : Vector3.zero;
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
                 .Where(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase))
                 .OrderBy(g => (g.transform.position - from).sqrMagnitude)
-                .FirstOrDefault() ?? GameObject.Find(_name);
+                .FirstOrDefault() ?? GameObject.Find(_name)
+                ?? UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Image>().FirstOrDefault(i => i.sprite != null && i.sprite.name == _name)?.gameObject
+                ?? UnityEngine.Object.FindObjectsOfType<TMP_Text>().FirstOrDefault(t => t.text == _name)?.gameObject;
         }
 
         /// <summary>

@@ -317,10 +317,11 @@ namespace SpaceCraft
 
         /// <summary>
         /// Instantiates a new displayer that fills the parent rect and replaces any earlier
-        /// displayer reference. Display options, when set, override _showMoveAllIcon.
+        /// displayer. Display options, when set, override _showMoveAllIcon.
         /// </summary>
         public void DisplayIn(GameObject parent, bool _showMoveAllIcon = false, bool _isRightInventory = false, bool _showLogistics = false)
         {
+            GameObjects.DestroyAllChildren(parent, false);
             GameObject container = GameObject.Instantiate(Managers.GetManager<VisualsResourcesHandler>().GetInventoryDisplayer());
             inventoryDisplayer = container.GetComponent<InventoryDisplayer>();
 

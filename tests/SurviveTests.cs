@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace SpaceCraft.Tests
+{
+    /// <summary>Job 3: the gauges drain outside, a drink from the backpack refills thirst, and death in Hardcore deletes the save.</summary>
+    public class SurviveTests
+    {
+        public static List<float> Gauge(string _output, string _gauge)
+        {
+            string prefix = _gauge + "/gaugeSlider: ";
+            return _output.Split('\n').Where(l => l.StartsWith(prefix))
+                .Select(l => float.Parse(l.Substring(prefix.Length).Split(' ')[0], CultureInfo.InvariantCulture)).ToList();
+        }
+
+        [Fact]
+        public void GaugesDrainDrinkRefillsAndHardcoreDeathDeletesTheSave()
+        {
+            using (HostRun host = new HostRun())
+            {
+                string output = host.Run("click Play", "click NewGameButton", "type GameMode Hardcore", "click Create", "click OpenSave", "wait 3",
+                    "aim LooseWaterBottle", "Move 0 1", "wait 0.5", "Move 0 0", "aim LooseWaterBottle", "wait 0.3", "Action", "wait 1",
+                    "LookDirection 0 0", "Move 0 1", "wait 2", "Move 0 0", "wait 20", "screen",
+                    "OpenInventory", "click WaterBottle1 right", "wait 0.5", "CloseUi", "screen", "wait 120", "screen", "quit");
+                List<float> oxygen = Gauge(output, "Oxygen");
+                List<float> thirst = Gauge(output, "Thirst");
+                Assert.True(oxygen[0] < 100f && thirst[0] < 100f, "oxygen and thirst drain outside the pod");
+                Assert.True(thirst[1] > thirst[0], "the water bottle refills thirst");
+                Assert.Empty(host.SaveFiles());
+                Assert.Contains("Label: Play", output);
+            }
+        }
+    }
+}
