@@ -1,0 +1,30 @@
+using System.IO;
+using Xunit;
+
+namespace SpaceCraft.Tests
+{
+    /// <summary>Jobs 5 and 6: what the player aims at is shown and acted on; ore is mined and a loose item picked up into the backpack.</summary>
+    public class GatherTests
+    {
+        [Fact]
+        public void AimedOreIsMinedAndLooseItemPickedUp()
+        {
+            using (HostRun host = new HostRun())
+            {
+                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3",
+                    "Action", "wait 0.5", "OpenInventory", "screen", "CloseUi", "wait 0.5",
+                    "aim IronRock1", "Move 0 1", "wait 1", "Move 0 0", "aim IronRock1", "wait 0.3", "screen", "Action", "wait 2",
+                    "aim LooseOxygenCapsule", "Move 0 1", "wait 0.4", "Move 0 0", "aim LooseOxygenCapsule", "wait 0.3", "Action", "wait 1",
+                    "OpenInventory", "screen", "CloseUi", "wait 0.5", "Escape", "click PauseSave", "quit");
+                string[] parts = output.Split("Title: Equipment");
+                Assert.DoesNotContain("groupImage: [", parts[1]);
+                Assert.Contains("ItemWorldText: Iron", parts[1]);
+                Assert.Contains("Backpack > InventoryBlock(Clone)/groupImage: [Iron]", parts[2]);
+                Assert.Contains("Backpack > InventoryBlock(Clone)/groupImage: [OxygenCapsule1]", parts[2]);
+                string save = File.ReadAllText(Path.Combine(host.DataPath, "Standard-1.json"));
+                Assert.Contains("\"gId\":\"OxygenCapsule1\"", save);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+    }
+}
