@@ -124,7 +124,7 @@ namespace SpaceCraft.Host
 
         /// <summary>
         /// An active object by path or name (of several, the one nearest the player), else the UI object showing that
-        /// icon (an item's id) or that text.
+        /// icon (an item's id; a clickable one first) or that text.
         /// </summary>
         public static GameObject FindTarget(string _name)
         {
@@ -133,7 +133,8 @@ namespace SpaceCraft.Host
                 .Where(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase))
                 .OrderBy(g => (g.transform.position - from).sqrMagnitude)
                 .FirstOrDefault() ?? GameObject.Find(_name)
-                ?? UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Image>().FirstOrDefault(i => i.sprite != null && i.sprite.name == _name)?.gameObject
+                ?? UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Image>().Where(i => i.sprite != null && i.sprite.name == _name)
+                    .OrderBy(i => ExecuteEvents.GetEventHandler<IPointerClickHandler>(i.gameObject) == null).FirstOrDefault()?.gameObject
                 ?? UnityEngine.Object.FindObjectsOfType<TMP_Text>().FirstOrDefault(t => t.text == _name)?.gameObject;
         }
 

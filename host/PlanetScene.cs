@@ -42,7 +42,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, loose items, a water source and a loot crate; north and east stay open.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
@@ -63,10 +63,10 @@ namespace SpaceCraft.Host
             }
             FromScene("WaterBottle1", "LooseWaterBottle", _site + new Vector3(-4f, 0f, -3f), _id++);
             FromScene("OxygenCapsule1", "LooseOxygenCapsule", _site + new Vector3(-4f, 0f, 3f), _id++);
-            GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(-12f, 0f, -8f), _id++);
+            GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(0f, 0f, 30f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
-            Set(lootInventory, "everyTimeGroups", GameData.Groups("Iron", "OxygenCapsule1", "WaterBottle1"));
+            Set(lootInventory, "everyTimeGroups", GameData.Groups("Backpack1", "OxygenTank1", "Iron", "WaterBottle1"));
             return _id;
         }
 

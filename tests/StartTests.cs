@@ -16,7 +16,7 @@ namespace SpaceCraft.Tests
                 Assert.Contains("SaveMode: Hardcore", output);
                 Assert.Equal(new[] { "Hardcore-1" }, host.SaveFiles());
                 // The tutorial's goals show once SessionController.Start has run to its end.
-                Assert.Contains("InformationText: Craft: Backpack", output);
+                Assert.Contains("InformationText: Equip: Backpack", output);
                 Assert.DoesNotContain("Exception", output);
             }
         }
