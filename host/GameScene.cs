@@ -90,6 +90,7 @@ namespace SpaceCraft.Host
             controller.height = 1.8f;
             controller.radius = 0.4f;
             controller.center = new Vector3(0f, 0.9f, 0f);
+            controller.stepOffset = 0.5f;
             Add<PlayerMainController>(player);
             PlayerMovable movable = Add<PlayerMovable>(player);
             GameObject cameraObject = Go("PlayerCamera", player);
