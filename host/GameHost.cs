@@ -124,10 +124,21 @@ namespace SpaceCraft.Host
 
         /// <summary>
         /// An active object by path or name (of several, the one nearest the player), else the UI object showing that
-        /// icon (an item's id; a clickable one first) or that text.
+        /// icon (an item's id; a clickable one first) or that text; "SCOPE NAME" looks inside the object SCOPE.
         /// </summary>
         public static GameObject FindTarget(string _name)
         {
+            int space = _name.IndexOf(' ');
+            if (space > 0)
+            {
+                // "SCOPE NAME": the object of that name, icon or text inside the object named SCOPE.
+                GameObject scope = FindTarget(_name.Substring(0, space));
+                string inner = _name.Substring(space + 1).Trim();
+                return scope == null ? null : scope.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+                    .FirstOrDefault(g => g.name.Equals(inner, StringComparison.OrdinalIgnoreCase)
+                        || (g.GetComponent<UnityEngine.UI.Image>() is UnityEngine.UI.Image image && image.sprite != null && image.sprite.name == inner)
+                        || (g.GetComponent<TMP_Text>() is TMP_Text text && text.text == inner));
+            }
             Vector3 from = Camera.main != null ? Camera.main.transform.position : Vector3.zero;
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
                 .Where(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase))

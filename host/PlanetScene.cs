@@ -66,7 +66,7 @@ namespace SpaceCraft.Host
             GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(0f, 0f, 30f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
-            Set(lootInventory, "everyTimeGroups", GameData.Groups("Backpack1", "OxygenTank1", "Iron", "WaterBottle1"));
+            Set(lootInventory, "everyTimeGroups", GameData.Groups("Backpack1", "OxygenTank1", "Iron", "WaterBottle1", "MultiToolBuild1", "MultiToolDeconstruct1", "Iron"));
             return _id;
         }
 

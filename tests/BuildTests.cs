@@ -1,0 +1,50 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace SpaceCraft.Tests
+{
+    /// <summary>Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing gives them back.</summary>
+    public class BuildTests
+    {
+        /// <summary>The heights of the containers the player built (scene ones have ids from 1000001 on).</summary>
+        private static float[] BuiltContainerHeights(string _save)
+        {
+            return Regex.Matches(File.ReadAllText(_save), "\\{\"id\":(\\d+),\"gId\":\"Container1\"[^}]*\"pos\":\"([^\"]*)\"")
+                .Where(m => !m.Groups[1].Value.StartsWith("100"))
+                .Select(m => float.Parse(m.Groups[2].Value.Split(',')[1], CultureInfo.InvariantCulture)).ToArray();
+        }
+
+        [Fact]
+        public void ContainerIsBuiltOnTheGroundAndDeconstructedBack()
+        {
+            using (HostRun host = new HostRun())
+            {
+                string save = Path.Combine(host.DataPath, "Standard-1.json");
+                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3", "screen",
+                    "aim LootCrate", "Move 0 1", "wait 5.5", "Move 0 0", "aim LootCrate", "wait 0.3", "Action", "wait 0.5",
+                    "click MultiToolBuild1", "wait 0.3", "click MultiToolDeconstruct1", "wait 0.3",
+                    "click ContainerInventory Iron", "wait 0.3", "click ContainerInventory Iron", "wait 0.3", "CloseUi", "wait 0.5",
+                    "OpenInventory", "click MultiToolBuild1", "wait 0.3", "click MultiToolDeconstruct1", "wait 0.3", "screen", "CloseUi", "wait 0.5",
+                    "LookDirection 2000 0", "OpenConstruction", "wait 0.3", "click Container1", "wait 0.5",
+                    "LookDirection 0 300", "wait 0.3", "Action", "wait 1", "LookDirection 0 -900", "wait 0.3", "Action", "wait 1",
+                    "OpenInventory", "screen", "CloseUi", "wait 0.5", "Escape", "click PauseSave", "quit");
+                float[] built = BuiltContainerHeights(save);
+                output += host.Run("click Play", "click OpenSave", "wait 3", "RotateObject 0 1", "wait 0.3",
+                    "LookDirection 0 -400", "wait 0.3", "screen", "Action", "wait 3", "OpenInventory", "screen",
+                    "CloseUi", "wait 0.5", "Escape", "click PauseSave", "quit");
+                float ground = MoveTests.Positions(output)[0].y;
+                Assert.Single(built);
+                Assert.InRange(built[0], ground - 1.5f, ground + 1f);
+                string[] parts = output.Split("Title: Equipment");
+                Assert.Contains("Backpack > InventoryBlock(Clone)/groupImage: [Iron]", parts[1]);
+                Assert.DoesNotContain("[Iron]", parts[2]);
+                Assert.Contains("HoverText: Deconstruct Container", parts[2]);
+                Assert.Contains("Backpack > InventoryBlock(Clone)/groupImage: [Iron]", parts[3]);
+                Assert.Empty(BuiltContainerHeights(save));
+            }
+        }
+    }
+}
