@@ -592,7 +592,7 @@ namespace SpaceCraft.Host
             Openable(root);
             Energy(root);
             MachineGrower grower = Plain<MachineGrower>(root);
-            grower.spawnPoint = Child(root, "SpawnPoint", new Vector3(0f, 0.6f, 0f));
+            grower.spawnPoint = Child(root, "SpawnPoint", new Vector3(0f, 1.6f, 0f));
             grower.growSpeed = _food ? 0.02f : 0.01f;
             grower.rotateSpeed = 0.2f;
             grower.spawnWorldObjectWhenFullyGrow = _food;

@@ -49,6 +49,8 @@ namespace SpaceCraft.Host
             ground.transform.position = new Vector3(_site.x, _site.y - 5f, _site.z);
             ground.AddComponent<BoxCollider>().size = new Vector3(60f, 10f, 60f);
             Add<HomemadeTag>(ground).homemadeTag = DataConfig.HomemadeTag.SurfaceTerrain;
+            // Terrain as the rest of the ground is, where tree spreaders, herbs and asteroids look for it.
+            ground.AddComponent<Terrain>().terrainData = new TerrainData { size = new Vector3(60f, 10f, 60f) };
             GameObject waterSource = Go("WaterSource");
             waterSource.transform.position = _site + new Vector3(-6f, 0.5f, 6f);
             waterSource.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
