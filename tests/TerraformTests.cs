@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Globalization;
+using Xunit;
+
+namespace SpaceCraft.Tests
+{
+    /// <summary>
+    /// Job 12: powered heaters, a vegetube, a drill, a grower and a butterfly farm raise heat, oxygen, pressure and
+    /// biomass, so the terraformation passes into the blue sky stage, which the stage screen then shows.
+    /// </summary>
+    public class TerraformTests
+    {
+        [Fact]
+        public void MachinesRaiseTheWorldValuesIntoTheNextStage()
+        {
+            using (HostRun host = new HostRun())
+            {
+                TestSave save = new TestSave(0f, 9900f).Machine("NuclearReactor1", -12f, 16f).Machine("ScreenTerraStage", 0f, 2.5f)
+                    .Machine("Vegetube2", 8f, 4f).Machine("Drill2", 8f, 8f).Machine("Grower1", 12f, 4f, "", 0, "SeedPlant1")
+                    .Machine("ButterflyFarm1", 12f, 10f, "", 0, "Larvae1");
+                for (int i = 0; i < 5; i++)
+                {
+                    save.Machine("Heater2", 16f, 4f * i);
+                }
+                save.Write(host.DataPath);
+                string output = host.Run("click Play", "click OpenSave", "wait 2", "screen", "wait 15", "screen", "quit");
+                Assert.Equal(new[] { "Barren", "Blue sky" }, TestSave.Lines(output, "CurrentStageName"));
+                Assert.Equal(new[] { "Blue sky", "Clouds" }, TestSave.Lines(output, "NextStageName"));
+                foreach (string unit in new[] { "Oxygen", "Heat", "Pressure", "Biomass" })
+                {
+                    List<string> values = TestSave.Lines(output, "Hud" + unit);
+                    Assert.True(Value(values[1]) > Value(values[0]), unit + " grows");
+                }
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+
+        private static float Value(string _text)
+        {
+            return float.Parse(_text.Split(' ')[0], CultureInfo.InvariantCulture);
+        }
+    }
+}
