@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -821,24 +822,39 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>Shows the world values and their rates; its use opens the energy window.</summary>
+        /// <summary>
+        /// Shows the world values and their rates, the life units too once there is biomass (ScreenTerraLevels switches
+        /// the two panels of its canvas); its use opens the energy window.
+        /// </summary>
         private static GameObject ScreenTerraformation()
         {
             GameObject root = Screen("ScreenTerraformation", DataConfig.UiType.Energy);
             Canvas canvas = WorldCanvas(root, new Vector3(0f, 1.2f, -0.2f));
-            WorldUnitsDisplayer values = Plain<WorldUnitsDisplayer>(canvas.gameObject);
-            WorldUnitsGenerationDisplayer rates = Plain<WorldUnitsGenerationDisplayer>(canvas.gameObject);
+            ScreenTerraLevels levels = Plain<ScreenTerraLevels>(root);
+            DataConfig.WorldUnitType[] units = { DataConfig.WorldUnitType.Terraformation, DataConfig.WorldUnitType.Oxygen, DataConfig.WorldUnitType.Heat,
+                DataConfig.WorldUnitType.Pressure, DataConfig.WorldUnitType.Energy };
+            levels.canvasNoBiomass = UnitsPanel(canvas.gameObject, "NoBiomass", units);
+            levels.canvasBiomass = UnitsPanel(canvas.gameObject, "Biomass", units.Concat(new[] { DataConfig.WorldUnitType.Biomass, DataConfig.WorldUnitType.Plants,
+                DataConfig.WorldUnitType.Insects, DataConfig.WorldUnitType.Animals }).ToArray());
+            return root;
+        }
+
+        /// <summary>A panel of texts with the values of the units (Value + unit) and their rates (Rate + unit).</summary>
+        private static GameObject UnitsPanel(GameObject _canvas, string _name, DataConfig.WorldUnitType[] _units)
+        {
+            GameObject panel = SceneBuilder.Go(_name, _canvas);
+            WorldUnitsDisplayer values = Plain<WorldUnitsDisplayer>(panel);
+            WorldUnitsGenerationDisplayer rates = Plain<WorldUnitsGenerationDisplayer>(panel);
             values.updateInterval = 0.5f;
             rates.updateInterval = 1f;
-            foreach (DataConfig.WorldUnitType unit in new[] { DataConfig.WorldUnitType.Terraformation, DataConfig.WorldUnitType.Oxygen, DataConfig.WorldUnitType.Heat,
-                DataConfig.WorldUnitType.Pressure, DataConfig.WorldUnitType.Biomass, DataConfig.WorldUnitType.Energy })
+            foreach (DataConfig.WorldUnitType unit in _units)
             {
-                values.textFields.Add(Text(canvas.gameObject, "Value" + unit, ""));
+                values.textFields.Add(Text(panel, "Value" + unit, ""));
                 values.correspondingUnit.Add(unit);
-                rates.textFields.Add(Text(canvas.gameObject, "Rate" + unit, ""));
+                rates.textFields.Add(Text(panel, "Rate" + unit, ""));
                 rates.correspondingUnit.Add(unit);
             }
-            return root;
+            return panel;
         }
 
         private static GameObject ScreenTerraStage()
