@@ -81,7 +81,8 @@ namespace SpaceCraft.Host
                 ("screenUnlockables", Group("ScreenUnlockables")), ("screenTerraStage", Group("ScreenTerraStage")), ("vegetubeGroup", Group("Vegetube1")),
                 ("vegetubeGroupT2", Group("Vegetube2")), ("blueSkyTerraStage", Stage("BlueSky")));
             SetAll(Manager<TerrainVisualsHandler>().terrainMossUpdater, ("updateEvery", 5f), ("startMossTerraStage", Stage("Moss")), ("endMossTerraStage", Stage("Trees")),
-                ("rocketMossGroup", Group("RocketPlants1")), ("mossPotentialColors", new List<Color> { new Color(0.3f, 0.6f, 0.2f) }), ("naturalMossLayersCount", 1));
+                ("rocketMossGroup", Group("RocketPlants1")), ("mossPotentialColors", new List<Color> { new Color(0.3f, 0.6f, 0.2f) }), ("naturalMossLayersCount", 1),
+                ("terrainVisualsHandler", Manager<TerrainVisualsHandler>()), ("layersToMoss", new List<TerrainLayer> { Resources.Load<TerrainLayer>("Art/GroundLayer") }));
             PanelsResources panels = Manager<PanelsResources>();
             panels.panelsSubtypes = System.Enum.GetValues(typeof(DataConfig.BuildPanelSubType)).Cast<DataConfig.BuildPanelSubType>().ToList();
             panels.panelsGameObjects = Catalogue.GetPanelVisuals();

@@ -20,7 +20,7 @@ namespace SpaceCraft.Host
             GameObject ground = Go("Ground");
             Terrain terrain = ground.AddComponent<Terrain>();
             terrain.terrainData = new TerrainData();
-            terrain.terrainData.terrainLayers = new[] { new TerrainLayer() };
+            terrain.terrainData.terrainLayers = new[] { Resources.Load<TerrainLayer>("Art/GroundLayer") };
             BoxCollider groundCollider = ground.AddComponent<BoxCollider>();
             groundCollider.center = new Vector3(1000f, -5f, 1000f);
             groundCollider.size = new Vector3(2000f, 10f, 2000f);
