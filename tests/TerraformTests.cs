@@ -6,16 +6,17 @@ namespace SpaceCraft.Tests
 {
     /// <summary>
     /// Job 12: powered heaters, a vegetube, a drill, a grower and a butterfly farm raise heat, oxygen, pressure and
-    /// biomass, so the terraformation passes into the blue sky stage, which the stage screen then shows.
+    /// biomass, so the terraformation passes from the lakes into the moss stage: the stage screen shows it and the
+    /// moss starts to cover the ground's layer.
     /// </summary>
     public class TerraformTests
     {
         [Fact]
-        public void MachinesRaiseTheWorldValuesIntoTheNextStage()
+        public void MachinesRaiseTheWorldValuesIntoTheMossStage()
         {
             using (HostRun host = new HostRun())
             {
-                TestSave save = new TestSave(0f, 9900f).Machine("NuclearReactor1", -12f, 16f).Machine("ScreenTerraStage", 0f, 2.5f)
+                TestSave save = new TestSave(0f, 1199850f).Machine("NuclearReactor1", -12f, 16f).Machine("ScreenTerraStage", 0f, 2.5f)
                     .Machine("Vegetube2", 8f, 4f).Machine("Drill2", 8f, 8f).Machine("Grower1", 12f, 4f, "", 0, "SeedPlant1")
                     .Machine("ButterflyFarm1", 12f, 10f, "", 0, "Larvae1");
                 for (int i = 0; i < 5; i++)
@@ -23,14 +24,19 @@ namespace SpaceCraft.Tests
                     save.Machine("Heater2", 16f, 4f * i);
                 }
                 save.Write(host.DataPath);
-                string output = host.Run("click Play", "click OpenSave", "wait 2", "screen", "wait 15", "screen", "quit");
-                Assert.Equal(new[] { "Barren", "Blue sky" }, TestSave.Lines(output, "CurrentStageName"));
-                Assert.Equal(new[] { "Blue sky", "Clouds" }, TestSave.Lines(output, "NextStageName"));
-                foreach (string unit in new[] { "Oxygen", "Heat", "Pressure", "Biomass" })
+                string output = host.Run("click Play", "click OpenSave", "wait 2", "screen", "wait 18", "screen", "Escape", "click PauseSave", "quit");
+                Assert.Equal(new[] { "Lakes", "Moss" }, TestSave.Lines(output, "CurrentStageName"));
+                Assert.Equal(new[] { "Moss", "Herbs" }, TestSave.Lines(output, "NextStageName"));
+                foreach (string unit in new[] { "Oxygen", "Pressure", "Biomass" })
                 {
                     List<string> values = TestSave.Lines(output, "Hud" + unit);
                     Assert.True(Value(values[1]) > Value(values[0]), unit + " grows");
                 }
+                TestSave saved = TestSave.Read(host.DataPath, out _);
+                Assert.True(saved.WorldState.unitHeatLevel > 1199850f + 150f, "heat grows");
+                Assert.True(saved.WorldState.unitPlantsLevel > 0f && saved.WorldState.unitInsectsLevel > 0f, "plants and insects grow");
+                JsonableTerrainLayer ground = Assert.Single(saved.TerrainLayers);
+                Assert.True(ground.colorBaseLerp > 0, "the moss covers the ground");
                 Assert.DoesNotContain("Exception", output);
             }
         }

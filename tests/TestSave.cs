@@ -17,11 +17,14 @@ namespace SpaceCraft.Tests
         private readonly List<JsonableWorldObject> objects = new List<JsonableWorldObject>();
         private readonly List<JsonableInventory> inventories = new List<JsonableInventory>();
         private readonly List<int> backpack = new List<int>();
+        private readonly List<JsonableTerrainLayer> terrainLayers = new List<JsonableTerrainLayer>();
         private int nextId = 201000001;
         private int nextInventory = 10;
 
         public List<JsonableWorldObject> Objects { get { return objects; } }
         public List<JsonableInventory> Inventories { get { return inventories; } }
+        public JsonableWorldState WorldState { get { return worldState; } }
+        public List<JsonableTerrainLayer> TerrainLayers { get { return terrainLayers; } }
 
         public TestSave(float _oxygen = 0f, float _heat = 0f, float _pressure = 0f)
         {
@@ -68,14 +71,16 @@ namespace SpaceCraft.Tests
             File.WriteAllText(Path.Combine(_dataPath, "Standard-1.json"), string.Join("@", chunks) + "@");
         }
 
-        /// <summary>The save the game wrote: its objects and inventories, as the game reads them back.</summary>
+        /// <summary>The save the game wrote: its world values, player, objects, inventories and terrain layers, as the game reads them back.</summary>
         public static TestSave Read(string _dataPath, out JsonablePlayerState _player)
         {
             string[] chunks = File.ReadAllText(Path.Combine(_dataPath, "Standard-1.json")).Replace("\n", "").Replace("\r", "").Split('@');
             TestSave save = new TestSave();
             save.objects.Clear();
+            JsonUtility.FromJsonOverwrite(chunks[0], save.worldState);
             save.objects.AddRange(chunks[2].Split('|').Where(s => s != "").Select(JsonUtility.FromJson<JsonableWorldObject>));
             save.inventories.AddRange(chunks[3].Split('|').Where(s => s != "").Select(JsonUtility.FromJson<JsonableInventory>));
+            save.terrainLayers.AddRange(chunks[8].Split('|').Where(s => s != "").Select(JsonUtility.FromJson<JsonableTerrainLayer>));
             _player = JsonUtility.FromJson<JsonablePlayerState>(chunks[1]);
             return save;
         }
