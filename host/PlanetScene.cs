@@ -20,7 +20,7 @@ namespace SpaceCraft.Host
             GameObject ground = Go("Ground");
             Terrain terrain = ground.AddComponent<Terrain>();
             terrain.terrainData = new TerrainData();
-            terrain.terrainData.terrainLayers = new[] { new TerrainLayer() };
+            terrain.terrainData.terrainLayers = new[] { Resources.Load<TerrainLayer>("Art/GroundLayer") };
             BoxCollider groundCollider = ground.AddComponent<BoxCollider>();
             groundCollider.center = new Vector3(1000f, -5f, 1000f);
             groundCollider.size = new Vector3(2000f, 10f, 2000f);
@@ -49,6 +49,8 @@ namespace SpaceCraft.Host
             ground.transform.position = new Vector3(_site.x, _site.y - 5f, _site.z);
             ground.AddComponent<BoxCollider>().size = new Vector3(60f, 10f, 60f);
             Add<HomemadeTag>(ground).homemadeTag = DataConfig.HomemadeTag.SurfaceTerrain;
+            // Terrain as the rest of the ground is, where tree spreaders, herbs and asteroids look for it.
+            ground.AddComponent<Terrain>().terrainData = new TerrainData { size = new Vector3(60f, 10f, 60f) };
             GameObject waterSource = Go("WaterSource");
             waterSource.transform.position = _site + new Vector3(-6f, 0.5f, 6f);
             waterSource.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
