@@ -170,6 +170,11 @@ namespace SpaceCraft.Host
                 converterSelector.oreList.Add(LoadGroup(id));
             }
 
+            foreach (string id in new[] { "Iron", "Cobalt", "Titanium", "Silicon", "Magnesium", "Aluminium", "Ice", "Uranium", "Iridium", "Osmium", "Zeolite", "PulsarQuartz" })
+            {
+                SceneBuilder.Set(GetPrefab(id).GetComponent<WorldObjectFromScene>(), "groupData", LoadGroup(id));
+            }
+
             GetPrefab("DroneStation1").GetComponent<MachineDroneStation>().droneGroupsData.Add(LoadGroup("Drone1"));
 
             Asteroid asteroid = GetPrefab("Asteroid").GetComponent<Asteroid>();
@@ -386,6 +391,8 @@ namespace SpaceCraft.Host
             Box(root, new Vector3(0.7f, 0.6f, 0.7f), new Vector3(0f, 0.3f, 0f));
             Model(root, "Model", new Vector3(0.7f, 0.6f, 0.7f), Vector3.zero);
             Plain<ActionMinable>(root);
+            // Links itself to a new world object when first aimed at (an asteroid's resources); its group is set with the data.
+            Plain<WorldObjectFromScene>(root);
             return root;
         }
 

@@ -28,6 +28,7 @@ namespace SpaceCraft.Host
             Windows.Build(hud);
             GameData.Managers();
             GameData.Player(player);
+            SkyEvents.Managers();
             Object.FindObjectOfType<BaseHudHandler>().subjectPositionDecoration = player;
         }
 

@@ -33,6 +33,7 @@ namespace SpaceCraft.Host
             waterCollider.size = new Vector3(40f, 4f, 40f);
             Add<WaterVolume>(water);
             Add<HomemadeTag>(water).homemadeTag = DataConfig.HomemadeTag.IsUnderWater;
+            SkyEvents.PlanetZones();
             int id = 1000001;
             foreach (PositionAndRotation site in GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift)
                 .Concat(GameConfig.positionsForEscapePodSandFalls).Concat(GameConfig.positionsForEscapePodCrater)
@@ -76,8 +77,8 @@ namespace SpaceCraft.Host
             GameObject placed = Object.Instantiate(Catalogue.GetPrefab(_groupId));
             placed.name = _name;
             placed.transform.position = _position;
-            Set(placed.AddComponent<WorldUniqueId>(), "worldUniqueId", _uniqueId);
-            WorldObjectFromScene fromScene = placed.AddComponent<WorldObjectFromScene>();
+            Set(placed.GetComponent<WorldUniqueId>() ?? placed.AddComponent<WorldUniqueId>(), "worldUniqueId", _uniqueId);
+            WorldObjectFromScene fromScene = placed.GetComponent<WorldObjectFromScene>() ?? placed.AddComponent<WorldObjectFromScene>();
             Set(fromScene, "groupData", GameData.Group(_groupId));
             fromScene.randomAppearance = true;
             fromScene.chanceToAppear = 100f;
