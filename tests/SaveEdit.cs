@@ -21,11 +21,11 @@ namespace SpaceCraft.Tests
             sections = File.ReadAllText(_path).Split('@');
         }
 
-        /// <summary>A world object; items inside an inventory have no position.</summary>
-        public SaveEdit WorldObject(int _id, string _groupId, string _position = "0,0,0", int _inventoryId = 0, string _text = "", string _rotation = "0,0,0,1")
+        /// <summary>A world object; items inside an inventory have no position; growth is a machine's progress (0 to 100).</summary>
+        public SaveEdit WorldObject(int _id, string _groupId, string _position = "0,0,0", int _inventoryId = 0, string _text = "", int _growth = 0)
         {
             worldObjects.Add("{\"id\":" + _id + ",\"gId\":\"" + _groupId + "\",\"liId\":" + _inventoryId + ",\"liGrps\":\"\",\"pos\":\"" + _position
-                + "\",\"rot\":\"" + _rotation + "\",\"wear\":0,\"pnls\":\"\",\"color\":\"\",\"text\":\"" + _text + "\",\"grwth\":0}");
+                + "\",\"rot\":\"0,0,0,1\",\"wear\":0,\"pnls\":\"\",\"color\":\"\",\"text\":\"" + _text + "\",\"grwth\":" + _growth + "}");
             return this;
         }
 
