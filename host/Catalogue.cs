@@ -427,7 +427,7 @@ namespace SpaceCraft.Host
             Box(root, new Vector3(0.8f, 0.4f, 0.8f), new Vector3(0f, 0.2f, 0f));
             Model(root, "Model", new Vector3(0.8f, 0.4f, 0.8f), Vector3.zero);
             Drone drone = Plain<Drone>(root);
-            drone.distanceMinToTarget = 1f;
+            drone.distanceMinToTarget = 3f;
             drone.forwardSpeed = 8f;
             drone.rotationSpeed = 3f;
             drone.forwardSpeedIntervalModifier = 2f;
