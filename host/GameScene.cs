@@ -29,6 +29,7 @@ namespace SpaceCraft.Host
             GameData.Managers();
             GameData.Player(player);
             Terraform.Build();
+            SkyEvents.Managers();
             Object.FindObjectOfType<BaseHudHandler>().subjectPositionDecoration = player;
         }
 
