@@ -225,6 +225,11 @@ namespace SpaceCraft.Host
                 string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
                 texts.Add(dropdown.transform.parent.name + ": [" + selected + "]");
             }
+            foreach (UnityEngine.UI.Dropdown dropdown in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Dropdown>())
+            {
+                string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
+                texts.Add(dropdown.gameObject.name + ": [" + selected + "]");
+            }
             texts.AddRange(Windows.ShownIcons());
             return texts;
         }

@@ -32,9 +32,9 @@ namespace SpaceCraft.Host
             intro.optionsMenu = Go("Options", canvas);
             intro.prologueSubtitle = Go("PrologueSubtitle", canvas);
             Wire(intro);
-            Button("Play", baseContainer, intro.ShowSaveFilesList);
-            Button("OptionsButton", baseContainer, intro.ShowOptionsMenu);
-            Button("Quit", baseContainer, intro.OnQuit);
+            Localized(Button("Play", baseContainer, intro.ShowSaveFilesList), "Menu_Play");
+            Localized(Button("OptionsButton", baseContainer, intro.ShowOptionsMenu), "Menu_Options");
+            Localized(Button("Quit", baseContainer, intro.OnQuit), "Menu_Quit");
             OptionsMenu.Build(intro.optionsMenu);
             Button("BackFromOptions", intro.optionsMenu, intro.ShowMainMenu);
 
@@ -63,6 +63,13 @@ namespace SpaceCraft.Host
             Button("CancelNewGame", selector.newGameContainer, selector.AbortCreateNewFile);
             selector.newGameContainer.SetActive(false);
             settingsUi.gameObject.SetActive(false);
+        }
+
+        /// <summary>A button whose label is a LocalizedText of that id, as the menus' labels are.</summary>
+        public static Button Localized(Button _button, string _textId)
+        {
+            Add<LocalizedText>(_button.GetComponentInChildren<TextMeshProUGUI>().gameObject).textId = _textId;
+            return _button;
         }
 
         /// <summary>A manager: its own root object tagged "Manager", where Managers finds it.</summary>

@@ -55,8 +55,7 @@ namespace SpaceCraft
             enabled = false;
 
             SetSensitivity(GameOption.Get<ControlOption>().mouseSensitivity);
-            // Gamepad sensitivity is seeded from the mouse sensitivity option.
-            SetGamepadSensitivity(GameOption.Get<ControlOption>().mouseSensitivity);
+            SetGamepadSensitivity(GameOption.Get<ControlOption>().gamepadSensitivity);
             SetInvertMouseAxis(GameOption.Get<ControlOption>().mouseAxisX, GameOption.Get<ControlOption>().mouseAxisY);
             SetFov(GameOption.Get<ControlOption>().fov);
         }

@@ -22,7 +22,7 @@ namespace SpaceCraft
             // Time scale goes back to 1, not to any earlier value.
             Time.timeScale = 1;
 
-            base.OnOpen();
+            base.OnClose();
         }
 
         public void OnQuit()

@@ -37,7 +37,7 @@ namespace SpaceCraft
         {
             Time.timeScale = 1;
 
-            base.OnOpen();
+            base.OnClose();
         }
 
         public void OnQuit()
