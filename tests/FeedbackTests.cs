@@ -1,0 +1,33 @@
+using System.IO;
+using Xunit;
+
+namespace SpaceCraft.Tests
+{
+    /// <summary>Job 23: the pause menu's feedback form is filled and sent (to a file here), then the pause menu is back.</summary>
+    public class FeedbackTests
+    {
+        [Fact]
+        public void FeedbackIsSentAndThePauseMenuReturns()
+        {
+            using (HostRun host = new HostRun())
+            {
+                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 2",
+                    "Escape", "wait 0.5", "click PauseFeedback", "wait 0.5", "click #1", "screen",
+                    "type FeedbackTitle Rover stuck", "type FeedbackDescription The rover is stuck near the pod.", "click FeedbackSend",
+                    "wait 0.5", "click #2", "screen", "quit");
+                string[] screens = output.Split(": nothing there)");
+                Assert.Equal(3, screens.Length);
+                Assert.Contains("Title: Send us your feedback", screens[1]);
+                Assert.Contains("FeedbackTitle: []", screens[1]);
+                Assert.Contains("Title: Pause", screens[2]);
+                Assert.DoesNotContain("FeedbackTitle", screens[2]);
+                string[] files = Directory.GetFiles(Path.Combine(host.DataPath, "Feedback"));
+                Assert.Single(files);
+                string feedback = File.ReadAllText(files[0]);
+                Assert.Contains("Title: Rover stuck", feedback);
+                Assert.Contains("The rover is stuck near the pod.", feedback);
+                Assert.DoesNotContain("Exception", output);
+            }
+        }
+    }
+}
