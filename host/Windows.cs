@@ -392,7 +392,9 @@ namespace SpaceCraft.Host
         private static void ColorPicker(GameObject _windows)
         {
             UiWindowColorPicker colorPicker = Window<UiWindowColorPicker>(_windows, "ColorPickerWindow", "UI_Color");
-            Go("ColorPicker", colorPicker.gameObject).AddComponent<ColorPicker>();
+            ColorPicker picker = Go("ColorPicker", colorPicker.gameObject).AddComponent<ColorPicker>();
+            Add<TMP_InputField>(Go("ColorHex", picker.gameObject));
+            picker.GetComponentInChildren<TMP_InputField>().gameObject.AddComponent<HexColorField>().hsvpicker = picker;
             Wire(colorPicker);
         }
 
