@@ -42,7 +42,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate beside it.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
@@ -67,6 +67,10 @@ namespace SpaceCraft.Host
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
             Set(lootInventory, "everyTimeGroups", GameData.Groups("Backpack1", "OxygenTank1", "Iron", "WaterBottle1", "MultiToolBuild1", "MultiToolDeconstruct1", "Iron"));
+            // North-east: a crate whose loot InventoryLootHandler chooses by the terraformation stage.
+            InventoryFromScene supplyInventory = Add<InventoryFromScene>(FromScene("Container1", "SupplyCrate", _site + new Vector3(8f, 0f, 30f), _id++));
+            Set(supplyInventory, "size", 10);
+            Set(supplyInventory, "terraStageLootAdded", 3);
             return _id;
         }
 
