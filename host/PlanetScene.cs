@@ -42,7 +42,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate beside it.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate and an old log beside it.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
@@ -71,6 +71,11 @@ namespace SpaceCraft.Host
             InventoryFromScene supplyInventory = Add<InventoryFromScene>(FromScene("Container1", "SupplyCrate", _site + new Vector3(8f, 0f, 30f), _id++));
             Set(supplyInventory, "size", 10);
             Set(supplyInventory, "terraStageLootAdded", 3);
+            // Between the crates: the survey team's old log, read where it lies.
+            GameObject note = Go("OldLogNote");
+            note.transform.position = _site + new Vector3(4f, 0.5f, 30f);
+            note.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1f, 0.4f);
+            Add<ActionReadble>(note).messageData = Resources.Load<MessageData>("Messages/OldLog");
             return _id;
         }
 
