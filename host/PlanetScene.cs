@@ -76,6 +76,7 @@ namespace SpaceCraft.Host
             note.transform.position = _site + new Vector3(4f, 0.5f, 30f);
             note.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1f, 0.4f);
             Add<ActionReadble>(note).messageData = Resources.Load<MessageData>("Messages/OldLog");
+            SectorScenes.Place(_site);
             return _id;
         }
 

@@ -13,6 +13,7 @@ namespace SpaceCraft.Host
             SceneManager.RegisterScene("Intro", IntroScene.Build);
             SceneManager.RegisterScene(GameConfig.mainSceneName, GameScene.Build);
             SceneManager.RegisterScene(PrimeScene.sceneName, PrimeScene.Build);
+            SectorScenes.Register();
         }
     }
 }

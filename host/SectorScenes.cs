@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using static SpaceCraft.Host.SceneBuilder;
+
+namespace SpaceCraft.Host
+{
+    /// <summary>
+    /// A sector east of each landing site: the Sector object in the planet scene, named after its own scene, with the
+    /// box that loads that scene when the player enters it and the larger one that unloads it when the player leaves;
+    /// the sector's scene holds the wreck's sign.
+    /// </summary>
+    public static class SectorScenes
+    {
+        private static readonly Vector3 offset = new Vector3(20f, 0f, 0f);
+
+        public static IEnumerable<Vector3> Sites()
+        {
+            return GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift).Concat(GameConfig.positionsForEscapePodSandFalls)
+                .Concat(GameConfig.positionsForEscapePodCrater).Concat(GameConfig.positionsForEscapePodWaterfall)
+                .Concat(GameConfig.positionsForEscapePodRandomOthers).Select(s => s.position).Distinct();
+        }
+
+        public static string SceneName(Vector3 _site)
+        {
+            return "Sector-Wreck-" + Mathf.RoundToInt(_site.x) + "-" + Mathf.RoundToInt(_site.z);
+        }
+
+        public static void Register()
+        {
+            foreach (Vector3 site in Sites())
+            {
+                Vector3 at = site;
+                SceneManager.RegisterScene(SceneName(at), () => Build(at));
+            }
+        }
+
+        /// <summary>The sector's object in the planet scene, with its enter and exit boxes.</summary>
+        public static void Place(Vector3 _site)
+        {
+            GameObject sectorObject = Go(SceneName(_site));
+            sectorObject.transform.position = _site + offset;
+            Sector sector = Add<Sector>(sectorObject);
+            SectorEnter enter = Add<SectorEnter>(Go("SectorEnter", sectorObject));
+            enter.sector = sector;
+            enter.collider = Trigger(enter.gameObject, new Vector3(6f, 4f, 6f));
+            SectorExit exit = Add<SectorExit>(Go("SectorExit", sectorObject));
+            exit.sector = sector;
+            exit.collider = Trigger(exit.gameObject, new Vector3(16f, 6f, 16f));
+        }
+
+        private static BoxCollider Trigger(GameObject _go, Vector3 _size)
+        {
+            BoxCollider box = _go.GetComponent<BoxCollider>() ?? _go.AddComponent<BoxCollider>();
+            box.size = _size;
+            box.center = new Vector3(0f, _size.y / 2f, 0f);
+            box.isTrigger = true;
+            return box;
+        }
+
+        private static void Build(Vector3 _site)
+        {
+            GameObject sign = Canvas("WreckSign");
+            sign.transform.position = _site + offset + new Vector3(0f, 2f, 0f);
+            Add<TextMeshProUGUI>(Go("WreckSignText", sign)).text = "Wreck of the survey ship";
+        }
+    }
+}
