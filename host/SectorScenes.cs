@@ -10,7 +10,8 @@ namespace SpaceCraft.Host
     /// <summary>
     /// A sector east of each landing site: the Sector object in the planet scene, named after its own scene, with the
     /// box that loads that scene when the player enters it and the larger one that unloads it when the player leaves;
-    /// the sector's scene holds the wreck's sign.
+    /// the sector's scene holds the wreck's sign and its door, which opens as the player comes near, a place that
+    /// unlocks an achievement.
     /// </summary>
     public static class SectorScenes
     {
@@ -65,6 +66,14 @@ namespace SpaceCraft.Host
             GameObject sign = Canvas("WreckSign");
             sign.transform.position = _site + offset + new Vector3(0f, 2f, 0f);
             Add<TextMeshProUGUI>(Go("WreckSignText", sign)).text = "Wreck of the survey ship";
+            GameObject door = Go("WreckDoor");
+            door.transform.position = _site + offset + new Vector3(3f, 0f, 0f);
+            Add<Door>(door);
+            GameObject doorZone = Go("WreckDoorZone");
+            doorZone.transform.position = _site + offset;
+            Trigger(doorZone, new Vector3(5f, 4f, 5f));
+            Add<DoorsHandler>(doorZone).door1 = door.GetComponent<Door>();
+            Add<AchievementLocation>(doorZone).achievementToUnlock = AchievementsData.Ids.LOCATION_DOOR;
         }
     }
 }
