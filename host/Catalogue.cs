@@ -647,6 +647,10 @@ namespace SpaceCraft.Host
             spawner.flockController = controller;
             spawner.authorizedSubCategoryToSpawn.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
             spawner.numberOfFlockChildPerItem = 3;
+            MachineFlockSpawnerInteractive interactive = Plain<MachineFlockSpawnerInteractive>(root);
+            interactive.subCategories.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
+            interactive.gameObjectsToShow.Add(Model(root, "Larvae", new Vector3(0.5f, 0.3f, 0.5f), new Vector3(0f, 0.3f, 0f)));
+            interactive.gameObjectsToHide.Add(Model(root, "Empty", new Vector3(0.5f, 0.1f, 0.5f), new Vector3(0f, 0.3f, 0f)));
             Plain<WorldUnitGenerationViaInventory>(root).worldUnitType = DataConfig.WorldUnitType.Insects;
             return root;
         }
@@ -702,7 +706,7 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>Recipe converter: what it holds becomes the ore chosen on its screen once its growth reaches 100.</summary>
+        /// <summary>Recipe converter: what it holds becomes the ore chosen on its screen once its growth reaches 100; a part shows while it works.</summary>
         private static GameObject Converter()
         {
             GameObject root = Constructible("Converter1", new Vector3(2f, 2f, 2f));
@@ -710,6 +714,7 @@ namespace SpaceCraft.Host
             Openable(root);
             Energy(root);
             Plain<MachineGrowerIfLinkedGroup>(root).timeToGrow = 2f;
+            Plain<MachineGrowerInteractive>(root).toShowOnGrowing.Add(Model(root, "Working", new Vector3(0.4f, 0.4f, 0.4f), new Vector3(0f, 2f, 0f)));
             Plain<MachineConvertRecipe>(root);
             GameObject selector = Button(root, "Selector", new Vector3(1.2f, 0.8f, 0.2f), new Vector3(0f, 1.6f, -1.1f));
             Plain<ActionGroupSelector>(selector).isOreExtractor = true;

@@ -28,9 +28,7 @@ namespace SpaceCraft
         public void SetDestructInventoryInventory(Inventory _inventory)
         {
             inventory = _inventory;
-            // Plain assignment replaces any other handlers on this inventory event instead of
-            // adding one.
-            inventory.inventoryContentModified = OnInventoryModified;
+            inventory.inventoryContentModified += OnInventoryModified;
             TryToCleanInventory();
         }
 
