@@ -171,6 +171,11 @@ namespace SpaceCraft.Host
                 converterSelector.oreList.Add(LoadGroup(id));
             }
 
+            foreach (string id in new[] { "Iron", "Cobalt", "Titanium", "Silicon", "Magnesium", "Aluminium", "Ice", "Uranium", "Iridium", "Osmium", "Zeolite", "PulsarQuartz" })
+            {
+                SceneBuilder.Set(GetPrefab(id).GetComponent<WorldObjectFromScene>(), "groupData", LoadGroup(id));
+            }
+
             GetPrefab("DroneStation1").GetComponent<MachineDroneStation>().droneGroupsData.Add(LoadGroup("Drone1"));
 
             Asteroid asteroid = GetPrefab("Asteroid").GetComponent<Asteroid>();
@@ -387,6 +392,8 @@ namespace SpaceCraft.Host
             Box(root, new Vector3(0.7f, 0.6f, 0.7f), new Vector3(0f, 0.3f, 0f));
             Model(root, "Model", new Vector3(0.7f, 0.6f, 0.7f), Vector3.zero);
             Plain<ActionMinable>(root);
+            // Links itself to a new world object when first aimed at (an asteroid's resources); its group is set with the data.
+            Plain<WorldObjectFromScene>(root);
             return root;
         }
 
@@ -421,7 +428,7 @@ namespace SpaceCraft.Host
             Box(root, new Vector3(0.8f, 0.4f, 0.8f), new Vector3(0f, 0.2f, 0f));
             Model(root, "Model", new Vector3(0.8f, 0.4f, 0.8f), Vector3.zero);
             Drone drone = Plain<Drone>(root);
-            drone.distanceMinToTarget = 1f;
+            drone.distanceMinToTarget = 3f;
             drone.forwardSpeed = 8f;
             drone.rotationSpeed = 3f;
             drone.forwardSpeedIntervalModifier = 2f;

@@ -124,16 +124,28 @@ namespace SpaceCraft.Host
 
         /// <summary>
         /// An active object by path or name (of several, the one nearest the player), else the UI object showing that
-        /// icon (an item's id) or that text.
+        /// icon (an item's id; a clickable one first) or that text; "SCOPE NAME" looks inside the object SCOPE.
         /// </summary>
         public static GameObject FindTarget(string _name)
         {
+            int space = _name.IndexOf(' ');
+            if (space > 0)
+            {
+                // "SCOPE NAME": the object of that name, icon or text inside the object named SCOPE.
+                GameObject scope = FindTarget(_name.Substring(0, space));
+                string inner = _name.Substring(space + 1).Trim();
+                return scope == null ? null : scope.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+                    .FirstOrDefault(g => g.name.Equals(inner, StringComparison.OrdinalIgnoreCase)
+                        || (g.GetComponent<UnityEngine.UI.Image>() is UnityEngine.UI.Image image && image.sprite != null && image.sprite.name == inner)
+                        || (g.GetComponent<TMP_Text>() is TMP_Text text && text.text == inner));
+            }
             Vector3 from = Camera.main != null ? Camera.main.transform.position : Vector3.zero;
             return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
                 .Where(g => g.name.Equals(_name, StringComparison.OrdinalIgnoreCase))
                 .OrderBy(g => (g.transform.position - from).sqrMagnitude)
                 .FirstOrDefault() ?? GameObject.Find(_name)
-                ?? UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Image>().FirstOrDefault(i => i.sprite != null && i.sprite.name == _name)?.gameObject
+                ?? UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Image>().Where(i => i.sprite != null && i.sprite.name == _name)
+                    .OrderBy(i => ExecuteEvents.GetEventHandler<IPointerClickHandler>(i.gameObject) == null).FirstOrDefault()?.gameObject
                 ?? UnityEngine.Object.FindObjectsOfType<TMP_Text>().FirstOrDefault(t => t.text == _name)?.gameObject;
         }
 
@@ -212,6 +224,11 @@ namespace SpaceCraft.Host
             {
                 string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
                 texts.Add(dropdown.transform.parent.name + ": [" + selected + "]");
+            }
+            foreach (UnityEngine.UI.Dropdown dropdown in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Dropdown>())
+            {
+                string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
+                texts.Add(dropdown.gameObject.name + ": [" + selected + "]");
             }
             texts.AddRange(Windows.ShownIcons());
             return texts;

@@ -33,6 +33,7 @@ namespace SpaceCraft.Host
             waterCollider.size = new Vector3(40f, 4f, 40f);
             Add<WaterVolume>(water);
             Add<HomemadeTag>(water).homemadeTag = DataConfig.HomemadeTag.IsUnderWater;
+            SkyEvents.PlanetZones();
             int id = 1000001;
             foreach (PositionAndRotation site in GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift)
                 .Concat(GameConfig.positionsForEscapePodSandFalls).Concat(GameConfig.positionsForEscapePodCrater)
@@ -42,7 +43,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, loose items, a water source and a loot crate; north and east stay open.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate and an old log beside it.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
@@ -65,10 +66,19 @@ namespace SpaceCraft.Host
             }
             FromScene("WaterBottle1", "LooseWaterBottle", _site + new Vector3(-4f, 0f, -3f), _id++);
             FromScene("OxygenCapsule1", "LooseOxygenCapsule", _site + new Vector3(-4f, 0f, 3f), _id++);
-            GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(-12f, 0f, -8f), _id++);
+            GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(0f, 0f, 30f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
-            Set(lootInventory, "everyTimeGroups", GameData.Groups("Iron", "OxygenCapsule1", "WaterBottle1"));
+            Set(lootInventory, "everyTimeGroups", GameData.Groups("Backpack1", "OxygenTank1", "Iron", "WaterBottle1", "MultiToolBuild1", "MultiToolDeconstruct1", "Iron"));
+            // North-east: a crate whose loot InventoryLootHandler chooses by the terraformation stage.
+            InventoryFromScene supplyInventory = Add<InventoryFromScene>(FromScene("Container1", "SupplyCrate", _site + new Vector3(8f, 0f, 30f), _id++));
+            Set(supplyInventory, "size", 10);
+            Set(supplyInventory, "terraStageLootAdded", 3);
+            // Between the crates: the survey team's old log, read where it lies.
+            GameObject note = Go("OldLogNote");
+            note.transform.position = _site + new Vector3(4f, 0.5f, 30f);
+            note.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1f, 0.4f);
+            Add<ActionReadble>(note).messageData = Resources.Load<MessageData>("Messages/OldLog");
             return _id;
         }
 
@@ -78,8 +88,8 @@ namespace SpaceCraft.Host
             GameObject placed = Object.Instantiate(Catalogue.GetPrefab(_groupId));
             placed.name = _name;
             placed.transform.position = _position;
-            Set(placed.AddComponent<WorldUniqueId>(), "worldUniqueId", _uniqueId);
-            WorldObjectFromScene fromScene = placed.AddComponent<WorldObjectFromScene>();
+            Set(placed.GetComponent<WorldUniqueId>() ?? placed.AddComponent<WorldUniqueId>(), "worldUniqueId", _uniqueId);
+            WorldObjectFromScene fromScene = placed.GetComponent<WorldObjectFromScene>() ?? placed.AddComponent<WorldObjectFromScene>();
             Set(fromScene, "groupData", GameData.Group(_groupId));
             fromScene.randomAppearance = true;
             fromScene.chanceToAppear = 100f;
