@@ -844,7 +844,7 @@ namespace SpaceCraft.Host
             Canvas canvas = WorldCanvas(root, new Vector3(0f, 1.2f, -0.2f));
             ScreenTerraLevels levels = Plain<ScreenTerraLevels>(root);
             DataConfig.WorldUnitType[] units = { DataConfig.WorldUnitType.Terraformation, DataConfig.WorldUnitType.Oxygen, DataConfig.WorldUnitType.Heat,
-                DataConfig.WorldUnitType.Pressure, DataConfig.WorldUnitType.Energy };
+                DataConfig.WorldUnitType.Pressure };
             levels.canvasNoBiomass = UnitsPanel(canvas.gameObject, "NoBiomass", units);
             levels.canvasBiomass = UnitsPanel(canvas.gameObject, "Biomass", units.Concat(new[] { DataConfig.WorldUnitType.Biomass, DataConfig.WorldUnitType.Plants,
                 DataConfig.WorldUnitType.Insects, DataConfig.WorldUnitType.Animals }).ToArray());

@@ -17,6 +17,7 @@ namespace SpaceCraft.Tests
         private readonly List<JsonableWorldObject> objects = new List<JsonableWorldObject>();
         private readonly List<JsonableInventory> inventories = new List<JsonableInventory>();
         private readonly List<int> backpack = new List<int>();
+        private readonly List<int> equipment = new List<int>();
         private readonly List<JsonableTerrainLayer> terrainLayers = new List<JsonableTerrainLayer>();
         private int nextId = 201000001;
         private int nextInventory = 10;
@@ -54,10 +55,16 @@ namespace SpaceCraft.Tests
             return this;
         }
 
+        public TestSave Equipment(params string[] _items)
+        {
+            equipment.AddRange(_items.Select(Item));
+            return this;
+        }
+
         public void Write(string _dataPath)
         {
             inventories.Insert(0, new JsonableInventory(1, string.Join(",", backpack), 12));
-            inventories.Insert(1, new JsonableInventory(2, "", 4));
+            inventories.Insert(1, new JsonableInventory(2, string.Join(",", equipment), 4));
             string[] chunks =
             {
                 JsonUtility.ToJson(worldState), JsonUtility.ToJson(new JsonablePlayerState(site, Quaternion.identity)),
