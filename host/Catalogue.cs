@@ -654,6 +654,10 @@ namespace SpaceCraft.Host
             spawner.flockController = controller;
             spawner.authorizedSubCategoryToSpawn.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
             spawner.numberOfFlockChildPerItem = 3;
+            MachineFlockSpawnerInteractive interactive = Plain<MachineFlockSpawnerInteractive>(root);
+            interactive.subCategories.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
+            interactive.gameObjectsToShow.Add(Model(root, "Larvae", new Vector3(0.5f, 0.3f, 0.5f), new Vector3(0f, 0.3f, 0f)));
+            interactive.gameObjectsToHide.Add(Model(root, "Empty", new Vector3(0.5f, 0.1f, 0.5f), new Vector3(0f, 0.3f, 0f)));
             Plain<WorldUnitGenerationViaInventory>(root).worldUnitType = DataConfig.WorldUnitType.Insects;
             return root;
         }
@@ -709,7 +713,7 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>Recipe converter: what it holds becomes the ore chosen on its screen once its growth reaches 100.</summary>
+        /// <summary>Recipe converter: what it holds becomes the ore chosen on its screen once its growth reaches 100; a part shows while it works.</summary>
         private static GameObject Converter()
         {
             GameObject root = Constructible("Converter1", new Vector3(2f, 2f, 2f));
@@ -717,6 +721,7 @@ namespace SpaceCraft.Host
             Openable(root);
             Energy(root);
             Plain<MachineGrowerIfLinkedGroup>(root).timeToGrow = 2f;
+            Plain<MachineGrowerInteractive>(root).toShowOnGrowing.Add(Model(root, "Working", new Vector3(0.4f, 0.4f, 0.4f), new Vector3(0f, 2f, 0f)));
             Plain<MachineConvertRecipe>(root);
             GameObject selector = Button(root, "Selector", new Vector3(1.2f, 0.8f, 0.2f), new Vector3(0f, 1.6f, -1.1f));
             Plain<ActionGroupSelector>(selector).isOreExtractor = true;
@@ -839,7 +844,7 @@ namespace SpaceCraft.Host
             Canvas canvas = WorldCanvas(root, new Vector3(0f, 1.2f, -0.2f));
             ScreenTerraLevels levels = Plain<ScreenTerraLevels>(root);
             DataConfig.WorldUnitType[] units = { DataConfig.WorldUnitType.Terraformation, DataConfig.WorldUnitType.Oxygen, DataConfig.WorldUnitType.Heat,
-                DataConfig.WorldUnitType.Pressure, DataConfig.WorldUnitType.Energy };
+                DataConfig.WorldUnitType.Pressure };
             levels.canvasNoBiomass = UnitsPanel(canvas.gameObject, "NoBiomass", units);
             levels.canvasBiomass = UnitsPanel(canvas.gameObject, "Biomass", units.Concat(new[] { DataConfig.WorldUnitType.Biomass, DataConfig.WorldUnitType.Plants,
                 DataConfig.WorldUnitType.Insects, DataConfig.WorldUnitType.Animals }).ToArray());
