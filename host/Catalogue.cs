@@ -863,7 +863,7 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>The genetics machine: its window sequences the matching CraftGeneticT1 recipe over time (its growth).</summary>
+        /// <summary>The genetics machine: its window sequences the matching CraftGeneticT1 recipe over time (its growth), which then replaces what it holds.</summary>
         private static GameObject DnaManipulator()
         {
             GameObject root = Constructible("DNAManipulator", new Vector3(2f, 2f, 1.5f));
@@ -872,6 +872,7 @@ namespace SpaceCraft.Host
             openable.craftableType = DataConfig.CraftableIn.CraftGeneticT1;
             Energy(root);
             Plain<MachineGrowerIfLinkedGroup>(root).timeToGrow = 1f;
+            Plain<MachineConvertRecipe>(root);
             return root;
         }
 

@@ -48,7 +48,7 @@ namespace SpaceCraft.Host
             field.transform.position = asteroidField;
             BoxCollider fieldBox = field.AddComponent<BoxCollider>();
             fieldBox.isTrigger = true;
-            fieldBox.size = new Vector3(8f, 20f, 8f);
+            fieldBox.size = new Vector3(20f, 20f, 20f);
             field.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
             field.AddComponent<AsteroidZone>().isAuthorizedPlace = true;
         }

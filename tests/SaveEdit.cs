@@ -52,6 +52,13 @@ namespace SpaceCraft.Tests
             return this;
         }
 
+        /// <summary>A world unit's level (unitOxygenLevel, unitPlantsLevel…).</summary>
+        public SaveEdit WorldUnit(string _field, float _value)
+        {
+            sections[0] = System.Text.RegularExpressions.Regex.Replace(sections[0], "\"" + _field + "\":[^,}]*", "\"" + _field + "\":" + _value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            return this;
+        }
+
         /// <summary>Where the player stands when the save opens.</summary>
         public SaveEdit Player(string _position)
         {

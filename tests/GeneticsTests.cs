@@ -1,0 +1,36 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace SpaceCraft.Tests
+{
+    /// <summary>Job 19: the DNA manipulator analyses what it holds, sequences the matching recipe, and once sequenced holds the new item.</summary>
+    public class GeneticsTests
+    {
+        [Fact]
+        public void SeedAndLarvaeAreSequencedIntoAGoldenSeed()
+        {
+            using (HostRun host = new HostRun())
+            {
+                host.Run("click Play", "click NewGameButton", "type GameMode Creative", "click Create", "click OpenSave", "wait 1", "Escape", "click PauseSave", "quit");
+                string save = Path.Combine(host.DataPath, "Creative-1.json");
+                // Plants far enough for the golden seed's recipe; a powered DNA manipulator holding a seed and a larva.
+                new SaveEdit(save).Player("1500,1,1483").WorldUnit("unitPlantsLevel", 600)
+                    .WorldObject(300000001, "DNAManipulator", "1500,0,1486", 300000001).Inventory(300000001, 4, new[] { 300000002, 300000003 })
+                    .WorldObject(300000002, "SeedPlant1").WorldObject(300000003, "Larvae1")
+                    .WorldObject(300000007, "NuclearReactor1", "1470,0,1470").WorldObject(300000008, "NuclearReactor1", "1460,0,1470").Write();
+                string output = host.Run("click Play", "click OpenSave", "wait 1", "aim DNAManipulator(Clone)", "wait 0.3", "Action", "wait 0.3",
+                    "click GeneticsAnalyze", "wait 1.5", "screen", "CloseUi", "wait 0.3", "Escape", "click PauseSave", "quit");
+                Assert.Contains("SequencingText: Sequence", output);
+                Assert.Contains("GroupLoading > GroupDisplayer(Clone)/image: [GoldenSeed]", output);
+                string saved = File.ReadAllText(save);
+                Assert.Matches("\"gId\":\"DNAManipulator\",\"liId\":300000001,\"liGrps\":\"GoldenSeed\"", saved);
+                // The sequencing takes a minute: the save is moved on to near its end.
+                File.WriteAllText(save, Regex.Replace(saved, "(\"gId\":\"DNAManipulator\"[^}]*\"grwth\":)[0-9.]+", "${1}97"));
+                output = host.Run("click Play", "click OpenSave", "wait 6", "aim DNAManipulator(Clone)", "wait 0.3", "Action", "wait 0.3", "screen", "quit");
+                Assert.Contains("ContainerInventory > InventoryBlock(Clone)/groupImage: [GoldenSeed]", output);
+                Assert.DoesNotContain("[SeedPlant1", output);
+            }
+        }
+    }
+}
