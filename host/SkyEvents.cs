@@ -1,7 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Rendering;
-using UnityEngine.Rendering.Universal;
 using static SpaceCraft.Host.SceneBuilder;
 
 namespace SpaceCraft.Host
@@ -26,12 +24,6 @@ namespace SpaceCraft.Host
             MeteoSendInSpace sendInSpace = meteo.GetComponent<MeteoSendInSpace>();
             sendInSpace.groupsData = GameData.Groups(launchedRockets);
             sendInSpace.meteoEvents = launchedRockets.Select(id => Resources.Load<MeteoEventData>("Meteo/Asteroid")).ToList();
-            // The weather's post-process shifts the hue of the scene's global volume, whose profile has a colour adjustment.
-            VolumeProfile profile = Object.FindObjectsOfType<EnvironmentUpdater>(true).First().globalVolume.profile;
-            if (!profile.Has<ColorAdjustments>())
-            {
-                profile.Add<ColorAdjustments>();
-            }
         }
 
         /// <summary>A spawn box high over the asteroid field, and the field where they may land.</summary>
