@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public static void Log(object _message) { Console.WriteLine(_message); }
         public static void Log(object _message, Object _context) { Console.WriteLine(_message); }
-        public static void LogFormat(string _format, params object[] _args) { Console.WriteLine(_format, _args); }
         public static void LogWarning(object _message) { Console.WriteLine("Warning: " + _message); }
         public static void LogWarning(object _message, Object _context) { LogWarning(_message); }
         public static void LogError(object _message) { Console.Error.WriteLine("Error: " + _message); }
@@ -21,9 +20,5 @@ namespace UnityEngine
         public static void DrawRay(Vector3 _start, Vector3 _direction) { }
         public static void DrawRay(Vector3 _start, Vector3 _direction, Color _color) { }
         public static void DrawRay(Vector3 _start, Vector3 _direction, Color _color, float _duration) { }
-        public static void DrawLine(Vector3 _start, Vector3 _end) { }
-        public static void DrawLine(Vector3 _start, Vector3 _end, Color _color) { }
-        public static void DrawLine(Vector3 _start, Vector3 _end, Color _color, float _duration) { }
-        public static void Break() { }
     }
 }

@@ -192,11 +192,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string _type)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == _type && !c.isDestroyed);
-        }
-
         public bool TryGetComponent<T>(out T _component)
         {
             _component = GetComponent<T>();
@@ -359,11 +354,6 @@ namespace UnityEngine
             return FindGameObjectsWithTag(_tag).FirstOrDefault();
         }
 
-        public static GameObject FindGameObjectWithTag(string _tag)
-        {
-            return FindWithTag(_tag);
-        }
-
         public static GameObject[] FindGameObjectsWithTag(string _tag)
         {
             return AllGameObjects().Where(g => g.gameObjectTag == _tag && g.activeInHierarchy).ToArray();
@@ -411,12 +401,5 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string _methodName, object _value = null, SendMessageOptions _options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in GetComponentsInChildren<Transform>(true).Select(t => t.gameObject))
-            {
-                go.SendMessage(_methodName, _value, SendMessageOptions.DontRequireReceiver);
-            }
-        }
     }
 }

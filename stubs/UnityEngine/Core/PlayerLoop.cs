@@ -31,11 +31,6 @@ namespace UnityEngine
         /// <summary>Raised when a script's lifecycle method throws; the loop goes on as Unity's does.</summary>
         public static event Action<Exception> onException;
 
-        public static bool IsDeferring
-        {
-            get { return deferDepth > 0; }
-        }
-
         private class DeferScope : IDisposable
         {
             public void Dispose()

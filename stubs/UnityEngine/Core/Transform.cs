@@ -149,24 +149,6 @@ namespace UnityEngine
             parentTransform.children.Insert(Mathf.Clamp(_index, 0, parentTransform.children.Count), this);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in new List<Transform>(children))
-            {
-                child.SetParent(null, true);
-            }
-        }
-
         public IEnumerator GetEnumerator()
         {
             return new List<Transform>(children).GetEnumerator();
@@ -269,16 +251,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 _direction)
         {
             return rotation * _direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 _direction)
-        {
-            return Quaternion.Inverse(rotation) * _direction;
-        }
-
-        public Vector3 TransformVector(Vector3 _vector)
-        {
-            return rotation * Vector3.Scale(lossyScale, _vector);
         }
 
         // ---- Movements ----

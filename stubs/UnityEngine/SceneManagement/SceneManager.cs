@@ -42,11 +42,6 @@ namespace UnityEngine.SceneManagement
             get { return SceneManager.IsLoaded(handleValue); }
         }
 
-        public bool IsValid()
-        {
-            return handleValue != 0;
-        }
-
         public int rootCount
         {
             get { return GetRootGameObjects().Length; }
@@ -167,18 +162,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCountInBuildSettings
         {
             get { return registered.Count; }
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { handleValue = activeHandle };
-        }
-
-        public static bool SetActiveScene(Scene _scene)
-        {
-            if (!_scene.isLoaded) { return false; }
-            activeHandle = _scene.handleValue;
-            return true;
         }
 
         public static Scene GetSceneAt(int _index)
