@@ -119,11 +119,6 @@ namespace TMPro
             set { SetText(value, true); }
         }
 
-        public void SetTextWithoutNotify(string _input)
-        {
-            SetText(_input, false);
-        }
-
         protected virtual void SetText(string _value, bool _sendCallback)
         {
             string newText = _value ?? "";

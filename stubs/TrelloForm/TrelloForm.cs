@@ -88,9 +88,4 @@ public class TrelloForm : MonoBehaviour
         callback?.Invoke();
     }
 
-    /// <summary>Host-facing: the file the last feedback was written to, or null.</summary>
-    public string GetLastFeedbackFile()
-    {
-        return lastFeedbackFile;
-    }
 }

@@ -135,12 +135,6 @@ namespace UnityEngine
             PlayerLoop.Quit();
         }
 
-        /// <summary>Host-facing: lowers the quit flag, so that a later run in the same process can quit again.</summary>
-        public static void ClearQuitRequest()
-        {
-            quitting = false;
-        }
-
         /// <summary>No browser or file manager here: the address is only logged.</summary>
         public static void OpenURL(string _url)
         {

@@ -112,14 +112,6 @@ namespace UnityEngine
             return GetStore().floats.TryGetValue(_key, out float value) ? value : _defaultValue;
         }
 
-        public static void SetString(string _key, string _value)
-        {
-            Store current = GetStore();
-            RemoveKey(current, _key);
-            current.strings[_key] = _value ?? "";
-            Write();
-        }
-
         public static string GetString(string _key)
         {
             return GetString(_key, "");
@@ -134,26 +126,6 @@ namespace UnityEngine
         {
             Store current = GetStore();
             return current.ints.ContainsKey(_key) || current.floats.ContainsKey(_key) || current.strings.ContainsKey(_key);
-        }
-
-        public static void DeleteKey(string _key)
-        {
-            Store current = GetStore();
-            if (!HasKey(_key))
-            {
-                return;
-            }
-            RemoveKey(current, _key);
-            Write();
-        }
-
-        public static void DeleteAll()
-        {
-            Store current = GetStore();
-            current.ints.Clear();
-            current.floats.Clear();
-            current.strings.Clear();
-            Write();
         }
 
         public static void Save()

@@ -25,12 +25,6 @@ namespace UnityEngine.EventSystems
         private static float lastClickTime;
         private static int clickCount;
 
-        /// <summary>The object the pointer is over, or null.</summary>
-        public static GameObject GetHovered()
-        {
-            return pointerEnter != null && pointerEnter.activeInHierarchy ? pointerEnter : null;
-        }
-
         /// <summary>Clicks the object with the left button; false when it is missing or inactive, or nothing handled the click.</summary>
         public static bool Click(GameObject _target)
         {

@@ -31,12 +31,6 @@ namespace UnityEngine.InputSystem
             return InputValues.Convert<TValue>(value, "action '" + actionName + "'");
         }
 
-        public object ReadValueAsObject()
-        {
-            currentValues.TryGetValue(actionName, out object value);
-            return value;
-        }
-
         /// <summary>Host side: sets what every action of that name reads from now on (a float, bool, Vector2…; null clears it).</summary>
         public static void SetValue(string _actionName, object _value)
         {
@@ -46,12 +40,6 @@ namespace UnityEngine.InputSystem
                 return;
             }
             currentValues[_actionName] = _value;
-        }
-
-        /// <summary>Host side: every action reads its default again.</summary>
-        public static void ClearValues()
-        {
-            currentValues.Clear();
         }
 
         public override string ToString()

@@ -19,10 +19,5 @@ namespace UnityEngine.InputSystem
             cursorPosition = _position;
         }
 
-        /// <summary>Host side: where the cursor was last warped to.</summary>
-        public Vector2 GetCursorPosition()
-        {
-            return cursorPosition;
-        }
     }
 }

@@ -75,11 +75,6 @@ namespace Unity.Mathematics
             return (uint)(((ulong)NextState() * range) >> 32) + min;
         }
 
-        public bool NextBool()
-        {
-            return (NextState() & 1u) == 1u;
-        }
-
         /// <summary>A float in [0, 1).</summary>
         public float NextFloat()
         {

@@ -37,11 +37,6 @@ namespace UnityEngine
             get { return new Rect(0f, 0f, 0f, 0f); }
         }
 
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
-        {
-            return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-        }
-
         public float x
         {
             get { return m_XMin; }

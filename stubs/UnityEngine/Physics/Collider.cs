@@ -69,11 +69,6 @@ namespace UnityEngine
             return ComputeWorldBounds().ClosestPoint(_position);
         }
 
-        public Vector3 ClosestPointOnBounds(Vector3 _position)
-        {
-            return bounds.ClosestPoint(_position);
-        }
-
         /// <summary>The shape's world axis-aligned bounds, whatever the collider's state.</summary>
         internal abstract Bounds ComputeWorldBounds();
 

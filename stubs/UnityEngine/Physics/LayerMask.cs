@@ -41,16 +41,6 @@ namespace UnityEngine
             return mask;
         }
 
-        /// <summary>The layer's name, or "" for an unnamed or out-of-range layer.</summary>
-        public static string LayerToName(int _layer)
-        {
-            if (_layer < 0 || _layer >= layerNames.Length)
-            {
-                return "";
-            }
-            return layerNames[_layer];
-        }
-
         /// <summary>The layer's number, or -1 when no layer has that name.</summary>
         public static int NameToLayer(string _layerName)
         {

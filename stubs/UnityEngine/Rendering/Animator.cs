@@ -44,11 +44,6 @@ namespace UnityEngine
             Set(_name, _value ? 1f : 0f);
         }
 
-        public bool GetBool(string _name)
-        {
-            return Get(_name) != 0f;
-        }
-
         public void SetFloat(string _name, float _value)
         {
             Set(_name, _value);
@@ -62,11 +57,6 @@ namespace UnityEngine
         public void SetTrigger(string _name)
         {
             Set(_name, 1f);
-        }
-
-        public void ResetTrigger(string _name)
-        {
-            Set(_name, 0f);
         }
 
         /// <summary>Records the state asked for; nothing is played.</summary>

@@ -76,12 +76,6 @@ namespace UnityEngine
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
 
-        public static void SetResolution(int _width, int _height, bool _fullscreen)
-        {
-            width = Math.Max(1, _width);
-            height = Math.Max(1, _height);
-            fullScreen = _fullscreen;
-        }
     }
 
     public static class SystemInfo

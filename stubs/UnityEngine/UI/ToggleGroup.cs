@@ -63,16 +63,5 @@ namespace UnityEngine.UI
             return toggles.Any(t => t && t.isOn);
         }
 
-        public void SetAllTogglesOff(bool _sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in toggles.ToList())
-            {
-                if (_sendCallback) { toggle.isOn = false; }
-                else { toggle.SetIsOnWithoutNotify(false); }
-            }
-            m_AllowSwitchOff = oldAllowSwitchOff;
-        }
     }
 }
