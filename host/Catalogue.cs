@@ -139,7 +139,7 @@ namespace SpaceCraft.Host
             List<GroupDataConstructible> groups = new List<GroupDataConstructible>();
             foreach (DataConfig.BuildPanelSubType subType in Enum.GetValues(typeof(DataConfig.BuildPanelSubType)))
             {
-                groups.Add(subType == DataConfig.BuildPanelSubType.WallDoor ? Resources.Load<GroupDataConstructible>("Groups/Door") : null);
+                groups.Add(subType == DataConfig.BuildPanelSubType.WallDoor ? (GroupDataConstructible)GameData.Group("Door") : null);
             }
             return groups;
         }
@@ -153,46 +153,36 @@ namespace SpaceCraft.Host
 
         private static void SetDataReferences()
         {
-            GroupData butterfly = LoadGroup("Butterfly1");
+            GroupData butterfly = GameData.Group("Butterfly1");
             GetPrefab("Butterfly1").GetComponent<FlockChildInsect>().flockGroup = butterfly;
 
             MachineGenerator generator = GetPrefab("OreExtractor1").GetComponent<MachineGenerator>();
             foreach (string id in new[] { "Iron", "Cobalt", "Titanium", "Silicon", "Magnesium", "Aluminium" })
             {
-                generator.groupDatas.Add(LoadGroup(id));
+                generator.groupDatas.Add(GameData.Group(id));
             }
-            generator.groupDatasTerraStage.Add(LoadGroup("Iridium"));
-            generator.groupDatasTerraStage.Add(LoadGroup("Uranium"));
-            generator.terraStage = Resources.Load<TerraformStage>("TerraformStages/Clouds");
+            generator.groupDatasTerraStage.Add(GameData.Group("Iridium"));
+            generator.groupDatasTerraStage.Add(GameData.Group("Uranium"));
+            generator.terraStage = GameData.Stage("Clouds");
 
             ActionGroupSelector converterSelector = GetPrefab("Converter1").GetComponentInChildren<ActionGroupSelector>(true);
             foreach (string id in new[] { "Iridium", "Osmium", "Uranium", "Zeolite" })
             {
-                converterSelector.oreList.Add(LoadGroup(id));
+                converterSelector.oreList.Add(GameData.Group(id));
             }
 
             foreach (string id in new[] { "Iron", "Cobalt", "Titanium", "Silicon", "Magnesium", "Aluminium", "Ice", "Uranium", "Iridium", "Osmium", "Zeolite", "PulsarQuartz" })
             {
-                SceneBuilder.Set(GetPrefab(id).GetComponent<WorldObjectFromScene>(), "groupData", LoadGroup(id));
+                SceneBuilder.Set(GetPrefab(id).GetComponent<WorldObjectFromScene>(), "groupData", GameData.Group(id));
             }
 
-            GetPrefab("DroneStation1").GetComponent<MachineDroneStation>().droneGroupsData.Add(LoadGroup("Drone1"));
+            GetPrefab("DroneStation1").GetComponent<MachineDroneStation>().droneGroupsData.Add(GameData.Group("Drone1"));
 
             Asteroid asteroid = GetPrefab("Asteroid").GetComponent<Asteroid>();
             foreach (string id in new[] { "Iron", "Cobalt", "Titanium", "Iridium" })
             {
-                asteroid.groupsSelected.Add((GroupDataItem)LoadGroup(id));
+                asteroid.groupsSelected.Add((GroupDataItem)GameData.Group(id));
             }
-        }
-
-        private static GroupData LoadGroup(string _id)
-        {
-            GroupData groupData = Resources.Load<GroupData>("Groups/" + _id);
-            if (groupData == null)
-            {
-                Debug.LogError("Catalogue: no group " + _id);
-            }
-            return groupData;
         }
 
         // ---- Building blocks ----

@@ -14,7 +14,12 @@ namespace SpaceCraft.Host
     {
         public static GroupData Group(string _id)
         {
-            return Resources.Load<GroupData>("Groups/" + _id);
+            GroupData groupData = Resources.Load<GroupData>("Groups/" + _id);
+            if (groupData == null)
+            {
+                Debug.LogError("No group " + _id + " in the catalogue");
+            }
+            return groupData;
         }
 
         public static List<GroupData> Groups(params string[] _ids)
