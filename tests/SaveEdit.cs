@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 
 namespace SpaceCraft.Tests
 {
@@ -24,20 +25,14 @@ namespace SpaceCraft.Tests
         /// <summary>A world object; items inside an inventory have no position; growth is a machine's progress (0 to 100).</summary>
         public SaveEdit WorldObject(int _id, string _groupId, string _position = "0,0,0", int _inventoryId = 0, string _text = "", int _growth = 0)
         {
-            worldObjects.Add("{\"id\":" + _id + ",\"gId\":\"" + _groupId + "\",\"liId\":" + _inventoryId + ",\"liGrps\":\"\",\"pos\":\"" + _position
-                + "\",\"rot\":\"0,0,0,1\",\"wear\":0,\"pnls\":\"\",\"color\":\"\",\"text\":\"" + _text + "\",\"grwth\":" + _growth + "}");
+            worldObjects.Add(JsonUtility.ToJson(new JsonableWorldObject(_id, _groupId, _inventoryId, "", _position, "0,0,0,1", "", _text, 0, "", _growth, 0)));
             return this;
         }
 
         /// <summary>An inventory with the world objects of those ids, and its logistics (demand and supply group ids, priority).</summary>
         public SaveEdit Inventory(int _id, int _size, IEnumerable<int> _worldObjectIds, string _demand = null, string _supply = null, int _priority = 0)
         {
-            string inventory = "{\"id\":" + _id + ",\"woIds\":\"" + string.Join(",", _worldObjectIds) + "\",\"size\":" + _size;
-            if (_demand != null || _supply != null)
-            {
-                inventory += ",\"demandGrps\":\"" + (_demand ?? "") + "\",\"supplyGrps\":\"" + (_supply ?? "") + "\",\"priority\":" + _priority;
-            }
-            inventories.Add(inventory + "}");
+            inventories.Add(JsonUtility.ToJson(new JsonableInventory(_id, string.Join(",", _worldObjectIds), _size, _demand ?? "", _supply ?? "", _priority)));
             return this;
         }
 
