@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 16: a rocket's launch brings an asteroid onto the asteroid field; its impact hurts the player nearby and leaves ores.</summary>
+    /// <summary>Job 16: a rocket's launch brings an asteroid onto the asteroid field; its impact hurts the player nearby and leaves ores, and the event ends as its data says.</summary>
     public class AsteroidTests
     {
         private static readonly string[] ores = { "Iron", "Cobalt", "Titanium", "Iridium" };
@@ -24,13 +24,17 @@ namespace SpaceCraft.Tests
                     "aim LaunchButton", "wait 0.3", "screen", "Action", "wait 0.5", "aim AsteroidField", "Move 0 1", "wait 2.9", "Move 0 0", "wait 15", "screen" };
                 // The player turns to each kind of ore the impact may have left.
                 lines.AddRange(ores.Select(ore => "aim " + ore + "(Clone)"));
-                lines.Add("quit");
+                lines.AddRange(new[] { "wait 12", "click #end", "screen", "quit" });
                 string output = host.Run(lines.ToArray());
                 // Health before the launch, then after the impact.
                 string[] health = Regex.Matches(output, "Health/gaugeSlider: (\\d+) of 100").Select(m => m.Groups[1].Value).ToArray();
                 Assert.Equal(new[] { "100" }, health.Take(1));
                 Assert.NotEqual("100", health.Last());
                 Assert.Contains(ores, ore => !output.Contains("(aim " + ore + "(Clone): nothing there)"));
+                // The asteroid event's sound plays while it lasts and stops when its 20 s are over.
+                string[] screens = output.Split("(click #end: nothing there)");
+                Assert.Contains("Playing meteoAudioSource: MeteoAsteroid", screens[0]);
+                Assert.DoesNotContain("MeteoAsteroid", screens[1]);
             }
         }
     }

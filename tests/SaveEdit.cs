@@ -47,7 +47,7 @@ namespace SpaceCraft.Tests
             return this;
         }
 
-        /// <summary>A world unit's level (unitOxygenLevel, unitPlantsLevel…).</summary>
+        /// <summary>A value of the world's state: a world unit's level (unitOxygenLevel, unitPlantsLevel…) or the tokens (terraTokens).</summary>
         public SaveEdit WorldUnit(string _field, float _value)
         {
             sections[0] = System.Text.RegularExpressions.Regex.Replace(sections[0], "\"" + _field + "\":[^,}]*", "\"" + _field + "\":" + _value.ToString(System.Globalization.CultureInfo.InvariantCulture));
