@@ -32,10 +32,10 @@ namespace SpaceCraft
 				worldRandomizer = Managers.GetManager<WorldRandomizer>();
 			}
 			
-			// With mineables randomized, the randomizer replaces this prop and the saved-state
-			// check never runs here.
+			// With mineables randomized, a prop the randomizer replaces leaves the saved-state check
+			// to its replacement.
 			if (!doNotRandomize && gameSettingsHandler.GetCurrentGameSettings().GetRandomizeMineables()
-			    && worldRandomizer != null)
+			    && worldRandomizer != null && (worldRandomizer.GetReplacementForGroup(groupData) ?? groupData) != groupData)
 			{
 				worldRandomizer.ReplaceWorldObjectFromScene(this);
 			}
