@@ -94,6 +94,10 @@ namespace SpaceCraft.Host
                 case "screen":
                     PrintScreen();
                     return;
+                case "where":
+                    string where = Observation.Where(rest);
+                    if (where != null) { output.WriteLine(where); } else { Report(false, "where", rest); }
+                    return;
                 case "click":
                     bool right = words.Length > 2 && words[words.Length - 1] == "right";
                     string target = right ? rest.Substring(0, rest.Length - "right".Length).Trim() : rest;
@@ -235,6 +239,7 @@ namespace SpaceCraft.Host
                 if (source.isPlaying && source.clip != null) { texts.Add("Playing " + source.gameObject.name + ": " + source.clip.name); }
             }
             texts.AddRange(Windows.ShownIcons());
+            texts.AddRange(Observation.Texts());
             return texts;
         }
     }

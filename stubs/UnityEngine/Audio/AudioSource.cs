@@ -58,6 +58,7 @@ namespace UnityEngine
         private bool playOnAwakeValue = true;
         private bool playing;
         private float playStartTime;
+        private AudioClip lastOneShot;
 
         public AudioClip clip
         {
@@ -117,9 +118,16 @@ namespace UnityEngine
             PlayOneShot(_clip, 1f);
         }
 
-        /// <summary>No sound is made; a one-shot leaves clip and isPlaying alone, as in Unity.</summary>
+        /// <summary>No sound is made; a one-shot leaves clip and isPlaying alone, as in Unity, and is kept as the last one.</summary>
         public void PlayOneShot(AudioClip _clip, float _volumeScale)
         {
+            lastOneShot = _clip;
+        }
+
+        /// <summary>The clip of the last PlayOneShot, for the host's screen.</summary>
+        public AudioClip GetLastOneShot()
+        {
+            return lastOneShot;
         }
 
         private void OnEnable()
