@@ -30,6 +30,7 @@ namespace SpaceCraft.Host
             GameData.Player(player);
             Terraform.Build();
             SkyEvents.Managers();
+            World.Build();
             Object.FindObjectOfType<BaseHudHandler>().subjectPositionDecoration = player;
         }
 

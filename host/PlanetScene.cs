@@ -80,6 +80,7 @@ namespace SpaceCraft.Host
             note.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1f, 0.4f);
             Add<ActionReadble>(note).messageData = Resources.Load<MessageData>("Messages/OldLog");
             SectorScenes.Place(_site);
+            World.PlaceVein(_site);
             return _id;
         }
 
