@@ -11,7 +11,7 @@ namespace SpaceCraft.Host
     /// A sector east of each landing site: the Sector object in the planet scene, named after its own scene, with the
     /// box that loads that scene when the player enters it and the larger one that unloads it when the player leaves;
     /// the sector's scene holds the wreck's sign and its door, which opens as the player comes near, a place that
-    /// unlocks an achievement.
+    /// unlocks an achievement, and the environment volume of its inside.
     /// </summary>
     public static class SectorScenes
     {
@@ -74,6 +74,14 @@ namespace SpaceCraft.Host
             Trigger(doorZone, new Vector3(5f, 4f, 5f));
             Add<DoorsHandler>(doorZone).door1 = door.GetComponent<Door>();
             Add<AchievementLocation>(doorZone).achievementToUnlock = AchievementsData.Ids.LOCATION_DOOR;
+            // The wreck's inside: a unit box scaled to its size, whose fog blends in toward the middle, and its lamp.
+            GameObject inside = Go("WreckInside");
+            inside.transform.position = _site + offset;
+            inside.transform.localScale = new Vector3(10f, 4f, 10f);
+            inside.AddComponent<BoxCollider>().isTrigger = true;
+            EnvironmentVolume volume = Add<EnvironmentVolume>(inside);
+            volume.blendDistance = 0.5f;
+            volume.environmentVolumeVariables = Resources.Load<EnvironmentVolumeVariables>("Environment/Wreck");
         }
     }
 }
