@@ -1,26 +1,47 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 26: walking into the sector east of the pod loads its scene (the wreck's sign shows); walking out unloads it.</summary>
-    public class SectorTests
+    /// <summary>
+    /// Job 26: a music of the game's plays and windows sound as they open and close. Walking into the sector east of
+    /// the pod loads its scene (the wreck's sign shows): its door opens as the player comes near and closes as the
+    /// player steps back, the wreck's fog holds inside; walking out unloads it. Meanwhile the night falls.
+    /// </summary>
+    public class EnvironmentTests
     {
         [Fact]
-        public void SectorSceneLoadsOnEnteringAndUnloadsOnLeaving()
+        public void SectorDoorVolumeAndNightFollowThePlayerAndTime()
         {
             using (HostRun host = new HostRun())
             {
-                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 1",
-                    "aim LootCrate", "Move 0 1", "wait 2", "Move 0 0", "click #0", "screen",
-                    "aim SectorEnter", "Move 0 1", "wait 4.5", "Move 0 0", "wait 0.5", "click #1", "screen",
-                    "aim LootCrate", "Move 0 1", "wait 3", "Move 0 0", "wait 0.5", "click #2", "screen", "quit");
-                string[] screens = output.Split(": nothing there)");
-                Assert.Equal(4, screens.Length);
-                Assert.DoesNotContain("WreckSignText", screens[1]);
-                Assert.Contains("WreckSignText: Wreck of the survey ship", screens[2]);
-                Assert.DoesNotContain("WreckSignText", screens[3]);
+                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 1", "OpenInventory", "wait 0.2", "click #0", "screen",
+                    "OpenInventory", "aim LootCrate", "Move 0 1", "wait 2", "Move 0 0", "click #1", "where WreckDoor", "screen",
+                    "aim SectorEnter", "Move 0 1", "wait 4.5", "Move 0 0", "wait 1", "click #2", "where WreckDoor", "screen",
+                    "Move 0 -1", "wait 0.8", "Move 0 0", "wait 1", "click #3", "where WreckDoor", "screen",
+                    "aim LootCrate", "Move 0 1", "wait 3", "Move 0 0", "wait 0.5", "click #4", "screen", "quit");
+                string[] screens = output.Split("(click #");
+                Assert.Equal(6, screens.Length);
+                Assert.Matches("Playing Musics: Music(Dunes|Wind|Stars)", screens[1]);
+                Assert.Contains("Played soundContainerUi: uiOpenSound", screens[1]);
+                Assert.Contains("Played soundContainerUi: uiCloseSound", screens[2]);
+                Assert.Contains("(where WreckDoor: nothing there)", screens[2]);
+                Assert.DoesNotContain("WreckSignText", screens[2]);
+                Assert.Contains("WreckSignText: Wreck of the survey ship", screens[3]);
+                Assert.Contains("fog 2 to 40", screens[3]);
+                Assert.Equal(3f, Value(screens[3], @"WreckDoor at [\d.]+,([\d.]+)") - Value(screens[4], @"WreckDoor at [\d.]+,([\d.]+)"), 2);
+                Assert.Contains("WreckSignText", screens[4]);
+                Assert.DoesNotContain("fog 2 to 40", screens[4]);
+                Assert.DoesNotContain("WreckSignText", screens[5]);
+                Assert.True(Value(screens[5], @"light ([\d.]+)") < Value(screens[1], @"light ([\d.]+)"), "the night falls");
                 Assert.DoesNotContain("Exception", output);
             }
+        }
+
+        private static float Value(string _screen, string _pattern)
+        {
+            return float.Parse(Regex.Match(_screen, _pattern).Groups[1].Value, CultureInfo.InvariantCulture);
         }
     }
 }

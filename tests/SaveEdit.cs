@@ -54,6 +54,13 @@ namespace SpaceCraft.Tests
             return this;
         }
 
+        /// <summary>A game setting of the save (worldSeed, randomizeMineables…), its value as JSON.</summary>
+        public SaveEdit Setting(string _field, string _value)
+        {
+            sections[7] = System.Text.RegularExpressions.Regex.Replace(sections[7], "\"" + _field + "\":[^,}]*", "\"" + _field + "\":" + _value);
+            return this;
+        }
+
         /// <summary>Where the player stands when the save opens.</summary>
         public SaveEdit Player(string _position)
         {

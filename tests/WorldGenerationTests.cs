@@ -1,31 +1,69 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 25: the supply crate beside the loot crate holds two to four items that InventoryLootHandler chose from the barren stage's loot.</summary>
-    public class LootTests
+    /// <summary>
+    /// Job 25: a new game with random ores has no herbs or larvae while barren. Past the herbs stage, with the save's
+    /// seed set, two sessions find the landing site's ores and the vein the map shows swapped the same way; a loose
+    /// bottle picked up stays picked up; herbs and larvae appear around the player; the supply crate holds two to four
+    /// items of the moss stage's loot.
+    /// </summary>
+    public class WorldGenerationTests
     {
-        private static readonly string[] barrenLoot =
+        private static readonly string[] mossLoot =
         {
-            "Iron", "Magnesium", "Silicon", "WaterBottle1", "OxygenCapsule1", "Cobalt", "Titanium", "Vegetable1", "SeedVegetable1", "Ice",
-            "Aluminium", "SeedPlant1", "BlueprintT1", "Circuit", "Uranium", "Iridium", "Backpack1", "TokenCard", "Osmium"
+            "Alloy", "Aluminium", "Backpack2", "BlueprintT1", "GoldenSeed", "Iridium", "Iron", "Larvae1", "Osmium", "PulsarQuartz",
+            "SeedPlant1", "SeedTree1", "SeedVegetable1", "Silicon", "Titanium", "TokenCard", "Uranium", "Vegetable1", "WaterBottle1", "Zeolite"
         };
 
+        private static readonly string[] ores = { "IronRock1", "Iron(Clone)", "Cobalt(Clone)", "Titanium(Clone)", "Silicon(Clone)", "Magnesium(Clone)", "Aluminium(Clone)" };
+
         [Fact]
-        public void SupplyCrateHoldsLootOfTheStage()
+        public void OresFollowTheSeedAndLifeAndLootTheStage()
         {
             using (HostRun host = new HostRun())
             {
-                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 2",
-                    "aim SupplyCrate", "Move 0 1", "wait 5.5", "Move 0 0", "aim SupplyCrate", "wait 0.3", "Action", "wait 0.5", "screen", "quit");
-                Assert.Contains("Title: Container", output);
-                string[] loot = Regex.Matches(output, @"ContainerInventory > InventoryBlock\(Clone\)/groupImage: \[(\w+)\]").Select(m => m.Groups[1].Value).ToArray();
+                host.Run("click Play", "click NewGameButton", "click ShowGameSettings", "click GameSettings Random ores", "click ValidateSettings", "click Create", "quit");
+                string save = Path.Combine(host.DataPath, "Custom-1.json");
+                new SaveEdit(save).Setting("worldSeed", "123456789").Player("555.2,2.47,491.1").WorldObject(300000001, "MapChip").WorldObject(300000002, "RocketMap1")
+                    .Fill(2, 300000001).Write();
+                string[] look = new[] { "click Play", "click OpenSave", "wait 1", "ShowMap", "wait 0.3", "screen", "ShowMap" }.Concat(ores.Select(o => "where " + o)).ToArray();
+                string barren = host.Run(look.Concat(new[] { "Move 0 1", "wait 2", "Move 0 0", "wait 3.5", "where Herb(Clone)", "where Larvae1(Clone)", "quit" }).ToArray());
+                Assert.Contains("(where Herb(Clone): nothing there)", barren);
+                Assert.Contains("(where Larvae1(Clone): nothing there)", barren);
+                new SaveEdit(save).WorldUnit("unitHeatLevel", 4000000f).Write();
+                string herbs = host.Run(look.Concat(new[] { "aim LooseWaterBottle", "wait 0.2", "Action", "wait 0.5", "Escape", "click PauseSave", "Escape",
+                    "aim SupplyCrate", "Move 0 1", "wait 6.5", "Move 0 0", "where Herb(Clone)", "aim SupplyCrate", "wait 0.3", "Action", "wait 0.5", "click #1",
+                    "screen", "wait 10", "where Larvae1(Clone)", "quit" }).ToArray());
+                string reopened = host.Run("click Play", "click OpenSave", "wait 1", "where LooseWaterBottle", "quit");
+                Assert.Equal(Placements(barren), Placements(herbs));
+                Assert.Contains("(where IronRock1: nothing there)", barren);
+                Assert.Contains("MapMarker: [", barren);
+                Assert.DoesNotContain("MapMarker: [Iron]", barren);
+                Assert.Contains("(where LooseWaterBottle: nothing there)", reopened);
+                Assert.InRange(Distance(herbs, "Herb(Clone)"), 0f, 25f);
+                Assert.InRange(Distance(herbs, "Larvae1(Clone)"), 0f, 40f);
+                string[] loot = Regex.Matches(herbs.Split("(click #1: nothing there)").Last(), @"ContainerInventory > InventoryBlock\(Clone\)/groupImage: \[(\w+)\]").Select(m => m.Groups[1].Value).ToArray();
                 Assert.InRange(loot.Length, 2, 4);
-                Assert.All(loot, item => Assert.Contains(item, barrenLoot));
-                Assert.DoesNotContain("Exception", output);
+                Assert.All(loot, item => Assert.Contains(item, mossLoot));
+                Assert.DoesNotContain("Exception", barren + herbs + reopened);
             }
+        }
+
+        /// <summary>The ores found and the map's markers, without their distance from the player.</summary>
+        private static string[] Placements(string _output)
+        {
+            return _output.Split('\n').Where(l => l.StartsWith("MapMarker") || ores.Any(o => l.StartsWith(o + " at") || l.StartsWith("(where " + o + ":")))
+                .Select(l => l.Split(", ")[0].Trim()).ToArray();
+        }
+
+        private static float Distance(string _output, string _name)
+        {
+            Match where = Regex.Match(_output, Regex.Escape(_name) + @" at [^ ]+, ([\d.]+) m from the player");
+            return where.Success ? float.Parse(where.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : -1f;
         }
     }
 }
