@@ -19,7 +19,7 @@ namespace SpaceCraft.Host
             }
             foreach (MapMarker marker in Object.FindObjectsOfType<MapMarker>())
             {
-                yield return "MapMarker: [" + marker.iconContainer.sprite.name + "]";
+                yield return "MapMarker: [" + marker.iconContainer.sprite?.name + "]";
             }
             foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
             {
