@@ -65,7 +65,9 @@ namespace SpaceCraft.Host
             UnlockingHandler unlocking = Manager<UnlockingHandler>();
             unlocking.tier1GroupToUnlock = Groups("CompassChip", "MapChip", "MultiToolMineSpeed1", "EquipmentIncrease1", "AirFilter1");
             Manager<InventoryLootHandler>().lootTerraStages = new List<InventoryLootStage> { Resources.Load<InventoryLootStage>("LootStages/Barren"), Resources.Load<InventoryLootStage>("LootStages/Moss") };
-            Manager<StoryEventsHandler>().availableEvents = new[] { "Welcome", "FirstSky", "OldLog", "Storm" }.Select(id => Resources.Load<StoryEventData>("StoryEvents/" + id)).ToList();
+            StoryEventsHandler storyEvents = Manager<StoryEventsHandler>();
+            storyEvents.availableEvents = new[] { "Welcome", "FirstSky", "OldLog", "Storm" }.Select(id => Resources.Load<StoryEventData>("StoryEvents/" + id)).ToList();
+            storyEvents.eventsTryEveryHour = 360f;
             Manager<PlanetLoader>().availablePlanets = new List<PlanetData> { Resources.Load<PlanetData>("Planets/Prime") };
             AchievementsHandler achievements = Manager<AchievementsHandler>();
             SetAll(achievements, ("stageSky", Stage("BlueSky")), ("stageClouds", Stage("Clouds")), ("stageRain", Stage("Rain")), ("stageWater", Stage("Water")),

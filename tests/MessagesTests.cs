@@ -6,9 +6,10 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 17: the old log north of the pod is read in the reader and filed among the messages. Then a save made for
-    /// the try (an antenna behind the player, the welcome story event triggered and its message received unread)
-    /// loads; the antenna's messages window shows the space and world messages, and the next save has both read.
+    /// Job 17: the old log north of the pod is read in the reader and filed among the messages; meanwhile the welcome
+    /// story event fires on the barren planet, its message arrives and a popup tells so, then goes. With an antenna put
+    /// behind the player in the save, the antenna's messages window shows the space and world messages, and the next
+    /// save has both read.
     /// </summary>
     public class MessagesTests
     {
@@ -18,38 +19,40 @@ namespace SpaceCraft.Tests
             using (HostRun host = new HostRun())
             {
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 1",
-                    "aim OldLogNote", "Move 0 1", "wait 5.5", "Move 0 0", "aim OldLogNote", "wait 0.3", "Action", "wait 0.5", "click #1", "screen",
-                    "CloseUi", "wait 0.3", "Escape", "wait 0.3", "click PauseSave", "quit");
+                    "aim OldLogNote", "Move 0 1", "wait 5.5", "Move 0 0", "aim OldLogNote", "wait 0.3", "Action", "wait 4", "click #1", "screen",
+                    "CloseUi", "wait 5", "click #2", "screen", "Escape", "wait 0.3", "click PauseSave", "quit");
                 string path = Path.Combine(host.DataPath, "Standard-1.json");
                 string[] parts = File.ReadAllText(path).Split('@');
                 Assert.Contains("{\"stringId\":\"Message_OldLog\",\"isRead\":false}", parts[5]);
+                Assert.Contains("{\"stringId\":\"Message_Welcome\",\"isRead\":false}", parts[5]);
+                Assert.Contains("{\"stringId\":\"Welcome\"}", parts[6]);
                 string[] at = Regex.Match(parts[1], "\"playerPosition\":\"([^\"]*)\"").Groups[1].Value.Split(',');
                 float z = float.Parse(at[2], CultureInfo.InvariantCulture) - 3f;
                 parts[1] = Regex.Replace(parts[1], "\"playerRotation\":\"[^\"]*\"", "\"playerRotation\":\"0,1,0,0\"");
                 parts[2] = parts[2].TrimEnd('\n') + "|\n{\"id\":209000001,\"gId\":\"Antenna1\",\"liId\":0,\"liGrps\":\"\",\"pos\":\"" + at[0] + "," + at[1] + ","
                     + z.ToString(CultureInfo.InvariantCulture) + "\",\"rot\":\"0,0,0,1\",\"wear\":0,\"pnls\":\"\",\"color\":\"\",\"text\":\"\",\"grwth\":0}\n";
-                parts[5] = "\n{\"stringId\":\"Message_Welcome\",\"isRead\":false}|" + parts[5].TrimStart('\n');
-                parts[6] = "\n{\"stringId\":\"Welcome\"}\n";
                 File.WriteAllText(path, string.Join("@", parts));
 
-                output += host.Run("click Play", "click OpenSave", "wait 2", "Action", "wait 0.5", "click #2", "screen",
-                    "click MessagesWorld", "wait 0.3", "click MessageTitleBlock(Clone)", "wait 0.3", "click #3", "screen",
+                output += host.Run("click Play", "click OpenSave", "wait 2", "Action", "wait 0.5", "click MessageTitleBlock(Clone)", "wait 0.3", "click #3", "screen",
+                    "click MessagesWorld", "wait 0.3", "click #4", "screen",
                     "CloseUi", "wait 0.3", "Escape", "wait 0.3", "click PauseSave", "quit");
                 string[] screens = output.Split(": nothing there)");
-                Assert.Equal(4, screens.Length);
+                Assert.Equal(5, screens.Length);
                 Assert.Contains("Title: Read", screens[1]);
                 Assert.Contains("ReaderText: Log of the survey team, day 212.", screens[1]);
                 Assert.Contains("ReaderFrom: Unknown", screens[1]);
-                Assert.Contains("Title: Messages", screens[2]);
-                Assert.Contains("title: From | Orbital station", screens[2]);
-                Assert.DoesNotContain("From | Unknown", screens[2]);
-                Assert.Contains("MessageText: Welcome to the surface.", screens[2]);
-                Assert.Contains("title: From | Unknown", screens[3]);
-                Assert.Contains("MessageText: Log of the survey team, day 212.", screens[3]);
+                Assert.Contains("textPlaceholder: New message received", screens[1]);
+                Assert.DoesNotContain("Title: Read", screens[2]);
+                Assert.DoesNotContain("New message received", screens[2]);
+                Assert.Contains("Title: Messages", screens[3]);
+                Assert.Contains("title: From | Orbital station", screens[3]);
+                Assert.DoesNotContain("From | Unknown", screens[3]);
+                Assert.Contains("MessageText: Welcome to the surface.", screens[3]);
+                Assert.Contains("title: From | Unknown", screens[4]);
+                Assert.Contains("MessageText: Log of the survey team, day 212.", screens[4]);
                 string[] saved = File.ReadAllText(path).Split('@');
                 Assert.Contains("{\"stringId\":\"Message_Welcome\",\"isRead\":true}", saved[5]);
                 Assert.Contains("{\"stringId\":\"Message_OldLog\",\"isRead\":true}", saved[5]);
-                Assert.Contains("{\"stringId\":\"Welcome\"}", saved[6]);
                 Assert.DoesNotContain("Exception", output);
             }
         }
