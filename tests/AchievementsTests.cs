@@ -1,26 +1,30 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 22: the wreck's door is an achievement place. With no Steam or GOG client here the unlock reaches neither
-    /// (Steam reports not initialised, the GOG call throws) and the game goes on as it does: no exception comes out of
-    /// the unlock or the handler's checks, and the player keeps walking.
+    /// Job 22: the wreck's door is an achievement place. Walking in unlocks it: the handler asks Steam (not initialised
+    /// here) and GOG (no client: the call throws, the game goes on), each once; walking out and in again asks neither,
+    /// as the handler keeps what it unlocked, and no poll of its checks asks again either.
     /// </summary>
     public class AchievementsTests
     {
         [Fact]
-        public void AchievementPlaceUnlocksWithoutAPlatformClient()
+        public void AchievementPlaceUnlocksOnceThroughSteamAndGog()
         {
             using (HostRun host = new HostRun())
             {
-                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 1",
-                    "aim LootCrate", "Move 0 1", "wait 2", "Move 0 0", "aim SectorEnter", "Move 0 1", "wait 4.5", "Move 0 0", "wait 6",
-                    "click #1", "screen", "aim LootCrate", "Move 0 1", "wait 1", "Move 0 0", "click #2", "screen", "quit");
+                string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 5.5", "click #1",
+                    "aim LootCrate", "Move 0 1", "wait 2", "Move 0 0", "aim SectorEnter", "Move 0 1", "wait 4.5", "Move 0 0", "click #2", "screen",
+                    "aim LootCrate", "Move 0 1", "wait 1", "Move 0 0", "aim WreckDoorZone", "Move 0 1", "wait 1.2", "Move 0 0", "wait 5", "click #3", "quit");
                 string[] screens = output.Split(": nothing there)");
-                Assert.Equal(3, screens.Length);
-                Assert.Contains("WreckSignText: Wreck of the survey ship", screens[1]);
-                Assert.NotEqual(MoveTests.Positions(screens[1])[0], MoveTests.Positions(screens[2])[0]);
+                Assert.Equal(4, screens.Length);
+                Assert.Contains("WreckSignText: Wreck of the survey ship", screens[2]);
+                Assert.Single(Regex.Matches(screens[1], "SteamManager: not initialised"));
+                Assert.Single(Regex.Matches(screens[1], "GalaxyInstance.Stats: no GOG Galaxy client"));
+                Assert.DoesNotContain("SteamManager", screens[2]);
+                Assert.DoesNotContain("GalaxyInstance", screens[2]);
                 Assert.DoesNotContain("Exception", output);
             }
         }

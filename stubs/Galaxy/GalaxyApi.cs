@@ -1,5 +1,5 @@
 // Stand-in for the GOG Galaxy SDK (Galaxy.Api): no Galaxy client runs here, so asking for a service throws, as the
-// SDK does before it is initialised.
+// SDK does before it is initialised; the call says so on the console.
 using System;
 
 namespace Galaxy.Api
@@ -35,6 +35,7 @@ namespace Galaxy.Api
         /// <summary>Throws InvalidStateError: no Galaxy client runs here.</summary>
         public static IStats Stats()
         {
+            UnityEngine.Debug.Log("GalaxyInstance.Stats: no GOG Galaxy client runs here");
             throw new InvalidStateError("Galaxy Peer is not initialized: no GOG Galaxy client runs here");
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in for Steamworks.NET (Valve's Steam API for C#) and its SteamManager script: no Steam client runs here,
-// so Steam is never initialised and the calls do nothing and report failure, as the real API does without one.
+// so Steam is never initialised and the calls do nothing and report failure, as the real API does without one. Asked
+// whether it is initialised, it says so on the console.
 namespace Steamworks
 {
     public static class SteamUserStats
@@ -24,6 +25,10 @@ public class SteamManager : UnityEngine.MonoBehaviour
     /// <summary>False: no Steam client runs here.</summary>
     public static bool Initialized
     {
-        get { return false; }
+        get
+        {
+            UnityEngine.Debug.Log("SteamManager: not initialised, no Steam client runs here");
+            return false;
+        }
     }
 }
