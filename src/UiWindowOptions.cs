@@ -32,6 +32,7 @@ namespace SpaceCraft
 
         public void OnApplySettings()
         {
+            GameOptionsUtility.GameOptions.Apply();
             // Close me, we come from Pause menu
             Managers.GetManager<WindowsHandler>().ToggleUi(DataConfig.UiType.Pause);
         }
