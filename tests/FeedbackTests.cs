@@ -1,9 +1,10 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 23: the pause menu's feedback form is filled and sent (to a file here), then the pause menu is back.</summary>
+    /// <summary>Job 23: the feedback form opens from its key and pauses the game; it is filled and sent (to a file here), then the pause menu shows.</summary>
     public class FeedbackTests
     {
         [Fact]
@@ -12,8 +13,8 @@ namespace SpaceCraft.Tests
             using (HostRun host = new HostRun())
             {
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 2",
-                    "Escape", "wait 0.5", "click PauseFeedback", "wait 0.5", "click #1", "screen",
-                    "type FeedbackTitle Rover stuck", "type FeedbackDescription The rover is stuck near the pod.", "click FeedbackSend",
+                    "ShowFeedback", "wait 0.5", "click #1", "screen",
+                    "type FeedbackTitle Rover stuck", "type FeedbackDescription The rover is stuck near the pod.", "wait 5", "click FeedbackSend",
                     "wait 0.5", "click #2", "screen", "quit");
                 string[] screens = output.Split(": nothing there)");
                 Assert.Equal(3, screens.Length);
@@ -21,6 +22,7 @@ namespace SpaceCraft.Tests
                 Assert.Contains("FeedbackTitle: []", screens[1]);
                 Assert.Contains("Title: Pause", screens[2]);
                 Assert.DoesNotContain("FeedbackTitle", screens[2]);
+                Assert.Single(TestSave.Lines(output, "Thirst/gaugeSlider").Distinct());
                 string[] files = Directory.GetFiles(Path.Combine(host.DataPath, "Feedback"));
                 Assert.Single(files);
                 string feedback = File.ReadAllText(files[0]);
