@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 27: windows open and close, the pause menu opens and resumes, the HUD shows the mode and a notice that goes.</summary>
+    /// <summary>
+    /// Job 27: one window at a time (the feedback form takes the equipment's place), Escape and CloseUi close them, the
+    /// pause menu stops the game's time and resumes it, the HUD shows the version, the mode and a notice that goes.
+    /// </summary>
     public class WindowsHudTests
     {
         [Fact]
@@ -11,21 +15,28 @@ namespace SpaceCraft.Tests
             using (HostRun host = new HostRun())
             {
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3",
-                    "OpenInventory", "wait 0.5", "click #1", "screen", "Escape", "wait 0.5", "click #2", "screen",
-                    "Escape", "wait 0.5", "click #3", "screen", "click PauseResume", "wait 0.5", "click #4", "screen",
-                    "DevSecretKey 1", "TogglePlayMode", "DevSecretKey 0", "click #5", "screen", "wait 1.5", "click #6", "screen", "quit");
+                    "OpenInventory", "wait 0.5", "click #1", "screen", "ShowFeedback", "wait 0.5", "click #2", "screen", "Escape", "wait 0.5", "click #3", "screen",
+                    "OpenInventory", "wait 0.5", "CloseUi", "wait 0.5", "Escape", "wait 0.5", "click #4", "screen", "wait 5", "click #5", "screen",
+                    "click PauseResume", "wait 5", "click #6", "screen",
+                    "DevSecretKey 1", "TogglePlayMode", "DevSecretKey 0", "click #7", "screen", "wait 1.5", "click #8", "screen", "quit");
                 string[] screens = output.Split(": nothing there)");
-                Assert.Equal(7, screens.Length);
+                Assert.Equal(9, screens.Length);
                 Assert.Contains("Title: Equipment", screens[1]);
+                Assert.Contains("Title: Send us your feedback", screens[2]);
                 Assert.DoesNotContain("Title: Equipment", screens[2]);
-                Assert.Contains("Title: Pause", screens[3]);
-                Assert.Contains("Label: PauseOptions", screens[3]);
-                Assert.DoesNotContain("Title: Pause", screens[4]);
-                Assert.Contains("Version: Early Access - v1.0.0", screens[4]);
-                Assert.DoesNotContain("Creative Mode", screens[4]);
-                Assert.Contains("InformationText: Creative mode ON", screens[5]);
-                Assert.Contains("- Creative Mode", screens[6]);
-                Assert.DoesNotContain("Creative mode ON", screens[6]);
+                Assert.DoesNotContain("Title: ", screens[3]);
+                Assert.Contains("Title: Pause", screens[4]);
+                Assert.DoesNotContain("Title: Equipment", screens[4]);
+                Assert.Contains("Label: PauseOptions", screens[5]);
+                List<string> thirst = TestSave.Lines(output, "Thirst/gaugeSlider");
+                Assert.Equal(thirst[3], thirst[4]);
+                Assert.NotEqual(thirst[4], thirst[5]);
+                Assert.DoesNotContain("Title: Pause", screens[6]);
+                Assert.Contains("Version: Early Access - v1.0.0", screens[6]);
+                Assert.DoesNotContain("Creative Mode", screens[6]);
+                Assert.Contains("InformationText: Creative mode ON", screens[7]);
+                Assert.Contains("- Creative Mode", screens[8]);
+                Assert.DoesNotContain("Creative mode ON", screens[8]);
                 Assert.DoesNotContain("Exception", output);
             }
         }
