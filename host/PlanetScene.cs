@@ -43,7 +43,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate and an old log beside it.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate and an old log beside it; an iron vein south-west.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");
@@ -79,6 +79,11 @@ namespace SpaceCraft.Host
             note.transform.position = _site + new Vector3(4f, 0.5f, 30f);
             note.AddComponent<BoxCollider>().size = new Vector3(0.4f, 1f, 0.4f);
             Add<ActionReadble>(note).messageData = Resources.Load<MessageData>("Messages/OldLog");
+            // South-west: an iron vein, which the map marks.
+            MachineGenerationGroupVein vein = Add<MachineGenerationGroupVein>(Go("IronVein"));
+            vein.transform.position = _site + new Vector3(-15f, -1f, -15f);
+            vein.groups = GameData.Groups("Iron");
+            vein.showOnMap = true;
             SectorScenes.Place(_site);
             return _id;
         }

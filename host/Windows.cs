@@ -474,7 +474,8 @@ namespace SpaceCraft.Host
         /// <summary>
         /// The icons that the open windows show (an image with a sprite, not transparent), one a line as "part of the
         /// window > parent/name: [sprite]": the items of an inventory, the recipes of a craft window, the
-        /// constructibles, the groups of a list. GameHost.ScreenTexts adds them to the texts.
+        /// constructibles, the groups of a list; and the map's view: where it is centred and the markers in it.
+        /// GameHost.ScreenTexts adds them to the texts.
         /// </summary>
         public static List<string> ShownIcons()
         {
@@ -491,6 +492,21 @@ namespace SpaceCraft.Host
                 string where = part == image.transform.parent ? "" : part.name + " > ";
                 string dimmed = image.color.a < 1f ? ", dimmed" : "";
                 icons.Add(where + image.transform.parent.name + "/" + image.gameObject.name + ": [" + image.sprite.name + dimmed + "]");
+            }
+            UiWindowMap map = Object.FindObjectOfType<UiWindowMap>();
+            if (map != null && map.cameraMap.enabled)
+            {
+                Vector3 centre = map.cameraMap.transform.position;
+                float size = map.cameraMap.orthographicSize;
+                icons.Add("MapView: " + Mathf.RoundToInt(centre.x) + ":" + Mathf.RoundToInt(centre.z) + ", " + size + " m around");
+                foreach (MapMarker marker in Object.FindObjectsOfType<MapMarker>())
+                {
+                    Vector3 at = marker.transform.position;
+                    if (Mathf.Abs(at.x - centre.x) <= size && Mathf.Abs(at.z - centre.z) <= size)
+                    {
+                        icons.Add("MapView > MapMarker: [" + marker.iconContainer.sprite.name + "] at " + Mathf.RoundToInt(at.x) + ":" + Mathf.RoundToInt(at.z));
+                    }
+                }
             }
             return icons;
         }
