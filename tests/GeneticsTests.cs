@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 19: the DNA manipulator analyses what it holds, sequences the matching recipe, and once sequenced holds the new item.</summary>
+    /// <summary>Job 19: a seed and a larva put from the backpack into the DNA manipulator are analysed, the matching recipe is sequenced, and once sequenced it holds the new item.</summary>
     public class GeneticsTests
     {
         [Fact]
@@ -14,13 +14,14 @@ namespace SpaceCraft.Tests
             {
                 host.Run("click Play", "click NewGameButton", "type GameMode Creative", "click Create", "click OpenSave", "wait 1", "Escape", "click PauseSave", "quit");
                 string save = Path.Combine(host.DataPath, "Creative-1.json");
-                // Plants far enough for the golden seed's recipe; a powered DNA manipulator holding a seed and a larva.
+                // Plants far enough for the golden seed's recipe; a powered DNA manipulator, a seed and a larva in the backpack.
                 new SaveEdit(save).Player("1500,1,1483").WorldUnit("unitPlantsLevel", 600)
-                    .WorldObject(300000001, "DNAManipulator", "1500,0,1486", 300000001).Inventory(300000001, 4, new[] { 300000002, 300000003 })
-                    .WorldObject(300000002, "SeedPlant1").WorldObject(300000003, "Larvae1")
+                    .WorldObject(300000001, "DNAManipulator", "1500,0,1486", 300000001).Inventory(300000001, 4, new int[0])
+                    .WorldObject(300000002, "SeedPlant1").WorldObject(300000003, "Larvae1").Fill(1, 300000002, 300000003)
                     .WorldObject(300000007, "NuclearReactor1", "1470,0,1470").WorldObject(300000008, "NuclearReactor1", "1460,0,1470").Write();
                 string output = host.Run("click Play", "click OpenSave", "wait 1", "aim DNAManipulator(Clone)", "wait 0.3", "Action", "wait 0.3",
-                    "click GeneticsAnalyze", "wait 1.5", "screen", "CloseUi", "wait 0.3", "Escape", "click PauseSave", "quit");
+                    "click PlayerInventory SeedPlant1", "wait 0.3", "click PlayerInventory Larvae1", "wait 0.3", "click GeneticsAnalyze", "wait 1.5", "screen",
+                    "CloseUi", "wait 0.3", "Escape", "click PauseSave", "quit");
                 Assert.Contains("SequencingText: Sequence", output);
                 Assert.Contains("GroupLoading > GroupDisplayer(Clone)/image: [GoldenSeed]", output);
                 string saved = File.ReadAllText(save);
