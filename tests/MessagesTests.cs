@@ -19,8 +19,8 @@ namespace SpaceCraft.Tests
             using (HostRun host = new HostRun())
             {
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 1",
-                    "aim OldLogNote", "Move 0 1", "wait 5.5", "Move 0 0", "aim OldLogNote", "wait 0.3", "Action", "wait 4", "click #1", "screen",
-                    "CloseUi", "wait 5", "click #2", "screen", "Escape", "wait 0.3", "click PauseSave", "quit");
+                    "aim OldLogNote", "Move 0 1", "wait 5.5", "Move 0 0", "aim OldLogNote", "wait 0.3", "Action", "wait 5", "click #1", "screen",
+                    "CloseUi", "wait 6", "click #2", "screen", "Escape", "wait 0.3", "click PauseSave", "quit");
                 string path = Path.Combine(host.DataPath, "Standard-1.json");
                 string[] parts = File.ReadAllText(path).Split('@');
                 Assert.Contains("{\"stringId\":\"Message_OldLog\",\"isRead\":false}", parts[5]);
