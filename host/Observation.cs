@@ -5,8 +5,8 @@ using UnityEngine;
 namespace SpaceCraft.Host
 {
     /// <summary>
-    /// What the stand-in's screen shows besides the UI's texts: the light and fog the environment sets, the map's
-    /// markers, the last sound each source played once; and where an object stands, for `where`.
+    /// What the stand-in's screen shows besides the UI's texts: the light and fog the environment sets, the last
+    /// sound each source played once; and where an object stands, for `where`.
     /// </summary>
     public static class Observation
     {
@@ -16,10 +16,6 @@ namespace SpaceCraft.Host
             if (environment != null)
             {
                 yield return "Environment: light " + Number(environment.mainLight.intensity) + ", fog " + Number(RenderSettings.fogStartDistance) + " to " + Number(RenderSettings.fogEndDistance);
-            }
-            foreach (MapMarker marker in Object.FindObjectsOfType<MapMarker>())
-            {
-                yield return "MapMarker: [" + marker.iconContainer.sprite?.name + "]";
             }
             foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
             {

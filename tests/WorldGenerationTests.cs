@@ -56,7 +56,7 @@ namespace SpaceCraft.Tests
         /// <summary>The ores found and the map's markers, without their distance from the player.</summary>
         private static string[] Placements(string _output)
         {
-            return _output.Split('\n').Where(l => l.StartsWith("MapMarker") || ores.Any(o => l.StartsWith(o + " at") || l.StartsWith("(where " + o + ":")))
+            return _output.Split('\n').Where(l => l.StartsWith("MapView > MapMarker") || ores.Any(o => l.StartsWith(o + " at") || l.StartsWith("(where " + o + ":")))
                 .Select(l => l.Split(", ")[0].Trim()).ToArray();
         }
 
