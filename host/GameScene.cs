@@ -90,9 +90,11 @@ namespace SpaceCraft.Host
             GameObject player = Go("Player");
             player.tag = "Player";
             CharacterController controller = player.AddComponent<CharacterController>();
-            controller.height = 1.8f;
+            // The capsule reaches 0.3 m over the eyes, so that a shaking camera stays inside it and the aim's ray, which
+            // leaves the box of its bounds, does not stop on the player's own head.
+            controller.height = 2f;
             controller.radius = 0.4f;
-            controller.center = new Vector3(0f, 0.9f, 0f);
+            controller.center = new Vector3(0f, 1f, 0f);
             controller.stepOffset = 0.5f;
             Add<PlayerMainController>(player);
             PlayerMovable movable = Add<PlayerMovable>(player);

@@ -21,10 +21,11 @@ namespace SpaceCraft.Tests
                     .WorldObject(300000003, "TradePlatform1", "1503,0,1481", 300000003).Inventory(300000003, 10, new[] { 300000004, 300000005, 300000006 })
                     .WorldObject(300000004, "Iron").WorldObject(300000005, "Iron").WorldObject(300000006, "Iron").Write();
                 // The cheapest good is a tree seed, at 6 tokens; the trade rocket goes with one ordered and is back 100 s later.
+                // The oxygen rocket is given 3 s to rise off the pad before the player aims past it at the platform's screen.
                 string output = host.Run("click Play", "click OpenSave", "wait 1", "aim Screen", "wait 0.3", "Action", "wait 0.3",
                     "click TradeGoods Plus", "screen", "click TradeLaunch", "wait 0.3", "aim LaunchButton", "Move 0 1", "wait 0.4", "Move 0 0",
                     "aim LaunchPlatform(Clone)", "wait 0.3", "Action", "wait 0.5", "click RocketOxygen1", "wait 4", "CloseUi", "wait 0.5",
-                    "aim LaunchButton", "wait 0.3", "Action", "wait 0.5", "aim LaunchPlatform(Clone) Screen", "Move 0 1", "wait 0.3", "Move 0 0",
+                    "aim LaunchButton", "wait 0.3", "Action", "wait 3", "aim LaunchPlatform(Clone) Screen", "Move 0 1", "wait 0.3", "Move 0 0",
                     "aim LaunchPlatform(Clone) Screen", "wait 0.3", "Action", "wait 0.3", "screen", "CloseUi", "wait 105", "Escape", "click PauseSave", "quit");
                 Assert.Contains("RocketOnSite > UiGroupLine(Clone)/imageContainer: [SeedTree1]", output);
                 Assert.Contains("CostTokens: 6", output);
