@@ -198,7 +198,7 @@ namespace SpaceCraft.Host
             lookable.m_Camera.localEulerAngles = new Vector3(pitch, 0f, 0f);
         }
 
-        /// <summary>Prints the texts that the active UI shows, one a line, and the sounds playing.</summary>
+        /// <summary>Prints the texts that the active UI shows, one a line, and what Observation adds.</summary>
         public void PrintScreen()
         {
             foreach (string text in ScreenTexts())
@@ -233,10 +233,6 @@ namespace SpaceCraft.Host
             {
                 string selected = dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "";
                 texts.Add(dropdown.gameObject.name + ": [" + selected + "]");
-            }
-            foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
-            {
-                if (source.isPlaying && source.clip != null) { texts.Add("Playing " + source.gameObject.name + ": " + source.clip.name); }
             }
             texts.AddRange(Windows.ShownIcons());
             texts.AddRange(Observation.Texts());

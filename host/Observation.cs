@@ -5,8 +5,8 @@ using UnityEngine;
 namespace SpaceCraft.Host
 {
     /// <summary>
-    /// What the stand-in's screen shows besides the UI's texts: the light and fog the environment sets, the last
-    /// sound each source played once; and where an object stands, for `where`.
+    /// What the stand-in's screen shows besides the UI's texts: the light and fog the environment sets, the sounds
+    /// playing and the last one each source played once; and where an object stands, for `where`.
     /// </summary>
     public static class Observation
     {
@@ -19,6 +19,7 @@ namespace SpaceCraft.Host
             }
             foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
             {
+                if (source.isPlaying && source.clip != null) { yield return "Playing " + source.gameObject.name + ": " + source.clip.name; }
                 if (source.GetLastOneShot() != null) { yield return "Played " + source.gameObject.name + ": " + source.GetLastOneShot().name; }
             }
         }

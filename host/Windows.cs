@@ -505,7 +505,7 @@ namespace SpaceCraft.Host
                     Vector3 at = marker.transform.position;
                     if (Mathf.Abs(at.x - centre.x) <= size && Mathf.Abs(at.z - centre.z) <= size)
                     {
-                        icons.Add("MapView > MapMarker: [" + marker.iconContainer.sprite.name + "] at " + Mathf.RoundToInt(at.x) + ":" + Mathf.RoundToInt(at.z));
+                        icons.Add("MapView > MapMarker: [" + marker.iconContainer.sprite?.name + "] at " + Mathf.RoundToInt(at.x) + ":" + Mathf.RoundToInt(at.z));
                     }
                 }
             }
