@@ -3,6 +3,7 @@ using GameOptionsUtility;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using static SpaceCraft.Host.SceneBuilder;
 
@@ -63,6 +64,16 @@ namespace SpaceCraft.Host
             Button("CancelNewGame", selector.newGameContainer, selector.AbortCreateNewFile);
             selector.newGameContainer.SetActive(false);
             settingsUi.gameObject.SetActive(false);
+
+            canvas.AddComponent<PlayerInput>();
+            canvas.AddComponent<IntroPressKeys>();
+            SceneSwitcher switcher = canvas.AddComponent<SceneSwitcher>();
+            switcher.canvasScenesBtn = Canvas("ScenesCanvas");
+            switcher.grid = Go("ScenesGrid", switcher.canvasScenesBtn);
+            switcher.buttonTemplate = Button("SceneButton", switcher.canvasScenesBtn, switcher.OnClickButton).gameObject;
+            switcher.canvasLoading = Canvas("SceneLoadingCanvas");
+            Add<TextMeshProUGUI>(Go("SceneLoadingText", switcher.canvasLoading)).text = "Loading scene...";
+            switcher.canvasScenesBtn.SetActive(false);
         }
 
         /// <summary>A button whose label is a LocalizedText of that id, as the menus' labels are.</summary>

@@ -404,10 +404,10 @@ namespace SpaceCraft.Host
         {
             UiWindowFeedback feedback = Window<UiWindowFeedback>(_windows, "FeedbackWindow", "Feedback_Title");
             TrelloForm form = Go("FeedbackForm", feedback.gameObject).AddComponent<TrelloForm>();
-            form.form = form.gameObject;
-            form.titleInput = Add<TMP_InputField>(Go("FeedbackTitle", form.gameObject));
-            form.descriptionInput = Add<TMP_InputField>(Go("FeedbackDescription", form.gameObject));
-            form.sendButton = Button("FeedbackSend", form.gameObject, null);
+            form.form = Go("FeedbackPanel", form.gameObject);
+            form.titleInput = Add<TMP_InputField>(Go("FeedbackTitle", form.form));
+            form.descriptionInput = Add<TMP_InputField>(Go("FeedbackDescription", form.form));
+            form.sendButton = Button("FeedbackSend", form.form, null);
             Wire(feedback);
         }
 

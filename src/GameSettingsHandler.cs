@@ -15,6 +15,7 @@ namespace SpaceCraft
         public GroupData groupTeleporters;
         public GroupData groupSpaceTrading;
         private JsonableGameState gameSettings;
+        private float gaugeDrainOutOfCreative;
 
         // Call to init the game based on some settings
         public void InitGameSettings(JsonableGameState _gameSettings)
@@ -92,7 +93,11 @@ namespace SpaceCraft
         {
             gameSettings.SetFreeCraft(!gameSettings.GetFreeCraft());
             gameSettings.SetEverythingUnlocked(gameSettings.GetFreeCraft()); // Updates everything unlocked in settings as if freecraft was on then it means everything is unlocked
-            gameSettings.SetGaugeDrain(gameSettings.GetFreeCraft() ? 0f : Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetModifierGaugeDrain());
+            if (gameSettings.GetFreeCraft())
+            {
+                gaugeDrainOutOfCreative = gameSettings.GetModifierGaugeDrain(); // Given back when creative mode goes off
+            }
+            gameSettings.SetGaugeDrain(gameSettings.GetFreeCraft() ? 0f : gaugeDrainOutOfCreative);
             string _displayText = gameSettings.GetFreeCraft() ? "Creative mode ON" : "Creative mode OFF"; // Built displayName
             Managers.GetManager<DisplayersHandler>().GetInformationsDisplayer().AddInformation(0.75f, _displayText, DataConfig.UiInformationsType.Tutorial, null);// Displays an information to the player
         }

@@ -16,6 +16,12 @@ namespace SpaceCraft
 
         private void Start()
         {
+            // A build preview has no world object to check.
+            if (GetComponentInParent<ConstructibleGhost>() != null)
+            {
+                return;
+            }
+
             StartCoroutine(CheckIfFullyGrownCoroutine(checkEvery));
         }
 

@@ -21,10 +21,10 @@ namespace SpaceCraft
         string globalSceneName;
         void Awake()
         {
+            Instance = this;
+            CreateGridScenes();
+            CleanUp();
         }
-        /// <summary>
-        /// Nothing in this file calls CleanUp or CreateGridScenes.
-        /// </summary>
         void CleanUp()
         {
             canvasLoading.SetActive(false);
@@ -94,7 +94,6 @@ namespace SpaceCraft
             {
                 canvasLoading.SetActive(false);
             }
-            // Instance is never assigned in this file, so this line throws if it runs.
             if (Instance.canvasLoading != null)
             {
                 Instance.canvasLoading.SetActive(false);

@@ -74,11 +74,17 @@ namespace SpaceCraft
             MessagesHandler messagesHandler = Managers.GetManager<MessagesHandler>();
             WindowsGamepadHandler windowsHandler = Managers.GetManager<WindowsGamepadHandler>();
             List<Message> messages = messagesHandler.GetReceivedMessages();
+            int firstShownIndex = -1;
             for (int i = 0; i < messages.Count; i++)
             {
                 Message message = messages[i];
                 if (message.GetMessageData().GetMessageType() == _messageType)
                 {
+                    if (firstShownIndex < 0)
+                    {
+                        firstShownIndex = i;
+                    }
+
                     // Refresh everything
                     GameObject instantiated = Instantiate(messageTitleBlock, messagesTitleBlockGrid.transform);
                     MessageTitleBlock titleBlock = instantiated.GetComponent<MessageTitleBlock>();
@@ -94,8 +100,8 @@ namespace SpaceCraft
                 }
             }
 
-            // By default when just opened
-            ClickOnItem(0);
+            // By default when just opened, the first message the filter shows
+            ClickOnItem(firstShownIndex);
         }
 
         public void OnClickTypeFilterSpace()

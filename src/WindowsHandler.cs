@@ -51,14 +51,13 @@ public class WindowsHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Throttles opening to one action per 0.2 seconds. The check uses unscaled time but the next
-    /// time is set from scaled time, so the two clocks can diverge while paused.
+    /// Throttles opening to one action per 0.2 seconds of unscaled time.
     /// </summary>
     bool CanAct()
     {
         if (Time.unscaledTime > nextTimeAction)
         {
-            nextTimeAction = Time.time + actionDelay;
+            nextTimeAction = Time.unscaledTime + actionDelay;
 
             return true;
         }

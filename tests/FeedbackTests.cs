@@ -4,7 +4,10 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 23: the feedback form opens from its key and pauses the game; it is filled and sent (to a file here), then the pause menu shows.</summary>
+    /// <summary>
+    /// Job 23: the feedback form opens from its key and pauses the game; it is filled and sent (to a file here), then the
+    /// pause menu shows; a second one is sent the same way, to its own file.
+    /// </summary>
     public class FeedbackTests
     {
         [Fact]
@@ -15,7 +18,8 @@ namespace SpaceCraft.Tests
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 2",
                     "ShowFeedback", "wait 0.5", "click #1", "screen",
                     "type FeedbackTitle Rover stuck", "type FeedbackDescription The rover is stuck near the pod.", "wait 5", "click FeedbackSend",
-                    "wait 0.5", "click #2", "screen", "quit");
+                    "wait 0.5", "click #2", "screen",
+                    "click PauseResume", "wait 0.5", "ShowFeedback", "wait 0.5", "type FeedbackTitle Second", "click FeedbackSend", "wait 0.5", "quit");
                 string[] screens = output.Split(": nothing there)");
                 Assert.Equal(3, screens.Length);
                 Assert.Contains("Title: Send us your feedback", screens[1]);
@@ -23,8 +27,9 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Title: Pause", screens[2]);
                 Assert.DoesNotContain("FeedbackTitle", screens[2]);
                 Assert.Single(TestSave.Lines(output, "Thirst/gaugeSlider").Distinct());
-                string[] files = Directory.GetFiles(Path.Combine(host.DataPath, "Feedback"));
-                Assert.Single(files);
+                string[] files = Directory.GetFiles(Path.Combine(host.DataPath, "Feedback")).OrderBy(f => f).ToArray();
+                Assert.Equal(2, files.Length);
+                Assert.Contains("Title: Second", File.ReadAllText(files[1]));
                 string feedback = File.ReadAllText(files[0]);
                 Assert.Contains("Title: Rover stuck", feedback);
                 Assert.Contains("The rover is stuck near the pod.", feedback);

@@ -6,7 +6,7 @@ namespace SpaceCraft.Tests
     /// <summary>
     /// Job 10: powered machines of a save work: the ore extractor (sped up by the optimizer's two fuses) extracts, the
     /// auto-crafter crafts what is chosen on its selector from what lies in range, growers grow and the food grower
-    /// yields, the tree spreader grows its trees, the recipe converter converts.
+    /// yields, the tree spreader grows its trees, the recipe converter converts, and its ghost does nothing.
     /// </summary>
     public class MachinesTests
     {
@@ -22,7 +22,8 @@ namespace SpaceCraft.Tests
                     .Machine("ButterflyFarm1", 8f, 20f, "", 0, "Larvae1").Machine("Beacon1", -3f, 10f).Machine("Floater1", 6f, 14f)
                     .Write(host.DataPath);
                 string output = host.Run("click Play", "click OpenSave", "wait 2", "aim Selector", "wait 0.3", "Action", "wait 0.3",
-                    "click GroupSelectorOpen", "click Alloy", "screen", "CloseUi", "wait 32", "Escape", "click PauseSave", "quit");
+                    "click GroupSelectorOpen", "click Alloy", "screen", "CloseUi", "wait 32", "Escape", "click PauseSave", "Escape", "wait 0.3",
+                    "DevSecretKey 1", "TogglePlayMode", "DevSecretKey 0", "OpenConstruction", "wait 0.3", "click Converter1", "wait 2.5", "screen", "quit");
                 Assert.Contains("GroupSelector > GroupSelectorSelected/image: [Alloy]", output);
                 TestSave save = TestSave.Read(host.DataPath, out _);
                 List<string> extracted = save.Contents("OreExtractor1");
@@ -33,6 +34,8 @@ namespace SpaceCraft.Tests
                 Assert.NotNull(save.Object("Vegetable1"));
                 Assert.True(save.Object("TreeSpreader1").grwth > 0, "the tree spreader grows its trees");
                 Assert.Equal(new[] { "Iridium" }, save.Contents("Converter1"));
+                // The converter's ghost, shown from the construction window, checks no recipe.
+                Assert.Contains("Played soundContainerConstruction: createGhost", output);
                 Assert.DoesNotContain("Exception", output);
             }
         }

@@ -33,7 +33,7 @@ namespace SpaceCraft.Tests
                     + z.ToString(CultureInfo.InvariantCulture) + "\",\"rot\":\"0,0,0,1\",\"wear\":0,\"pnls\":\"\",\"color\":\"\",\"text\":\"\",\"grwth\":0}\n";
                 File.WriteAllText(path, string.Join("@", parts));
 
-                output += host.Run("click Play", "click OpenSave", "wait 2", "Action", "wait 0.5", "click MessageTitleBlock(Clone)", "wait 0.3", "click #3", "screen",
+                output += host.Run("click Play", "click OpenSave", "wait 2", "Action", "wait 0.5", "click #3", "screen",
                     "click MessagesWorld", "wait 0.3", "click #4", "screen",
                     "CloseUi", "wait 0.3", "Escape", "wait 0.3", "click PauseSave", "quit");
                 string[] screens = output.Split(": nothing there)");
@@ -47,6 +47,7 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Title: Messages", screens[3]);
                 Assert.Contains("title: From | Orbital station", screens[3]);
                 Assert.DoesNotContain("From | Unknown", screens[3]);
+                // Opened on the space messages, the first of them shows, though the world's old log came first.
                 Assert.Contains("MessageText: Welcome to the surface.", screens[3]);
                 Assert.Contains("title: From | Unknown", screens[4]);
                 Assert.Contains("MessageText: Log of the survey team, day 212.", screens[4]);

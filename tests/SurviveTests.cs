@@ -21,12 +21,13 @@ namespace SpaceCraft.Tests
             using (HostRun host = new HostRun())
             {
                 string output = host.Run("click Play", "click NewGameButton", "type GameMode Hardcore", "click Create", "click OpenSave", "wait 3",
-                    "aim LooseWaterBottle", "Move 0 1", "wait 0.5", "Move 0 0", "aim LooseWaterBottle", "wait 0.3", "Action", "wait 1",
+                    "aim LooseWaterBottle", "Move 0 1", "wait 0.5", "Move 0 0", "aim LooseWaterBottle", "wait 0.3", "Action", "wait 40",
                     "LookDirection 0 0", "Move 0 1", "wait 2", "Move 0 0", "wait 20", "screen",
                     "OpenInventory", "click WaterBottle1 right", "wait 0.5", "CloseUi", "screen", "wait 120", "screen", "quit");
                 List<float> oxygen = Gauge(output, "Oxygen");
                 List<float> thirst = Gauge(output, "Thirst");
                 Assert.True(oxygen[0] < 100f && thirst[0] < 100f, "oxygen and thirst drain outside the pod");
+                Assert.True(thirst[0] < 92f, "thirst is well under the point where drinking is refused");
                 Assert.True(thirst[1] > thirst[0], "the water bottle refills thirst");
                 Assert.Empty(host.SaveFiles());
                 Assert.Contains("Label: Play", output);

@@ -4,7 +4,8 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 27: one window at a time (the feedback form takes the equipment's place), Escape and CloseUi close them, the
+    /// Job 27: one window at a time (the feedback form takes the equipment's place, but not on the very next frame,
+    /// even after a pause), Escape and CloseUi close them, the
     /// pause menu stops the game's time and resumes it, the HUD shows the version, the mode and a notice that goes.
     /// </summary>
     public class WindowsHudTests
@@ -18,9 +19,10 @@ namespace SpaceCraft.Tests
                     "OpenInventory", "wait 0.5", "click #1", "screen", "ShowFeedback", "wait 0.5", "click #2", "screen", "Escape", "wait 0.5", "click #3", "screen",
                     "OpenInventory", "wait 0.5", "CloseUi", "wait 0.5", "Escape", "wait 0.5", "click #4", "screen", "wait 5", "click #5", "screen",
                     "click PauseResume", "wait 5", "click #6", "screen",
-                    "DevSecretKey 1", "TogglePlayMode", "DevSecretKey 0", "click #7", "screen", "wait 1.5", "click #8", "screen", "quit");
+                    "OpenInventory", "ShowFeedback", "wait 0.5", "click #7", "screen", "CloseUi", "wait 0.5",
+                    "DevSecretKey 1", "TogglePlayMode", "DevSecretKey 0", "click #8", "screen", "wait 1.5", "click #9", "screen", "quit");
                 string[] screens = output.Split(": nothing there)");
-                Assert.Equal(9, screens.Length);
+                Assert.Equal(10, screens.Length);
                 Assert.Contains("Title: Equipment", screens[1]);
                 Assert.Contains("Title: Send us your feedback", screens[2]);
                 Assert.DoesNotContain("Title: Equipment", screens[2]);
@@ -34,9 +36,12 @@ namespace SpaceCraft.Tests
                 Assert.DoesNotContain("Title: Pause", screens[6]);
                 Assert.Contains("Version: Early Access - v1.0.0", screens[6]);
                 Assert.DoesNotContain("Creative Mode", screens[6]);
-                Assert.Contains("InformationText: Creative mode ON", screens[7]);
-                Assert.Contains("- Creative Mode", screens[8]);
-                Assert.DoesNotContain("Creative mode ON", screens[8]);
+                // After the pause, a second window asked for on the next frame is still refused.
+                Assert.Contains("Title: Equipment", screens[7]);
+                Assert.DoesNotContain("Title: Send us your feedback", screens[7]);
+                Assert.Contains("InformationText: Creative mode ON", screens[8]);
+                Assert.Contains("- Creative Mode", screens[9]);
+                Assert.DoesNotContain("Creative mode ON", screens[9]);
                 Assert.DoesNotContain("Exception", output);
             }
         }
