@@ -99,13 +99,15 @@ namespace SpaceCraft.Host
                     if (where != null) { output.WriteLine(where); } else { Report(false, "where", rest); }
                     return;
                 case "click":
+                    PlayerLoop.StartPending();
                     bool right = words.Length > 2 && words[words.Length - 1] == "right";
                     string target = right ? rest.Substring(0, rest.Length - "right".Length).Trim() : rest;
                     Report(PointerInput.Click(FindTarget(target), right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left), "click", target);
                     RunFrames(1);
                     return;
                 case "type":
-                    Report(PointerInput.Type(FindTarget(words[1]), rest.Substring(words[1].Length).Trim()), "type", words[1]);
+                    PlayerLoop.StartPending();
+                    TypeText(words.Skip(1).ToArray());
                     RunFrames(1);
                     return;
                 case "aim":
@@ -116,6 +118,31 @@ namespace SpaceCraft.Host
                     SendAction(words[0], words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray());
                     return;
             }
+        }
+
+        /// <summary>
+        /// "NAME TEXT": NAME is found as click finds its target (with a scope, "SCOPE NAME"), the longest run of the words
+        /// that names something; the text goes into that object or, for a label, into the widget holding it.
+        /// </summary>
+        private void TypeText(string[] _words)
+        {
+            // The longest name that leaves some text, else the whole line as the name of a field to empty.
+            foreach (int count in Enumerable.Range(1, _words.Length - 1).Reverse().Append(_words.Length))
+            {
+                string name = string.Join(" ", _words.Take(count));
+                GameObject target = FindTarget(name);
+                if (target != null)
+                {
+                    Transform widget = target.transform;
+                    while (widget.parent != null && widget.GetComponentInChildren<UnityEngine.UI.Selectable>() == null)
+                    {
+                        widget = widget.parent;
+                    }
+                    Report(PointerInput.Type(widget.gameObject, string.Join(" ", _words.Skip(count))), "type", name);
+                    return;
+                }
+            }
+            Report(false, "type", string.Join(" ", _words));
         }
 
         private void Report(bool _done, string _what, string _name)

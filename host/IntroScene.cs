@@ -142,6 +142,11 @@ namespace SpaceCraft.Host
             GameObject root = UiRoot("UiDropDownAndHover");
             UiDropDownAndHover dropDown = root.AddComponent<UiDropDownAndHover>();
             TMP_Dropdown tmpDropdown = Add<TMP_Dropdown>(Go("Dropdown", root));
+            GameObject template = Go("Template", tmpDropdown.gameObject);
+            GameObject item = Go("Item", Go("Content", Go("Viewport", template)));
+            Add<Toggle>(item);
+            tmpDropdown.template = (RectTransform)template.transform;
+            tmpDropdown.itemText = Add<TextMeshProUGUI>(Go("Item Label", item));
             tmpDropdown.onValueChanged.AddPersistentListener(dropDown.OnSelectionChanged);
             Wire(dropDown);
             return root;

@@ -318,15 +318,7 @@ namespace UnityEngine
         {
             SceneManager.ProcessPendingLoads();
             Time.Advance(_deltaTime);
-            foreach (Component c in Live())
-            {
-                State state = states.TryGetValue(c, out State s) ? s : null;
-                if (state != null && state.awoken && !state.started && Runs(c))
-                {
-                    state.started = true;
-                    Call(c, "Start");
-                }
-            }
+            StartPending();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {
@@ -340,6 +332,23 @@ namespace UnityEngine
             CallOnStarted("LateUpdate");
             Coroutines.Run(true);
             ProcessDestroys();
+        }
+
+        /// <summary>
+        /// Calls Start on the woken scripts that have not started. The frame begins with it; the host also calls it before
+        /// a click, as Unity runs Start before the frame's input is handled.
+        /// </summary>
+        public static void StartPending()
+        {
+            foreach (Component c in Live())
+            {
+                State state = states.TryGetValue(c, out State s) ? s : null;
+                if (state != null && state.awoken && !state.started && Runs(c))
+                {
+                    state.started = true;
+                    Call(c, "Start");
+                }
+            }
         }
 
         private static void CallOnStarted(string _name)
