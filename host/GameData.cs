@@ -87,6 +87,7 @@ namespace SpaceCraft.Host
                 ("heaterGroup", Group("Heater1")), ("heaterGroupT2", Group("Heater2")), ("screenTerraformation", Group("ScreenTerraformation")),
                 ("screenUnlockables", Group("ScreenUnlockables")), ("screenTerraStage", Group("ScreenTerraStage")), ("vegetubeGroup", Group("Vegetube1")),
                 ("vegetubeGroupT2", Group("Vegetube2")), ("blueSkyTerraStage", Stage("BlueSky")));
+            Add<LocalizedText>(tutorial.textFirstStep.gameObject).textId = "Tutorial_firstSteps";
             SetAll(Manager<TerrainVisualsHandler>().terrainMossUpdater, ("updateEvery", 5f), ("startMossTerraStage", Stage("Moss")), ("endMossTerraStage", Stage("Trees")),
                 ("rocketMossGroup", Group("RocketPlants1")), ("mossPotentialColors", new List<Color> { new Color(0.3f, 0.6f, 0.2f) }), ("naturalMossLayersCount", 1),
                 ("terrainVisualsHandler", Manager<TerrainVisualsHandler>()), ("layersToMoss", new List<TerrainLayer> { Resources.Load<TerrainLayer>("Art/GroundLayer") }));

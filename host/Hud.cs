@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static SpaceCraft.Host.SceneBuilder;
 using static SpaceCraft.Host.WindowPrefabs;
@@ -54,6 +55,13 @@ namespace SpaceCraft.Host
             Add<AlertNoEnergy>(handlers);
             Add<AlertUnlockables>(handlers);
 
+            UiWindowPause pause = _hud.GetComponentInChildren<UiWindowPause>(true);
+            CanvasEarlyAccess earlyAccess = Go("EarlyAccess", _hud).AddComponent<CanvasEarlyAccess>();
+            earlyAccess.feedbackPopup = Popup("FeedbackPopup", earlyAccess.gameObject, pause.OnFeedback);
+            Text("FeedbackPopupText", earlyAccess.feedbackPopup.gameObject, "Feedback_Title");
+            earlyAccess.wishlistPopup = Popup("WishlistPopup", earlyAccess.gameObject, pause.OnWhishlist);
+            earlyAccess.bringWishlistPopupEveryXSecs = 600f;
+
             WorldUnitsDisplayer values = Make<WorldUnitsDisplayer>("WorldUnits", _hud);
             values.updateInterval = 1f;
             foreach (DataConfig.WorldUnitType unit in hudUnits)
@@ -71,6 +79,18 @@ namespace SpaceCraft.Host
             VisualsResourcesHandler visuals = UnityEngine.Object.FindObjectOfType<VisualsResourcesHandler>();
             visuals.unitTypes = Enum.GetValues(typeof(DataConfig.WorldUnitType)).Cast<DataConfig.WorldUnitType>().ToList();
             visuals.unitSprites = visuals.unitTypes.Select(unit => Resources.Load<Sprite>("Art/Unit" + unit)).ToList();
+        }
+
+        /// <summary>A popup waiting under the screen's bottom edge, that slides up into view, stays and slides back; its button clicked.</summary>
+        private static AnimatedPopup Popup(string _name, GameObject _parent, UnityAction _onClick)
+        {
+            AnimatedPopup popup = Go(_name, _parent).AddComponent<AnimatedPopup>();
+            ((RectTransform)popup.transform).anchoredPosition = new Vector2(0f, -300f);
+            popup.targetPosition = new Vector2(0f, -100f);
+            popup.animationSpeed = 400f;
+            popup.stayTime = 8f;
+            Button(_name + "Button", popup.gameObject, _onClick);
+            return popup;
         }
 
         /// <summary>The panel that describes a hovered group: each block with its text, the recipe's slots in the grid.</summary>

@@ -36,6 +36,12 @@ namespace SpaceCraft.Host
             Localized(Button("Play", baseContainer, intro.ShowSaveFilesList), "Menu_Play");
             Localized(Button("OptionsButton", baseContainer, intro.ShowOptionsMenu), "Menu_Options");
             Localized(Button("Quit", baseContainer, intro.OnQuit), "Menu_Quit");
+            NewsletterModule newsletter = Go("Newsletter", baseContainer).AddComponent<NewsletterModule>();
+            newsletter.toHideAfterSubmit = Go("NewsletterForm", newsletter.gameObject);
+            newsletter.emailInput = Add<TMP_InputField>(Go("NewsletterEmail", newsletter.toHideAfterSubmit));
+            Button("NewsletterSubmit", newsletter.toHideAfterSubmit, newsletter.OnSubmitNewsletter);
+            newsletter.toShowAfterSubmit = Go("NewsletterThanks", newsletter.gameObject);
+            Add<TextMeshProUGUI>(newsletter.toShowAfterSubmit).text = "Thank you for subscribing!";
             OptionsMenu.Build(intro.optionsMenu);
             Button("BackFromOptions", intro.optionsMenu, intro.ShowMainMenu);
 

@@ -13,8 +13,8 @@ namespace SpaceCraft.Tests
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3",
                     "aim LootCrate", "Move 0 1", "wait 5.5", "Move 0 0", "aim LootCrate", "wait 0.3", "Action", "wait 0.5",
                     "click Backpack1", "wait 0.3", "click OxygenTank1", "wait 0.3", "screen", "CloseUi", "wait 0.5",
-                    "OpenInventory", "wait 0.3", "click Backpack1", "wait 0.3", "click OxygenTank1", "wait 0.3", "screen",
-                    "click OxygenTank1", "wait 0.3", "screen", "quit");
+                    "OpenInventory", "wait 0.3", "click Backpack1", "wait 0.3", "click OxygenTank1", "wait 0.3", "screen", "CloseUi", "wait 0.5", "screen",
+                    "OpenInventory", "wait 0.3", "click OxygenTank1", "wait 0.3", "screen", "CloseUi", "wait 0.5", "screen", "quit");
                 string[] parts = output.Split("Title: ");
                 Assert.Contains("PlayerInventory > InventoryBlock(Clone)/groupImage: [Backpack1]", parts[1]);
                 Assert.Contains("ContainerInventory > InventoryBlock(Clone)/groupImage: [Iron]", parts[1]);

@@ -25,6 +25,8 @@ namespace SpaceCraft.Tests
                 string[] screens = output.Split("Label: Jouer");
                 Assert.Equal(2, screens.Length);
                 Assert.Contains("InformationText: Équiper: Sac à dos", output);
+                // The tutorial's goals follow the language switched during play.
+                Assert.Contains("InformationText: Equip: Backpack", output);
                 Assert.Contains("Label: Sauvegarder", output);
                 Assert.Contains("Language: [Français]", output);
                 Assert.Contains("Label: Save", output.Substring(output.IndexOf("Language: [Français]")));

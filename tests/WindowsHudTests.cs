@@ -5,8 +5,8 @@ namespace SpaceCraft.Tests
 {
     /// <summary>
     /// Job 27: one window at a time (the feedback form takes the equipment's place, but not on the very next frame,
-    /// even after a pause), Escape and CloseUi close them, the
-    /// pause menu stops the game's time and resumes it, the HUD shows the version, the mode and a notice that goes.
+    /// even after a pause), Escape and CloseUi close them, the HUD's gauges and values hide behind a window, the pause
+    /// menu stops the game's time and resumes it, the HUD shows the version, the mode and a notice that goes.
     /// </summary>
     public class WindowsHudTests
     {
@@ -17,8 +17,8 @@ namespace SpaceCraft.Tests
             {
                 string output = host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3",
                     "OpenInventory", "wait 0.5", "click #1", "screen", "ShowFeedback", "wait 0.5", "click #2", "screen", "Escape", "wait 0.5", "click #3", "screen",
-                    "OpenInventory", "wait 0.5", "CloseUi", "wait 0.5", "Escape", "wait 0.5", "click #4", "screen", "wait 5", "click #5", "screen",
-                    "click PauseResume", "wait 5", "click #6", "screen",
+                    "OpenInventory", "wait 0.5", "CloseUi", "wait 0.5", "screen", "Escape", "wait 0.5", "click #4", "screen", "wait 5", "click #5", "screen",
+                    "click PauseResume", "screen", "wait 5", "click #6", "screen",
                     "OpenInventory", "ShowFeedback", "wait 0.5", "click #7", "screen", "CloseUi", "wait 0.5",
                     "DevSecretKey 1", "TogglePlayMode", "DevSecretKey 0", "click #8", "screen", "wait 1.5", "click #9", "screen", "quit");
                 string[] screens = output.Split(": nothing there)");
@@ -30,9 +30,13 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Title: Pause", screens[4]);
                 Assert.DoesNotContain("Title: Equipment", screens[4]);
                 Assert.Contains("Label: PauseOptions", screens[5]);
-                List<string> thirst = TestSave.Lines(output, "Thirst/gaugeSlider");
-                Assert.Equal(thirst[3], thirst[4]);
-                Assert.NotEqual(thirst[4], thirst[5]);
+                // The gauges and world values hide while a window is open; the pause holds the game's time until resumed.
+                Assert.Contains("HudTerraformation", screens[3]);
+                Assert.DoesNotContain("HudTerraformation", screens[4]);
+                Assert.DoesNotContain("Thirst/gaugeSlider", screens[4]);
+                List<float> thirst = SurviveTests.Gauge(output, "Thirst");
+                Assert.InRange(thirst[1] - thirst[2], -0.01f, 0.15f);
+                Assert.True(thirst[3] < thirst[2], "thirst drains again once resumed");
                 Assert.DoesNotContain("Title: Pause", screens[6]);
                 Assert.Contains("Version: Early Access - v1.0.0", screens[6]);
                 Assert.DoesNotContain("Creative Mode", screens[6]);

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest (Unity's engine is not available here): no network, every request fails at once.
+// Stand-in for UnityEngine.Networking.UnityWebRequest (Unity's engine is not available here): no network, every request
+// says on the console what it was asked for and fails at once.
 using System;
 
 namespace UnityEngine.Networking
@@ -70,6 +71,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
+            Debug.Log("UnityWebRequest: " + methodValue + " " + urlValue + " (no network here)");
             resultValue = Result.ConnectionError;
             errorValue = "Cannot connect to destination host";
             isDoneValue = true;
