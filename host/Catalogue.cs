@@ -243,6 +243,14 @@ namespace SpaceCraft.Host
             return model;
         }
 
+        /// <summary>The root's "Model", given the material whose name WorldObjectColor looks for (its materialIdentifier).</summary>
+        private static GameObject Colorized(GameObject _root)
+        {
+            GameObject model = _root.transform.Find("Model").gameObject;
+            model.GetComponent<MeshRenderer>().sharedMaterials = new[] { Resources.Load<Material>("Art/WorldObjectColorize") };
+            return model;
+        }
+
         private static void SetLayer(GameObject _go, string _layerName)
         {
             _go.layer = LayerMask.NameToLayer(_layerName);
@@ -358,6 +366,24 @@ namespace SpaceCraft.Host
             return button;
         }
 
+        /// <summary>
+        /// Shows the range sphere, centred on the machine's root, while the aimed part (_host) is aimed at or the machine
+        /// is a ghost. The sphere has no collider (it would catch the aim ray) and does not glow on hover.
+        /// </summary>
+        private static void ShowRange(GameObject _host, GameObject _root, float _range)
+        {
+            ActionnableShowRange showRange = Plain<ActionnableShowRange>(_host);
+            showRange.range = _range;
+            GameObject sphere = Child(_root, "RangeViewer", Vector3.zero);
+            Mesh mesh = new Mesh();
+            mesh.name = "RangeSphere";
+            mesh.bounds = new Bounds(Vector3.zero, Vector3.one);
+            sphere.AddComponent<MeshFilter>().sharedMesh = mesh;
+            sphere.AddComponent<MeshRenderer>();
+            sphere.AddComponent<ActionnableDoNotHover>();
+            showRange.rangeViewer = sphere.AddComponent<RangeViewer>();
+        }
+
         private static GameObject CraftSpawn(GameObject _parent, Vector3 _position, Vector3 _size)
         {
             return Model(_parent, "CraftSpawn", _size, _position);
@@ -423,6 +449,7 @@ namespace SpaceCraft.Host
             drone.rotationSpeed = 3f;
             drone.forwardSpeedIntervalModifier = 2f;
             drone.marker = Child(root, "Marker", new Vector3(0f, 1f, 0f));
+            drone.marker.AddComponent<ActionnableDoNotHover>();
             return root;
         }
 
@@ -497,14 +524,15 @@ namespace SpaceCraft.Host
             GameObject floor = Child(root, "Floor", Vector3.zero);
             Box(floor, new Vector3(4f, 0.2f, 4f), new Vector3(0f, 0.1f, 0f));
             Tag(floor, DataConfig.HomemadeTag.SurfaceFloor);
-            // Wall i faces outward along -transform.right, which Panel looks along for a contiguous module.
+            // Wall i faces outward along -transform.right, which Panel looks along for a contiguous module. Its thickness
+            // lies inside the module, so the facing walls of two modules side by side touch without overlapping.
             Vector3[] positions = { new Vector3(2f, 0f, 0f), new Vector3(-2f, 0f, 0f), new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, -2f) };
             float[] angles = { 180f, 0f, 90f, -90f };
             for (int i = 0; i < positions.Length; i++)
             {
                 GameObject wall = Child(root, "Wall" + (i + 1), positions[i]);
                 wall.transform.localRotation = Quaternion.Euler(0f, angles[i], 0f);
-                Box(wall, new Vector3(0.2f, size.y, size.z), new Vector3(0f, size.y / 2f, 0f));
+                Box(wall, new Vector3(0.2f, size.y, size.z), new Vector3(0.1f, size.y / 2f, 0f));
                 SetLayer(wall, GameConfig.layerPanelName);
                 Panel panel = Plain<Panel>(wall);
                 panel.panelType = DataConfig.BuildPanelType.Wall;
@@ -513,6 +541,11 @@ namespace SpaceCraft.Host
             Tag(Zone(root, "Inside", new Vector3(3.6f, 3.2f, 3.6f), new Vector3(0f, 1.7f, 0f)), DataConfig.HomemadeTag.IsInsideLivable);
             ActionDeconstructible deconstructible = Deconstructible(root, new Vector3(3f, 0.3f, 3f), new Vector3(0f, 0.15f, 0f));
             deconstructible.checkInsideBeforeDeconstruction = true;
+            // After ConstraintOnSurfaces: each moves the ghost in LateUpdate, in the order they were added.
+            Plain<ConstraintAgainstPanel>(root);
+            ConstraintOnGrid onGrid = Plain<ConstraintOnGrid>(root);
+            onGrid.gridSize = 4f;
+            onGrid.noYAxis = true;
             return root;
         }
 
@@ -537,7 +570,8 @@ namespace SpaceCraft.Host
             }
             bool isFloor = _subType.ToString().StartsWith("Floor");
             Vector3 size = isFloor ? new Vector3(4f, 0.2f, 4f) : new Vector3(0.2f, 3.5f, 4f);
-            Model(root, "Model", size, Vector3.zero);
+            // A wall's thickness lies on the module's side, as the habitat's wall colliders do.
+            Model(root, "Model", size, isFloor ? Vector3.zero : new Vector3(0.1f, 0f, 0f));
             return root;
         }
 
@@ -549,6 +583,7 @@ namespace SpaceCraft.Host
             WorldObjectColor color = Plain<WorldObjectColor>(root);
             color.materialIdentifier = "WorldObjectColorize";
             color.defaultColor = new Color(1f, 1f, 1f, 1f);
+            color.gameObjectsToColor.Add(Colorized(root));
             WorldObjectText text = Plain<WorldObjectText>(root);
             text.textWhenNull = "...";
             text.textContainer = Text(WorldCanvas(root, new Vector3(0f, 1.3f, 0f)).gameObject, "Label", "...");
@@ -566,6 +601,7 @@ namespace SpaceCraft.Host
             crafter.craftTime = 1.5f;
             crafter.rotate = true;
             crafter.craftSpawn = CraftSpawn(root, new Vector3(0f, 1.1f, 0f), new Vector3(0.6f, 0.1f, 0.6f));
+            Plain<ConstraintLookAtPlayer>(root).angle = 180f;
             return root;
         }
 
@@ -624,6 +660,7 @@ namespace SpaceCraft.Host
             grower.canRecolt = false;
             grower.canGrabAtXPercent = 100;
             Plain<WorldUnitGenerationViaInventory>(root).worldUnitType = DataConfig.WorldUnitType.Plants;
+            ShowRange(root, root, grower.radius);
             return root;
         }
 
@@ -683,6 +720,7 @@ namespace SpaceCraft.Host
             GameObject selector = Button(root, "Selector", new Vector3(1.6f, 1.2f, 0.2f), new Vector3(0f, 1.2f, -0.9f));
             Plain<ActionGroupSelector>(selector).isAutoCrafter = true;
             Plain<ScreenShowLinkedGroup>(selector).imageOnScreen = SceneBuilder.Go("Image", WorldCanvas(selector, Vector3.zero).gameObject).AddComponent<Image>();
+            ShowRange(selector, root, autoCrafter.range);
             GameObject output = Button(root, "Output", new Vector3(1.6f, 0.6f, 0.2f), new Vector3(0f, 0.4f, -0.9f));
             Openable(output);
             return root;
@@ -700,6 +738,7 @@ namespace SpaceCraft.Host
             optimizer.maxWorldObjectPerFuse = 5;
             optimizer.pointerOnHover = Model(root, "Pointer", new Vector3(0.3f, 0.3f, 0.3f), new Vector3(0f, 2.5f, 0f));
             optimizer.materialOnHover = Resources.Load<Material>("Art/OptimizerHover");
+            ShowRange(root, root, optimizer.range);
             return root;
         }
 
@@ -723,6 +762,7 @@ namespace SpaceCraft.Host
             GameObject root = Constructible("Recycler1", new Vector3(1.5f, 1.5f, 1.5f));
             Plain<InventoryAssociated>(root);
             Openable(root);
+            Plain<InventoryAutoClose>(root).closeWhenFull = true;
             GameObject button = Button(root, "RecycleButton", new Vector3(0.3f, 0.3f, 0.1f), new Vector3(0.5f, 1.2f, -0.8f));
             ActionRecycle recycle = Plain<ActionRecycle>(button);
             recycle.craftSpawn = Zone(root, "Output", new Vector3(1f, 0.5f, 1f), new Vector3(0f, 0.5f, -1.5f)).GetComponent<BoxCollider>();
@@ -792,7 +832,9 @@ namespace SpaceCraft.Host
             GameObject root = Constructible("Beacon1", new Vector3(0.4f, 2f, 0.4f));
             WorldObjectColor color = Plain<WorldObjectColor>(root);
             color.defaultColor = new Color(1f, 0.6f, 0.1f, 1f);
+            color.gameObjectsToColor.Add(Colorized(root));
             Canvas canvas = WorldCanvas(root, new Vector3(0f, 3f, 0f));
+            canvas.gameObject.AddComponent<ActionnableDoNotHover>();
             WorldObjectText text = Plain<WorldObjectText>(root);
             text.textWhenNull = "...";
             text.textContainer = Text(canvas.gameObject, "Label", "...");
@@ -802,7 +844,8 @@ namespace SpaceCraft.Host
             updater.scaleFactor = 0.01f;
             updater.updateEverySec = 0.5f;
             Plain<ActionColorWorldObject>(root).worldObjectColor = color;
-            Plain<ActionTextWorldObject>(Button(root, "TextButton", new Vector3(0.3f, 0.3f, 0.3f), new Vector3(0f, 1.2f, 0f))).worldObjectText = text;
+            // On top of the pole, outside the root's collider, which would otherwise catch the aim.
+            Plain<ActionTextWorldObject>(Button(root, "TextButton", new Vector3(0.3f, 0.3f, 0.3f), new Vector3(0f, 2.2f, 0f))).worldObjectText = text;
             return root;
         }
 
@@ -811,7 +854,20 @@ namespace SpaceCraft.Host
             GameObject root = Constructible("Teleporter1", new Vector3(2f, 3f, 2f));
             Energy(root);
             ActionnableInteractive interactive = Plain<ActionnableInteractive>(root);
+            GameObject glow = Child(root, "HoverGlow", new Vector3(0f, 0.2f, 0f));
+            glow.AddComponent<Light>();
+            interactive.enableOnHover.Add(glow);
+            AudioSource sound = Child(root, "TeleportSound", Vector3.zero).AddComponent<AudioSource>();
+            sound.clip = Resources.Load<AudioClip>("Art/Teleport");
+            sound.playOnAwake = false;
+            interactive.soundsOnAction.Add(sound);
+            interactive.particlesOnAction.Add(Child(root, "TeleportParticles", new Vector3(0f, 1.5f, 0f)).AddComponent<ParticleSystem>());
             Plain<ActionUseTeleporter>(root).actionnableInteractive = interactive;
+            WorldObjectText text = Plain<WorldObjectText>(root);
+            text.textWhenNull = "...";
+            text.textContainer = Text(WorldCanvas(root, new Vector3(0f, 3.3f, 0f)).gameObject, "Label", "...");
+            // On the front face, outside the root's collider, which would otherwise catch the aim.
+            Plain<ActionTextWorldObject>(Button(root, "TextButton", new Vector3(0.3f, 0.3f, 0.05f), new Vector3(0.6f, 1.2f, -1.05f))).worldObjectText = text;
             return root;
         }
 
@@ -821,6 +877,7 @@ namespace SpaceCraft.Host
             GameObject root = Constructible(_id, new Vector3(1.5f, 2f, 0.3f));
             Energy(root);
             OpenUi(root, _uiType);
+            Plain<ConstraintLookAtPlayer>(root).angle = 180f;
             return root;
         }
 
@@ -863,6 +920,7 @@ namespace SpaceCraft.Host
         {
             GameObject root = Constructible("ScreenTerraStage", new Vector3(1.5f, 2f, 0.3f));
             Energy(root);
+            Plain<ConstraintLookAtPlayer>(root).angle = 180f;
             Canvas canvas = WorldCanvas(root, new Vector3(0f, 1.2f, -0.2f));
             ScreenTerraStage screen = Plain<ScreenTerraStage>(canvas.gameObject);
             screen.updateInterval = 1f;
@@ -890,7 +948,9 @@ namespace SpaceCraft.Host
         private static GameObject Floater()
         {
             GameObject root = Constructible("Floater1", new Vector3(0.8f, 0.8f, 0.8f), false);
-            Child(root, "Light", new Vector3(0f, 1f, 0f)).AddComponent<Light>();
+            GameObject light = Child(root, "Light", new Vector3(0f, 1f, 0f));
+            light.AddComponent<Light>();
+            light.AddComponent<ActionnableDoNotHover>();
             MachineFloater floater = Plain<MachineFloater>(root);
             floater.amplitude = 0.1f;
             floater.speed = 0.1f;

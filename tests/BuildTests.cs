@@ -6,7 +6,10 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing gives them back.</summary>
+    /// <summary>
+    /// Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing
+    /// gives them back; a habitat module snaps against another's wall on the grid.
+    /// </summary>
     public class BuildTests
     {
         /// <summary>The heights of the containers the player built (scene ones have ids from 1000001 on).</summary>
@@ -44,6 +47,13 @@ namespace SpaceCraft.Tests
                 Assert.Contains("HoverText: Deconstruct Container", parts[2]);
                 Assert.Contains("Backpack > InventoryBlock(Clone)/groupImage: [Iron]", parts[3]);
                 Assert.Empty(BuiltContainerHeights(save));
+                // A habitat module aimed at the wall of one on the grid snaps beside it, and their facing walls become corridors (2).
+                new TestSave().Machine("Pod", 5.8f, -10.1f).Equipment("MultiToolBuild1").Backpack("Iron", "Iron", "Silicon").Write(host.DataPath);
+                output = host.Run("click Play", "click OpenSave", "wait 2", "aim Wall3", "LookDirection 0 -100", "OpenConstruction", "wait 0.3",
+                    "click Pod", "wait 0.5", "where snapsIcon", "Action", "wait 1", "Escape", "click PauseSave", "quit");
+                Assert.Contains("snapsIcon at", output);
+                Assert.Equal(new[] { "564,2.47,484 1,1,2,1", "564,2.47,488 1,1,1,2" },
+                    TestSave.Read(host.DataPath, out _).Objects.Where(o => o.gId == "Pod").Select(o => o.pos + " " + o.pnls));
             }
         }
     }

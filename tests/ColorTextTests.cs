@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 24: the crate's text and colour are changed from its buttons, saved, and the text is back after loading.</summary>
+    /// <summary>Job 24: the crate's text and colour are changed from its buttons, saved, and the text is back after loading; a beacon is named too.</summary>
     public class ColorTextTests
     {
         [Fact]
@@ -24,8 +24,12 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Label: Ores", screens[2]);
                 string save = File.ReadAllText(Path.Combine(host.DataPath, "Standard-1.json"));
                 Assert.Matches(new Regex("\"gId\":\"Container1\"[^}]*\"color\":\"0.2-0.4-1-1\",\"text\":\"Ores\""), save);
-                string loaded = host.Run("click Play", "click OpenSave", "wait 2", "screen", "quit");
+                // A beacon in front of the player is named from its text button, which its pole doesn't hide.
+                new SaveEdit(Path.Combine(host.DataPath, "Standard-1.json")).Player("540,1,470").WorldObject(300000001, "Beacon1", "540,0,472").Write();
+                string loaded = host.Run("click Play", "click OpenSave", "wait 2", "screen", "aim TextButton", "wait 0.3", "Action", "wait 0.3",
+                    "type TextInputField North", "CloseUi", "wait 0.3", "Escape", "wait 0.3", "click PauseSave", "quit");
                 Assert.Contains("Label: Ores", loaded);
+                Assert.Matches(new Regex("\"gId\":\"Beacon1\"[^}]*\"text\":\"North\""), File.ReadAllText(Path.Combine(host.DataPath, "Standard-1.json")));
                 Assert.DoesNotContain("Exception", output + loaded);
             }
         }

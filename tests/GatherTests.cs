@@ -3,7 +3,10 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Jobs 5 and 6: what the player aims at is shown and acted on; ore is mined and a loose item picked up into the backpack.</summary>
+    /// <summary>
+    /// Jobs 5 and 6: what the player aims at is shown and acted on; ore is mined and a loose item picked up into the
+    /// backpack; an aimed optimizer shows its range, an aimed teleporter its glow.
+    /// </summary>
     public class GatherTests
     {
         [Fact]
@@ -23,6 +26,15 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Backpack > InventoryBlock(Clone)/groupImage: [OxygenCapsule1]", parts[2]);
                 string save = File.ReadAllText(Path.Combine(host.DataPath, "Standard-1.json"));
                 Assert.Contains("\"gId\":\"OxygenCapsule1\"", save);
+                // The optimizer shows its range sphere while aimed at; the teleporter shows its glow while aimed at.
+                new SaveEdit(Path.Combine(host.DataPath, "Standard-1.json")).Player("540,1,470").WorldObject(300000001, "Optimizer1", "538,0,473")
+                    .WorldObject(300000002, "Teleporter1", "541.8,0,470").Write();
+                output += host.Run("click Play", "click OpenSave", "wait 1", "aim Optimizer1(Clone)", "wait 0.3", "where RangeViewer", "where HoverGlow",
+                    "aim Teleporter1(Clone)", "wait 0.3", "where RangeViewer", "where HoverGlow", "quit");
+                Assert.Contains("RangeViewer at 538,0,473", output);
+                Assert.Contains("(where HoverGlow: nothing there)", output);
+                Assert.Contains("(where RangeViewer: nothing there)", output);
+                Assert.Contains("HoverGlow at 541.8,", output);
                 Assert.DoesNotContain("Exception", output);
             }
         }

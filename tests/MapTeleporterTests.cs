@@ -5,7 +5,8 @@ namespace SpaceCraft.Tests
 {
     /// <summary>
     /// Job 20: the map opens with the map chip and, once a map rocket is in orbit, shows its view centred on the player
-    /// with the ore veins' markers (the nearest the landing site's iron vein); a teleporter sends the player to another.
+    /// with the ore veins' markers (the nearest the landing site's iron vein); a teleporter named by play is listed by that
+    /// name, and a teleporter sends the player to another with its sound.
     /// </summary>
     public class MapTeleporterTests
     {
@@ -16,17 +17,21 @@ namespace SpaceCraft.Tests
             {
                 host.Run("click Play", "click NewGameButton", "type GameMode Creative", "click Create", "click OpenSave", "wait 1", "Escape", "click PauseSave", "quit");
                 string save = Path.Combine(host.DataPath, "Creative-1.json");
-                // South-west of the first landing site, one teleporter stands by the player, the other far away.
+                // South-west of the first landing site, one teleporter stands by the player, another far away.
                 new SaveEdit(save).Player("540,1,470").WorldObject(300000001, "MapChip").WorldObject(300000002, "RocketMap1")
                     .WorldObject(300000003, "Teleporter1", "541.8,0,470").WorldObject(300000004, "Teleporter1", "1540,0,1520", 0, "FarAway")
-                    .Fill(2, 300000001).Write();
+                    .WorldObject(300000005, "Teleporter1", "540,0,472.7").Fill(2, 300000001).Write();
+                // The third, in front of the player, is named from its text button.
                 string output = host.Run("click Play", "click OpenSave", "wait 1", "ShowMap", "wait 0.3", "screen", "ShowMap", "wait 0.3",
+                    "aim TextButton", "wait 0.3", "Action", "wait 0.3", "type TextInputField Home", "CloseUi", "wait 0.3",
                     "aim Teleporter1(Clone)", "wait 0.3", "Action", "wait 0.3", "screen", "click FarAway", "wait 2", "Escape", "click PauseSave", "quit");
                 Assert.Contains("Title: Map", output);
                 Assert.Contains("Label: MapZoomIn", output);
                 Assert.Contains("MapView: 540:470, 300 m around", output);
                 Assert.Contains("MapView > MapMarker: [Iron] at 550:494", output);
                 Assert.Contains("DestinationName: FarAway", output);
+                Assert.Contains("DestinationName: Home", output);
+                Assert.Contains("Playing TeleportSound: Teleport", output);
                 Assert.Contains("\"playerPosition\":\"1540,", File.ReadAllText(save));
             }
         }

@@ -5,7 +5,10 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 9, recycling: a built recycler turns the item put in it back into its recipe's ingredients, dropped beside it.</summary>
+    /// <summary>
+    /// Job 9, recycling: a built recycler turns the item put in it back into its recipe's ingredients, dropped beside it;
+    /// its window closes once its one slot is full (job 7).
+    /// </summary>
     public class RecycleTests
     {
         [Fact]
@@ -17,10 +20,11 @@ namespace SpaceCraft.Tests
                     "aim CraftStation", "wait 0.3", "Action", "wait 0.5", "click Backpack1", "wait 0.5", "CloseUi", "wait 0.5",
                     "aim LootCrate", "Move 0 1", "wait 1", "Move 0 0", "OpenConstruction", "wait 0.3", "click Recycler1", "wait 0.5",
                     "LookDirection 0 -400", "wait 0.3", "Action", "wait 1",
-                    "aim Recycler1(Clone)", "Move 0 1", "wait 0.6", "Move 0 0", "aim Recycler1(Clone)", "wait 0.3", "Action", "wait 0.5",
-                    "click PlayerInventory Backpack1", "wait 0.3", "screen", "CloseUi", "wait 0.5",
+                    "aim Recycler1(Clone)", "Move 0 1", "wait 0.6", "Move 0 0", "aim Recycler1(Clone)", "wait 0.3", "Action", "wait 0.5", "screen",
+                    "click PlayerInventory Backpack1", "wait 0.3", "screen",
                     "aim RecycleButton", "wait 0.3", "Action", "wait 2", "Escape", "click PauseSave", "quit");
-                Assert.Contains("ContainerInventory > InventoryBlock(Clone)/groupImage: [Backpack1]", output);
+                // Its one slot full, the recycler closes its window: the second screen shows it no more.
+                Assert.Single(Regex.Matches(output, "Title: Container"));
                 string save = File.ReadAllText(Path.Combine(host.DataPath, "Creative-1.json"));
                 // Scene ores have ids from 1000001 on, and items inside containers have no position.
                 int dropped = Regex.Matches(save, "\\{\"id\":(\\d+),\"gId\":\"Iron\"[^{}]*\\}")
