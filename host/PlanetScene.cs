@@ -33,6 +33,14 @@ namespace SpaceCraft.Host
             waterCollider.size = new Vector3(40f, 4f, 40f);
             Add<WaterVolume>(water);
             Add<HomemadeTag>(water).homemadeTag = DataConfig.HomemadeTag.IsUnderWater;
+            // Below the ground: whoever falls through it is sent back to safety.
+            GameObject underTerrain = Go("UnderTerrain");
+            underTerrain.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
+            BoxCollider underCollider = underTerrain.AddComponent<BoxCollider>();
+            underCollider.center = new Vector3(1000f, -40f, 1000f);
+            underCollider.size = new Vector3(2000f, 10f, 2000f);
+            underCollider.isTrigger = true;
+            Add<HomemadeTag>(underTerrain).homemadeTag = DataConfig.HomemadeTag.IsUnderTerrain;
             SkyEvents.PlanetZones();
             int id = 1000001;
             foreach (PositionAndRotation site in GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift)
@@ -66,14 +74,41 @@ namespace SpaceCraft.Host
             }
             FromScene("WaterBottle1", "LooseWaterBottle", _site + new Vector3(-4f, 0f, -3f), _id++);
             FromScene("OxygenCapsule1", "LooseOxygenCapsule", _site + new Vector3(-4f, 0f, 3f), _id++);
+            // South: a toxic pool that hurts the player standing in it.
+            GameObject pool = Go("ToxicPool");
+            pool.transform.position = _site + new Vector3(0f, 0f, -10f);
+            pool.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
+            DamageZone damage = Add<DamageZone>(pool);
+            damage.damagePerHit = 5;
+            damage.damageHitInterval = 1f;
+            damage.audioOnDamage = Resources.Load<AudioClip>("Art/ToxicBurn");
+            SectorScenes.Trigger(pool, new Vector3(4f, 2f, 4f));
             GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(0f, 0f, 30f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);
             Set(lootInventory, "everyTimeGroups", GameData.Groups("Backpack1", "OxygenTank1", "Iron", "WaterBottle1", "MultiToolBuild1", "MultiToolDeconstruct1", "Iron"));
-            // North-east: a crate whose loot InventoryLootHandler chooses by the terraformation stage.
-            InventoryFromScene supplyInventory = Add<InventoryFromScene>(FromScene("Container1", "SupplyCrate", _site + new Vector3(8f, 0f, 30f), _id++));
+            // Its content shows on two shelves of five slots.
+            InventoryShowContent showContent = loot.AddComponent<InventoryShowContent>();
+            showContent.objectsContainer = new List<GameObject>();
+            for (int i = 0; i < 10; i++)
+            {
+                GameObject slot = Go("Slot" + (i + 1), loot);
+                slot.transform.localPosition = new Vector3(-0.4f + 0.2f * (i % 5), 0.3f + 0.5f * (i / 5), 0f);
+                showContent.objectsContainer.Add(slot);
+            }
+            Wire(showContent);
+            // North-east: a crate whose loot InventoryLootHandler chooses by the terraformation stage, and whose lamp lights when it is full.
+            GameObject supply = FromScene("Container1", "SupplyCrate", _site + new Vector3(8f, 0f, 30f), _id++);
+            InventoryFromScene supplyInventory = Add<InventoryFromScene>(supply);
             Set(supplyInventory, "size", 10);
             Set(supplyInventory, "terraStageLootAdded", 3);
+            GameObject fullLamp = Go("FullLamp", supply);
+            fullLamp.transform.localPosition = new Vector3(0f, 1.4f, 0f);
+            fullLamp.AddComponent<Light>();
+            fullLamp.SetActive(false);
+            InventoryHideIfFull hideIfFull = supply.AddComponent<InventoryHideIfFull>();
+            hideIfFull.objectsToShow = new List<GameObject> { fullLamp };
+            Wire(hideIfFull);
             // Between the crates: the survey team's old log, read where it lies.
             GameObject note = Go("OldLogNote");
             note.transform.position = _site + new Vector3(4f, 0.5f, 30f);

@@ -52,7 +52,7 @@ namespace SpaceCraft.Host
             exit.collider = Trigger(exit.gameObject, new Vector3(16f, 6f, 16f));
         }
 
-        private static BoxCollider Trigger(GameObject _go, Vector3 _size)
+        public static BoxCollider Trigger(GameObject _go, Vector3 _size)
         {
             BoxCollider box = _go.GetComponent<BoxCollider>() ?? _go.AddComponent<BoxCollider>();
             box.size = _size;
@@ -66,9 +66,17 @@ namespace SpaceCraft.Host
             GameObject sign = Canvas("WreckSign");
             sign.transform.position = _site + offset + new Vector3(0f, 2f, 0f);
             Add<TextMeshProUGUI>(Go("WreckSignText", sign)).text = "Wreck of the survey ship";
+            AutoWriteCoordinates coordinates = Go("WreckCoordinates", sign).AddComponent<AutoWriteCoordinates>();
+            coordinates.reference = sign;
+            coordinates.textContainer = coordinates.gameObject.AddComponent<TextMeshProUGUI>();
             GameObject door = Go("WreckDoor");
             door.transform.position = _site + offset + new Vector3(3f, 0f, 0f);
             Add<Door>(door);
+            BoxCollider doorCollider = door.AddComponent<BoxCollider>();
+            doorCollider.center = new Vector3(0f, 1.25f, 0f);
+            doorCollider.size = new Vector3(0.2f, 2.5f, 1.5f);
+            ActionTooltip tooltip = Add<ActionTooltip>(door);
+            tooltip.icon = Resources.Load<Sprite>("Art/IconDoor");
             GameObject doorZone = Go("WreckDoorZone");
             doorZone.transform.position = _site + offset;
             Trigger(doorZone, new Vector3(5f, 4f, 5f));
@@ -82,6 +90,12 @@ namespace SpaceCraft.Host
             EnvironmentVolume volume = Add<EnvironmentVolume>(inside);
             volume.blendDistance = 0.5f;
             volume.environmentVolumeVariables = Resources.Load<EnvironmentVolumeVariables>("Environment/Wreck");
+            // Over the wreck, no one flies.
+            GameObject noFly = Go("NoFlyZone");
+            noFly.transform.position = _site + offset;
+            noFly.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
+            Trigger(noFly, new Vector3(12f, 30f, 12f));
+            Add<HomemadeTag>(noFly).homemadeTag = DataConfig.HomemadeTag.NoFlyZone;
         }
     }
 }

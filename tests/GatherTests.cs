@@ -24,6 +24,12 @@ namespace SpaceCraft.Tests
                 string save = File.ReadAllText(Path.Combine(host.DataPath, "Standard-1.json"));
                 Assert.Contains("\"gId\":\"OxygenCapsule1\"", save);
                 Assert.DoesNotContain("Exception", output);
+
+                // By the wreck east of the first landing site: its door, aimed at, shows its tooltip icon; aimed away, none.
+                new SaveEdit(Path.Combine(host.DataPath, "Standard-1.json")).Player("579,2.67,494.1").Write();
+                string wreck = host.Run("click Play", "click OpenSave", "wait 1.5", "aim WreckDoor", "wait 0.3", "where IconWorldDisplayer", "aim WreckSign", "wait 0.3", "where IconWorldDisplayer", "quit");
+                Assert.Contains("IconWorldDisplayer at 581.2,6.72,494.1", wreck);
+                Assert.Contains("(where IconWorldDisplayer: nothing there)", wreck);
             }
         }
     }

@@ -28,6 +28,10 @@ namespace SpaceCraft.Tests
                 Assert.Contains("MapView > MapMarker: [Iron] at 550:494", output);
                 Assert.Contains("DestinationName: FarAway", output);
                 Assert.Contains("\"playerPosition\":\"1540,", File.ReadAllText(save));
+
+                // The wreck's sign, east of the first landing site, shows its own coordinates.
+                new SaveEdit(save).Player("578.2,2.67,494.1").Write();
+                Assert.Contains("WreckCoordinates: 578: | 4: | 494", host.Run("click Play", "click OpenSave", "wait 1", "screen", "quit"));
             }
         }
     }

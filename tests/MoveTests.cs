@@ -35,6 +35,11 @@ namespace SpaceCraft.Tests
                 Assert.InRange(at[4].z - at[3].z, 7f, 9f);
                 Assert.True(Mathf.Abs(at[5].x - at[4].x) > 2f, "looking aside turns the walk");
                 Assert.True(at[6].y - at[5].y > 5f, "fly mode rises while jump is held");
+
+                // Over the wreck east of the landing site, a no-fly zone: jump held in fly mode does not lift the player.
+                at = Positions(host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3", "aim LootCrate", "Move 0 1", "wait 2", "Move 0 0",
+                    "aim SectorEnter", "Move 0 1", "wait 4.5", "Move 0 0", "screen", "DevSecretKey 1", "SwitchFlyMode", "DevSecretKey 0", "Jump 1", "wait 2", "Jump 0", "screen", "quit"));
+                Assert.Equal(at[0].y, at[1].y);
             }
         }
     }

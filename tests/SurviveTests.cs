@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -31,6 +32,14 @@ namespace SpaceCraft.Tests
                 Assert.True(thirst[1] > thirst[0], "the water bottle refills thirst");
                 Assert.Empty(host.SaveFiles());
                 Assert.Contains("Label: Play", output);
+
+                // Out of the pod westward, then into the toxic pool south of it: health falls while the player stands in it.
+                List<float> health = Gauge(host.Run("click Play", "click NewGameButton", "click Create", "click OpenSave", "wait 3", "aim IronRock1", "Move 0 1", "wait 0.8",
+                    "Move 0 0", "aim ToxicPool", "Move 0 1", "wait 2.2", "Move 0 0", "screen", "wait 3", "screen", "Escape", "click PauseSave", "quit"), "Health");
+                Assert.True(health[1] <= health[0] - 10f, "the toxic pool hurts");
+                // A player found under the ground is brought back to the pod.
+                new SaveEdit(Path.Combine(host.DataPath, "Standard-1.json")).Player("600,-40,400").Write();
+                Assert.Matches(@"EscapePod\(Clone\) at [-\d.,]+, [0-3](\.\d+)? m from the player", host.Run("click Play", "click OpenSave", "wait 1", "where EscapePod(Clone)", "quit"));
             }
         }
     }
