@@ -6,8 +6,8 @@ using static SpaceCraft.Host.SceneBuilder;
 namespace SpaceCraft.Host
 {
     /// <summary>
-    /// The planet scene "Prime" that PlanetLoader loads over the game scene: the ground, water, and the ores, loot
-    /// containers and water source placed around the landing site.
+    /// The planet scene "Prime" that PlanetLoader loads over the game scene: the ground with a trigger below it, water,
+    /// and the ores, loot containers, water source and toxic pool placed around the landing site.
     /// </summary>
     public static class PrimeScene
     {
@@ -51,7 +51,7 @@ namespace SpaceCraft.Host
             }
         }
 
-        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a loot crate far north, a supply crate and an old log beside it.</summary>
+        /// <summary>West of a landing site: an arc of ores, loose items and a water source; a toxic pool south; a loot crate far north, a supply crate and an old log beside it.</summary>
         private static int LandingSite(Vector3 _site, int _id)
         {
             GameObject ground = Go("SiteGround");

@@ -10,8 +10,9 @@ namespace SpaceCraft.Host
     /// <summary>
     /// A sector east of each landing site: the Sector object in the planet scene, named after its own scene, with the
     /// box that loads that scene when the player enters it and the larger one that unloads it when the player leaves;
-    /// the sector's scene holds the wreck's sign and its door, which opens as the player comes near, a place that
-    /// unlocks an achievement, and the environment volume of its inside.
+    /// the sector's scene holds the wreck's sign with its coordinates and its door, which opens as the player comes near
+    /// and shows a tooltip icon when aimed at, a place that unlocks an achievement, the environment volume of its inside
+    /// and a no-fly zone over it.
     /// </summary>
     public static class SectorScenes
     {
