@@ -35,16 +35,20 @@ namespace SpaceCraft.Tests
                 Assert.Contains("(where Herb(Clone): nothing there)", barren);
                 Assert.Contains("(where Larvae1(Clone): nothing there)", barren);
                 new SaveEdit(save).WorldUnit("unitHeatLevel", 4000000f).Write();
-                string herbs = host.Run(look.Concat(new[] { "aim LooseWaterBottle", "wait 0.2", "Action", "wait 0.5", "Escape", "click PauseSave", "Escape",
-                    "aim SupplyCrate", "Move 0 1", "wait 6.5", "Move 0 0", "where Herb(Clone)", "aim SupplyCrate", "wait 0.3", "Action", "wait 0.5", "click #1",
-                    "screen", "wait 10", "where Larvae1(Clone)", "quit" }).ToArray());
+                string herbs = host.Run(look.Concat(new[] { "aim LooseWaterBottle", "wait 0.2", "Action", "wait 0.5", "Escape", "click PauseSave", "quit" }).ToArray());
+                // Then the player starts a few steps from the supply crate (saved, it is now a Container1 of the save), so that a
+                // larva hardly ever comes in the way.
+                new SaveEdit(save).Player("566.2,2.47,514.6").Write();
+                herbs += host.Run("click Play", "click OpenSave", "wait 1", "aim Container1(Clone)", "Move 0 1", "wait 1.3", "Move 0 0", "wait 2.5", "where Herb(Clone)",
+                    "aim Container1(Clone)", "wait 0.3", "Action", "wait 0.5", "click #1", "screen", "wait 10", "where Larvae1(Clone)", "quit");
                 string reopened = host.Run("click Play", "click OpenSave", "wait 1", "where LooseWaterBottle", "quit");
                 Assert.Equal(Placements(barren), Placements(herbs));
                 Assert.Contains("(where IronRock1: nothing there)", barren);
                 Assert.Contains("MapMarker: [", barren);
                 Assert.DoesNotContain("MapMarker: [Iron]", barren);
                 Assert.Contains("(where LooseWaterBottle: nothing there)", reopened);
-                Assert.InRange(Distance(herbs, "Herb(Clone)"), 0f, 25f);
+                // Herbs are placed on a ring of 20 to 24 m around where the player was when they were last placed.
+                Assert.InRange(Distance(herbs, "Herb(Clone)"), 0f, 30f);
                 Assert.InRange(Distance(herbs, "Larvae1(Clone)"), 0f, 40f);
                 string[] loot = Regex.Matches(herbs.Split("(click #1: nothing there)").Last(), @"ContainerInventory > InventoryBlock\(Clone\)/groupImage: \[(\w+)\]").Select(m => m.Groups[1].Value).ToArray();
                 Assert.InRange(loot.Length, 2, 4);
