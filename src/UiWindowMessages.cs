@@ -100,7 +100,9 @@ namespace SpaceCraft
                 }
             }
 
-            // By default when just opened, the first message the filter shows
+            // By default when just opened, the first message the filter shows, none if it shows none
+            textContent.text = "";
+            yearContent.text = "";
             ClickOnItem(firstShownIndex);
         }
 
