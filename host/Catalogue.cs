@@ -51,7 +51,15 @@ namespace SpaceCraft.Host
             {
                 Register(id, () => Item(id, "PlantModel"));
             }
+            foreach (string id in new[] { "FishEgg1", "AmphibianEgg1", "VegetableSoup1" })
+            {
+                Register(id, () => Item(id, "Model"));
+            }
             foreach (string id in new[] { "RocketOxygen1", "RocketHeat1", "RocketPressure1", "RocketPlants1", "RocketInsects1", "RocketMap1" })
+            {
+                Register(id, () => Rocket(id));
+            }
+            foreach (string id in new[] { "RocketMap2", "RocketMap3", "RocketMap4" })
             {
                 Register(id, () => Rocket(id));
             }
@@ -85,6 +93,7 @@ namespace SpaceCraft.Host
             Register("FoodGrower1", () => Grower("FoodGrower1", true, DataConfig.ItemCategory.SeedVegetable));
             Register("TreeSpreader1", TreeSpreader);
             Register("ButterflyFarm1", ButterflyFarm);
+            Register("FishFarm1", FishFarm);
             Register("OreExtractor1", OreExtractor);
             Register("AutoCrafter1", AutoCrafter);
             Register("Optimizer1", Optimizer);
@@ -100,6 +109,8 @@ namespace SpaceCraft.Host
             Register("ScreenTerraStage", ScreenTerraStage);
             Register("Antenna1", () => Screen("Antenna1", DataConfig.UiType.Messages));
             Register("DNAManipulator", DnaManipulator);
+            Register("Incubator1", () => RecipeConverter("Incubator1", DataConfig.CraftableIn.CraftIncubatorT1));
+            Register("Oven1", () => RecipeConverter("Oven1", DataConfig.CraftableIn.CraftOvenT1));
             Register("Floater1", Floater);
 
             Register("AsteroidRock", AsteroidRock);
@@ -689,6 +700,19 @@ namespace SpaceCraft.Host
             return root;
         }
 
+        /// <summary>Holds fish eggs; while it holds some, it adds its animals to the planet.</summary>
+        private static GameObject FishFarm()
+        {
+            GameObject root = Constructible("FishFarm1", new Vector3(3f, 1.5f, 3f));
+            Plain<InventoryAssociated>(root);
+            InventoryAuthorizedGroups authorized = Plain<InventoryAuthorizedGroups>(root);
+            SceneBuilder.Get<List<DataConfig.ItemSubCategory>>(authorized, "authorizedItemSubCategories").Add(DataConfig.ItemSubCategory.EggFish);
+            Openable(root);
+            Energy(root);
+            Plain<WorldUnitGenerationViaInventory>(root).worldUnitType = DataConfig.WorldUnitType.Animals;
+            return root;
+        }
+
         /// <summary>Generates a random ore of its list every minute (Iridium and Uranium join after the clouds stage).</summary>
         private static GameObject OreExtractor()
         {
@@ -939,6 +963,18 @@ namespace SpaceCraft.Host
             Plain<InventoryAssociated>(root);
             ActionOpenable openable = Openable(root, DataConfig.UiType.Genetics);
             openable.craftableType = DataConfig.CraftableIn.CraftGeneticT1;
+            Energy(root);
+            Plain<MachineGrowerIfLinkedGroup>(root).timeToGrow = 1f;
+            Plain<MachineConvertRecipe>(root);
+            return root;
+        }
+
+        /// <summary>The incubator and the oven: the genetics window in their mode (_craftableIn) makes the matching recipe over time, which then replaces what they hold.</summary>
+        private static GameObject RecipeConverter(string _id, DataConfig.CraftableIn _craftableIn)
+        {
+            GameObject root = Constructible(_id, new Vector3(1.5f, 1.5f, 1.5f));
+            Plain<InventoryAssociated>(root);
+            Openable(root, DataConfig.UiType.Genetics).craftableType = _craftableIn;
             Energy(root);
             Plain<MachineGrowerIfLinkedGroup>(root).timeToGrow = 1f;
             Plain<MachineConvertRecipe>(root);

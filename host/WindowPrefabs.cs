@@ -158,6 +158,9 @@ namespace SpaceCraft.Host
         {
             GroupLoadingDisplayer loading = Go(_name, _parent).AddComponent<GroupLoadingDisplayer>();
             loading.groupDisplayerContainer = Go("Group", loading.gameObject);
+            RectTransformAutoRotate rotate = loading.groupDisplayerContainer.AddComponent<RectTransformAutoRotate>();
+            rotate.speed = 90f;
+            rotate.zAxis = 1f;
             loading.interoContainer = Go("QuestionMark", loading.gameObject);
             Wire(loading);
             return loading;

@@ -238,8 +238,8 @@ namespace SpaceCraft.Host
         }
 
         /// <summary>
-        /// The map: its camera, zoom and move buttons and the rocket tiers. The data holds one map rocket (RocketMap1),
-        /// which stands for every tier, for the map information and for the drones on the map.
+        /// The map: its camera, zoom and move buttons and the rocket tiers (RocketMap1 to RocketMap4). The first tier also
+        /// stands for the map information and for the drones on the map.
         /// </summary>
         private static void Map(GameObject _windows)
         {
@@ -247,9 +247,9 @@ namespace SpaceCraft.Host
             GameObject go = map.gameObject;
             GroupData mapRocket = GameData.Group("RocketMap1");
             map.groupRocketMapT1 = mapRocket;
-            map.groupRocketMapT2 = mapRocket;
-            map.groupRocketMapT3 = mapRocket;
-            map.groupRocketMapT4 = mapRocket;
+            map.groupRocketMapT2 = GameData.Group("RocketMap2");
+            map.groupRocketMapT3 = GameData.Group("RocketMap3");
+            map.groupRocketMapT4 = GameData.Group("RocketMap4");
             map.groupRocketInformations1 = mapRocket;
             map.groupRocketDrones = mapRocket;
             GameObject mapCamera = Go("MapCamera");
@@ -312,7 +312,7 @@ namespace SpaceCraft.Host
             UiWindowRockets rockets = Window<UiWindowRockets>(_windows, "RocketsWindow", "UI_Rockets");
             GameObject go = rockets.gameObject;
             rockets.rocketsGenerationGroups = GameData.Groups("RocketOxygen1", "RocketHeat1", "RocketPressure1", "RocketPlants1", "RocketInsects1");
-            rockets.rocketsOtherGroups = GameData.Groups("RocketMap1");
+            rockets.rocketsOtherGroups = GameData.Groups("RocketMap1", "RocketMap2", "RocketMap3", "RocketMap4");
             rockets.gridGenerationRockets = Grid("GenerationRockets", go);
             rockets.gridOtherRockets = Grid("OtherRockets", go);
             SpaceViewHandler space = Go("SpaceView", go).AddComponent<SpaceViewHandler>();
@@ -412,16 +412,25 @@ namespace SpaceCraft.Host
             Wire(feedback);
         }
 
-        /// <summary>The genetics machine: its inventory and the analyse, sequence and cancel buttons.</summary>
+        /// <summary>
+        /// The genetics machines (DNA manipulator, incubator, oven): their inventory, the analyse, sequence and cancel
+        /// buttons, a spinner while analysing, and the groups the incubator shows for eggs and larvae.
+        /// </summary>
         private static void Genetics(GameObject _windows)
         {
             UiWindowGenetics genetics = Window<UiWindowGenetics>(_windows, "GeneticsWindow", "UI_Genetics");
             GameObject go = genetics.gameObject;
             genetics.groupLarvae = GameData.Group("Larvae1");
+            genetics.groupEgg = GameData.Group("FishEgg1");
+            genetics.groupAmphibiansEgg = GameData.Group("AmphibianEgg1");
             genetics.buttonAnalyze = Button("GeneticsAnalyze", go, genetics.Analyse).gameObject;
             genetics.buttonCraft = Button("GeneticsSequence", go, genetics.StartCraftProcess).gameObject;
             genetics.buttonCancelCraft = Button("GeneticsCancel", go, genetics.CancelCraftProcess).gameObject;
             genetics.dnaLoading = Go("Analysing", go);
+            genetics.dnaLoading.AddComponent<Image>();
+            ImageAutoFill autoFill = genetics.dnaLoading.AddComponent<ImageAutoFill>();
+            autoFill.autoStart = true;
+            autoFill.speedFill = 0.02f;
             genetics.sequencingAnimationContainer = Go("Sequencing", go);
             Text("SequencingText", genetics.sequencingAnimationContainer, "UI_Sequence");
             genetics.resultNoMatch = Go("NoMatch", go);

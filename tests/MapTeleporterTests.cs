@@ -6,7 +6,8 @@ namespace SpaceCraft.Tests
     /// <summary>
     /// Job 20: the map opens with the map chip and, once a map rocket is in orbit, shows its view centred on the player
     /// with the ore veins' markers (the nearest the landing site's iron vein); a teleporter named by play is listed by that
-    /// name, and a teleporter sends the player to another with its sound.
+    /// name, and a teleporter sends the player to another with its sound. Higher map rockets let the map zoom out
+    /// further, and the fourth tier moves it.
     /// </summary>
     public class MapTeleporterTests
     {
@@ -34,9 +35,18 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Playing TeleportSound: Teleport", output);
                 Assert.Contains("\"playerPosition\":\"1540,", File.ReadAllText(save));
 
+                // A second-tier map rocket lets the map zoom out three steps; only the fourth tier shows the move arrows.
+                new SaveEdit(save).WorldObject(300000006, "RocketMap2").Write();
+                output = host.Run("click Play", "click OpenSave", "wait 1", "ShowMap", "wait 0.3", "click MapZoomIn", "click MapZoomIn", "click MapZoomIn",
+                    "click MapZoomIn", "wait 0.3", "screen", "quit");
+                Assert.Contains(", 937.5 m around", output);
+                Assert.DoesNotContain("Label: MapLeft", output);
+
                 // The wreck's sign, east of the first landing site, shows its own coordinates.
-                new SaveEdit(save).Player("578.2,2.67,494.1").Write();
-                Assert.Contains("WreckCoordinates: 578: | 4: | 494", host.Run("click Play", "click OpenSave", "wait 1", "screen", "quit"));
+                new SaveEdit(save).Player("578.2,2.67,494.1").WorldObject(300000007, "RocketMap4").Write();
+                output = host.Run("click Play", "click OpenSave", "wait 1", "screen", "ShowMap", "wait 0.3", "screen", "quit");
+                Assert.Contains("WreckCoordinates: 578: | 4: | 494", output);
+                Assert.Contains("Label: MapLeft", output);
             }
         }
     }

@@ -5,9 +5,9 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 12: powered heaters, a vegetube, a drill, a grower and a butterfly farm raise heat, oxygen, pressure and
-    /// biomass, so the terraformation passes from the lakes into the moss stage: the stage screen shows it and the
-    /// moss starts to cover the ground's layer.
+    /// Job 12: powered heaters, a vegetube, a drill, a grower, a butterfly farm and a fish farm raise heat, oxygen,
+    /// pressure and biomass (plants, insects and animals), so the terraformation passes from the lakes into the moss
+    /// stage: the stage screen shows it and the moss starts to cover the ground's layer.
     /// </summary>
     public class TerraformTests
     {
@@ -18,7 +18,7 @@ namespace SpaceCraft.Tests
             {
                 TestSave save = new TestSave(0f, 1199850f).Machine("NuclearReactor1", -12f, 16f).Machine("ScreenTerraStage", 0f, 2.5f)
                     .Machine("Vegetube2", 8f, 4f).Machine("Drill2", 8f, 8f).Machine("Grower1", 12f, 4f, "", 0, "SeedPlant1")
-                    .Machine("ButterflyFarm1", 12f, 10f, "", 0, "Larvae1");
+                    .Machine("ButterflyFarm1", 12f, 10f, "", 0, "Larvae1").Machine("FishFarm1", 12f, 16f, "", 0, "FishEgg1");
                 for (int i = 0; i < 5; i++)
                 {
                     save.Machine("Heater2", 16f, 4f * i);
@@ -35,6 +35,7 @@ namespace SpaceCraft.Tests
                 TestSave saved = TestSave.Read(host.DataPath, out _);
                 Assert.True(saved.WorldState.unitHeatLevel > 1199850f + 150f, "heat grows");
                 Assert.True(saved.WorldState.unitPlantsLevel > 0f && saved.WorldState.unitInsectsLevel > 0f, "plants and insects grow");
+                Assert.True(saved.WorldState.unitAnimalsLevel > 0f, "animals grow");
                 JsonableTerrainLayer ground = Assert.Single(saved.TerrainLayers);
                 Assert.True(ground.colorBaseLerp > 0, "the moss covers the ground");
                 Assert.DoesNotContain("Exception", output);
