@@ -56,7 +56,7 @@ namespace SpaceCraft.Host
             Manager<EnvironmentUpdater>("EnvironmentUpdater");
             Manager<TerrainVisualsHandler>("TerrainVisualsHandler");
             Manager<TerrainPerformanceHandler>("TerrainPerformanceHandler");
-            Manager<StoryEventsHandler>("StoryEventsHandler");
+            Manager<StoryEventsHandler>("StoryEventsHandler").manualEvents = new List<StoryEventData> { Resources.Load<StoryEventData>("StoryEvents/WreckPower") };
             Manager<MapDisplayerHandler>("MapDisplayerHandler");
             Manager<DisablerManager>("DisablerManager");
             Manager<WorldRandomizer>("WorldRandomizer");

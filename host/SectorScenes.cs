@@ -12,7 +12,8 @@ namespace SpaceCraft.Host
     /// box that loads that scene when the player enters it and the larger one that unloads it when the player leaves;
     /// the sector's scene holds the wreck's sign with its coordinates and its door, which opens as the player comes near
     /// and shows a tooltip icon when aimed at, a place that unlocks an achievement, the environment volume of its inside
-    /// and a no-fly zone over it.
+    /// and a no-fly zone over it; its cargo crate, which once full launches the story event that moves the debris beside
+    /// the door and lights its lamp, and the hatch on its west wall that lets the player in.
     /// </summary>
     public static class SectorScenes
     {
@@ -32,10 +33,13 @@ namespace SpaceCraft.Host
 
         public static void Register()
         {
+            // Each sector's crate has its own unique id, apart from the planet scene's.
+            int crateId = 1100001;
             foreach (Vector3 site in Sites())
             {
                 Vector3 at = site;
-                SceneManager.RegisterScene(SceneName(at), () => Build(at));
+                int id = crateId++;
+                SceneManager.RegisterScene(SceneName(at), () => Build(at, id));
             }
         }
 
@@ -62,7 +66,7 @@ namespace SpaceCraft.Host
             return box;
         }
 
-        private static void Build(Vector3 _site)
+        private static void Build(Vector3 _site, int _crateId)
         {
             GameObject sign = Canvas("WreckSign");
             sign.transform.position = _site + offset + new Vector3(0f, 2f, 0f);
@@ -80,6 +84,7 @@ namespace SpaceCraft.Host
             tooltip.icon = Resources.Load<Sprite>("Art/IconDoor");
             GameObject doorZone = Go("WreckDoorZone");
             doorZone.transform.position = _site + offset;
+            doorZone.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
             Trigger(doorZone, new Vector3(5f, 4f, 5f));
             Add<DoorsHandler>(doorZone).door1 = door.GetComponent<Door>();
             Add<AchievementLocation>(doorZone).achievementToUnlock = AchievementsData.Ids.LOCATION_DOOR;
@@ -87,6 +92,7 @@ namespace SpaceCraft.Host
             GameObject inside = Go("WreckInside");
             inside.transform.position = _site + offset;
             inside.transform.localScale = new Vector3(10f, 4f, 10f);
+            inside.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
             inside.AddComponent<BoxCollider>().isTrigger = true;
             EnvironmentVolume volume = Add<EnvironmentVolume>(inside);
             volume.blendDistance = 0.5f;
@@ -97,6 +103,49 @@ namespace SpaceCraft.Host
             noFly.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
             Trigger(noFly, new Vector3(12f, 30f, 12f));
             Add<HomemadeTag>(noFly).homemadeTag = DataConfig.HomemadeTag.NoFlyZone;
+            // Beside the door, debris that slides away once the wreck's power comes back.
+            GameEventTranslateAndShake debris = Add<GameEventTranslateAndShake>(Go("WreckDebris"));
+            debris.startPosition = door.transform.position + new Vector3(0.5f, 0f, 1.2f);
+            debris.endPosition = door.transform.position + new Vector3(0.5f, 0f, 3f);
+            debris.transform.position = debris.startPosition;
+            debris.shakeForce = 0.05f;
+            debris.eventSpeed = 0.2f;
+            debris.linkedStoryEvent = Resources.Load<StoryEventData>("StoryEvents/WreckPower");
+            // A lamp that shows once the power is back.
+            GameObject lights = Go("WreckLights");
+            lights.transform.position = _site + offset;
+            GameObject lamp = Go("WreckLamp", lights);
+            lamp.transform.localPosition = new Vector3(0f, 3f, 0f);
+            lamp.AddComponent<Light>();
+            GameEventShowDependingOnStoryEvent showLamp = Add<GameEventShowDependingOnStoryEvent>(lights);
+            showLamp.toShowWhenStoryEventIsSet.Add(lamp);
+            showLamp.eventSpeed = 0f;
+            showLamp.linkedStoryEvent = debris.linkedStoryEvent;
+            // The cargo crate, whose filling brings the power back.
+            GameObject crate = Object.Instantiate(Catalogue.GetPrefab("Container1"));
+            crate.name = "WreckCrate";
+            crate.transform.position = _site + offset + new Vector3(-2f, 0f, 2f);
+            Set(crate.GetComponent<WorldUniqueId>() ?? crate.AddComponent<WorldUniqueId>(), "worldUniqueId", _crateId);
+            WorldObjectFromScene fromScene = crate.GetComponent<WorldObjectFromScene>() ?? crate.AddComponent<WorldObjectFromScene>();
+            Set(fromScene, "groupData", GameData.Group("Container1"));
+            fromScene.randomAppearance = true;
+            fromScene.chanceToAppear = 100f;
+            InventoryFromScene crateInventory = Add<InventoryFromScene>(crate);
+            Set(crateInventory, "size", 3);
+            Set(crateInventory, "everyTimeGroups", GameData.Groups("Silicon", "Iron"));
+            Add<InventoryStartGameEvent>(crate).gameEvents.Add(debris);
+            // On the west wall, a hatch that lets the player in.
+            GameObject hatch = Go("WreckHatch");
+            hatch.transform.position = _site + offset + new Vector3(-5f, 0f, 1f);
+            BoxCollider hatchCollider = hatch.AddComponent<BoxCollider>();
+            hatchCollider.center = new Vector3(0f, 1f, 0f);
+            hatchCollider.size = new Vector3(0.2f, 2f, 1.2f);
+            GameObject hatchDestination = Go("HatchDestination", hatch);
+            hatchDestination.transform.localPosition = new Vector3(2f, 0f, 0f);
+            ActionMovePlayer movePlayer = hatch.AddComponent<ActionMovePlayer>();
+            movePlayer.destination = hatchDestination;
+            movePlayer.uiLocalizationCode = "UI_Open";
+            Wire(movePlayer);
         }
     }
 }

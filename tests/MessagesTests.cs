@@ -9,7 +9,8 @@ namespace SpaceCraft.Tests
     /// Job 17: the old log north of the pod is read in the reader and filed among the messages; meanwhile the welcome
     /// story event fires on the barren planet, its message arrives and a popup tells so, then goes. With an antenna put
     /// behind the player in the save, the antenna's messages window shows the space and world messages, and the next
-    /// save has both read.
+    /// save has both read. Then at the wreck, an iron put in its crate fills it: the debris beside the door moves, the
+    /// lamp shows and the wreck's story message arrives; loaded again, the debris stands at its end.
     /// </summary>
     public class MessagesTests
     {
@@ -55,6 +56,24 @@ namespace SpaceCraft.Tests
                 Assert.Contains("{\"stringId\":\"Message_Welcome\",\"isRead\":true}", saved[5]);
                 Assert.Contains("{\"stringId\":\"Message_OldLog\",\"isRead\":true}", saved[5]);
                 Assert.DoesNotContain("Exception", output);
+
+                new SaveEdit(path).Player("578.2,2.67,494.1").WorldObject(300000001, "Iron").Fill(1, 300000001).Write();
+                string wreck = host.Run("click Play", "click OpenSave", "wait 1.5", "where WreckDebris", "where WreckLamp", "screen", "aim WreckCrate", "wait 0.3",
+                    "Action", "wait 0.5", "click PlayerInventory Iron", "wait 0.3", "CloseUi", "wait 0.3", "click #1", "screen", "wait 6", "click #2",
+                    "where WreckDebris", "where WreckLamp", "Escape", "wait 0.3", "click PauseSave", "quit");
+                string[] steps = wreck.Split("(click #");
+                Assert.Equal(3, steps.Length);
+                Assert.Contains("WreckDebris at 581.7,2.47,495.3,", steps[0]);
+                Assert.Contains("(where WreckLamp: nothing there)", steps[0]);
+                Assert.DoesNotContain("New message received", steps[0]);
+                Assert.Contains("textPlaceholder: New message received", steps[1]);
+                Assert.Matches(@"WreckDebris at 581\.[67]\d*,2\.[45]\d*,497[.,]", steps[2]);
+                Assert.Contains("WreckLamp at 578.2,5.47,494.1", steps[2]);
+                saved = File.ReadAllText(path).Split('@');
+                Assert.Contains("{\"stringId\":\"Message_WreckPower\",\"isRead\":false}", saved[5]);
+                Assert.Contains("{\"stringId\":\"WreckPower\"}", saved[6]);
+                Assert.Contains("WreckDebris at 581.7,2.47,497.1,", host.Run("click Play", "click OpenSave", "wait 1.5", "where WreckDebris", "quit"));
+                Assert.DoesNotContain("Exception", wreck);
             }
         }
     }
