@@ -42,6 +42,7 @@ namespace SpaceCraft.Host
             underCollider.isTrigger = true;
             Add<HomemadeTag>(underTerrain).homemadeTag = DataConfig.HomemadeTag.IsUnderTerrain;
             SkyEvents.PlanetZones();
+            Terraform.PlanetParts(water);
             int id = 1000001;
             foreach (PositionAndRotation site in GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift)
                 .Concat(GameConfig.positionsForEscapePodSandFalls).Concat(GameConfig.positionsForEscapePodCrater)
@@ -116,6 +117,7 @@ namespace SpaceCraft.Host
             Add<ActionReadble>(note).messageData = Resources.Load<MessageData>("Messages/OldLog");
             SectorScenes.Place(_site);
             World.PlaceVein(_site);
+            Terraform.PlaceStageSign(_site);
             return _id;
         }
 

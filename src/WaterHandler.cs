@@ -26,6 +26,7 @@ namespace SpaceCraft
             WaterVolume[] waterSurfaces = FindObjectsOfType<WaterVolume>();
             foreach (WaterVolume waterVolume in waterSurfaces)
             {
+                waterVolumes.Add(waterVolume.gameObject);
                 // Assumes each kept volume has a BoxCollider on itself or a child; a null here is
                 // skipped later in IsUnderWater.
                 if(waterVolume.GetIgnoreForEnergyDetection() == false) waterColliders.Add(waterVolume.gameObject.GetComponentInChildren<BoxCollider>());
