@@ -43,6 +43,7 @@ namespace SpaceCraft.Host
             Add<HomemadeTag>(underTerrain).homemadeTag = DataConfig.HomemadeTag.IsUnderTerrain;
             SkyEvents.PlanetZones();
             Terraform.PlanetParts(water);
+            World.PlanetPlaces(water);
             int id = 1000001;
             foreach (PositionAndRotation site in GameConfig.positionsForEscapePod.Concat(GameConfig.positionsForEscapePodRift)
                 .Concat(GameConfig.positionsForEscapePodSandFalls).Concat(GameConfig.positionsForEscapePodCrater)
@@ -103,6 +104,12 @@ namespace SpaceCraft.Host
             InventoryFromScene supplyInventory = Add<InventoryFromScene>(supply);
             Set(supplyInventory, "size", 10);
             Set(supplyInventory, "terraStageLootAdded", 3);
+            // With random ores, three more slots and a chance at each rare ore.
+            InventoryLootDependingOnGameSettings settingsLoot = Add<InventoryLootDependingOnGameSettings>(supply);
+            settingsLoot.activateOnRandomizeOres = true;
+            settingsLoot.increaseSize = 3;
+            settingsLoot.groupsToAddRandomly = GameData.Groups("Iridium", "Osmium", "Zeolite");
+            settingsLoot.chanceForEachGroup = 50;
             GameObject fullLamp = Go("FullLamp", supply);
             fullLamp.transform.localPosition = new Vector3(0f, 1.4f, 0f);
             fullLamp.AddComponent<Light>();

@@ -6,7 +6,8 @@ namespace SpaceCraft.Host
 {
     /// <summary>
     /// The world's generation and surroundings: in the game scene the ores the randomizer shuffles, the day and night
-    /// cycle and the musics; in the planet scene an ore vein beside each landing site, shown on the map.
+    /// cycle and the musics; in the planet scene an ore vein beside each landing site, shown on the map, a larvae meadow
+    /// and the places that unlock an achievement.
     /// </summary>
     public static class World
     {
@@ -26,6 +27,29 @@ namespace SpaceCraft.Host
             {
                 Resources.Load<AudioClip>("Art/MusicDunes"), Resources.Load<AudioClip>("Art/MusicWind"), Resources.Load<AudioClip>("Art/MusicStars")
             };
+        }
+
+        /// <summary>
+        /// Places of the planet scene: a meadow around the lake where larvae join the pool, and west of the first landing
+        /// site the shroom river and, beside it, the lost paradise, each unlocking its achievement when walked into.
+        /// </summary>
+        public static void PlanetPlaces(GameObject _lake)
+        {
+            GameObject meadow = Go("LarvaeMeadow");
+            meadow.transform.position = _lake.transform.position;
+            SectorScenes.Trigger(meadow, new Vector3(60f, 10f, 60f));
+            Add<LarvaeZone>(meadow).larvaesToAddToPool = new List<GroupDataItem> { (GroupDataItem)GameData.Group("Larvae1") };
+            AchievementPlace("ShroomRiver", new Vector3(470f, 0f, 500f), new Vector3(10f, 6f, 80f), AchievementsData.Ids.LOCATION_SHROOMRIVER);
+            AchievementPlace("LostParadise", new Vector3(450f, 0f, 500f), new Vector3(20f, 6f, 20f), AchievementsData.Ids.LOCATION_LOSTPARADISE);
+        }
+
+        private static void AchievementPlace(string _name, Vector3 _position, Vector3 _size, AchievementsData.Ids _achievement)
+        {
+            GameObject place = Go(_name);
+            place.transform.position = _position;
+            place.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
+            SectorScenes.Trigger(place, _size);
+            Add<AchievementLocation>(place).achievementToUnlock = _achievement;
         }
 
         /// <summary>Under the ores west of a landing site, a vein of the first tier that the map shows.</summary>
