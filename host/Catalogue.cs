@@ -68,6 +68,7 @@ namespace SpaceCraft.Host
             Register("Pod", Habitat);
             Register("Door", Door);
             Register("Container1", Container);
+            Register("Destructor1", Destructor);
             Register("CraftStation1", () => CraftStation("CraftStation1", DataConfig.CraftableIn.CraftStationT1, "Craft_Title_Station1"));
             Register("CraftStation2", () => CraftStation("CraftStation2", DataConfig.CraftableIn.CraftStationT2, "Craft_Title_Station2"));
             Register("WindTurbine1", () => Machine("WindTurbine1", new Vector3(1.5f, 5f, 1.5f), false));
@@ -592,6 +593,26 @@ namespace SpaceCraft.Host
             return root;
         }
 
+        /// <summary>
+        /// A container that destroys what it holds when it is full and its setting is on, or when its button is used;
+        /// both play the button's sound.
+        /// </summary>
+        private static GameObject Destructor()
+        {
+            GameObject root = Constructible("Destructor1", new Vector3(1.2f, 1.2f, 1.2f));
+            Plain<InventoryAssociated>(root);
+            Openable(root).settingType = DataConfig.UiSettingType.AutoDestroy;
+            GameObject button = Button(root, "DestroyButton", new Vector3(0.2f, 0.2f, 0.05f), new Vector3(0f, 1f, -0.62f));
+            Plain<ActionDestroyInventory>(button);
+            ActionnableInteractive interactive = Plain<ActionnableInteractive>(button);
+            AudioSource sound = Child(root, "DestroySound", Vector3.zero).AddComponent<AudioSource>();
+            sound.clip = Resources.Load<AudioClip>("Art/DestroyContent");
+            sound.playOnAwake = false;
+            interactive.soundsOnAction.Add(sound);
+            Plain<MachineDestructInventoryIfFull>(root).actionnableInteractiveToAction = interactive;
+            return root;
+        }
+
         private static GameObject CraftStation(string _id, DataConfig.CraftableIn _craftableIn, string _title)
         {
             GameObject root = Constructible(_id, new Vector3(1.6f, 1.1f, 1f));
@@ -659,6 +680,9 @@ namespace SpaceCraft.Host
             grower.spawnOnWater = false;
             grower.canRecolt = false;
             grower.canGrabAtXPercent = 100;
+            MachineOutsideGrowerSpecificRadius specificRadius = Plain<MachineOutsideGrowerSpecificRadius>(root);
+            specificRadius.indexOfObjectToSpaw.Add(0);
+            specificRadius.specificRadius.Add(6f);
             Plain<WorldUnitGenerationViaInventory>(root).worldUnitType = DataConfig.WorldUnitType.Plants;
             ShowRange(root, root, grower.radius);
             return root;
@@ -681,6 +705,9 @@ namespace SpaceCraft.Host
             spawner.flockController = controller;
             spawner.authorizedSubCategoryToSpawn.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
             spawner.numberOfFlockChildPerItem = 3;
+            MachineFlockSpawnerCountConditions countConditions = Plain<MachineFlockSpawnerCountConditions>(root);
+            countConditions.subCategories.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
+            countConditions.countForCategories.Add(5);
             MachineFlockSpawnerInteractive interactive = Plain<MachineFlockSpawnerInteractive>(root);
             interactive.subCategories.Add(DataConfig.ItemSubCategory.LarvaeButterfly);
             interactive.gameObjectsToShow.Add(Model(root, "Larvae", new Vector3(0.5f, 0.3f, 0.5f), new Vector3(0f, 0.3f, 0f)));
@@ -689,7 +716,10 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>Generates a random ore of its list every minute (Iridium and Uranium join after the clouds stage).</summary>
+        /// <summary>
+        /// Generates a random ore of its list every minute (Iridium and Uranium join after the clouds stage); its mining
+        /// rays add the ores of a first-tier vein under it to the list, once a ray.
+        /// </summary>
         private static GameObject OreExtractor()
         {
             GameObject root = Constructible("OreExtractor1", new Vector3(2f, 3f, 2f));
@@ -698,7 +728,8 @@ namespace SpaceCraft.Host
             Energy(root);
             MachineGenerator generator = Plain<MachineGenerator>(root);
             generator.spawnEveryXSec = 60;
-            generator.miningRays = 0;
+            generator.miningRays = 2;
+            generator.oreAllowedToMine.Add(DataConfig.OreVeinIdentifer.tier1);
             generator.setGroupsDataViaLinkedGroup = false;
             return root;
         }
@@ -956,6 +987,7 @@ namespace SpaceCraft.Host
             floater.speed = 0.1f;
             floater.updateWaterSurfaceInterval = 2f;
             floater.notOnWater = false;
+            root.GetComponent<ConstraintNotColliding>().collideWithWater = false;
             return root;
         }
 

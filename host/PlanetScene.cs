@@ -27,6 +27,7 @@ namespace SpaceCraft.Host
             Add<HomemadeTag>(ground).homemadeTag = DataConfig.HomemadeTag.SurfaceTerrain;
 
             GameObject water = Go("Lake");
+            water.layer = LayerMask.NameToLayer(GameConfig.layerWaterName);
             water.transform.position = GameConfig.positionsForEscapePod[0].position + new Vector3(60f, -3.47f, 0f);
             BoxCollider waterCollider = water.AddComponent<BoxCollider>();
             waterCollider.isTrigger = true;
