@@ -442,8 +442,17 @@ namespace SpaceCraft.Host
             GameObject root = new GameObject("Drone1");
             Plain<WorldObjectAssociated>(root);
             Plain<InventoryAssociated>(root);
-            Box(root, new Vector3(0.8f, 0.4f, 0.8f), new Vector3(0f, 0.2f, 0f));
-            Model(root, "Model", new Vector3(0.8f, 0.4f, 0.8f), Vector3.zero);
+            Box(root, new Vector3(0.8f, 0.4f, 0.8f), new Vector3(0f, 0.2f, 0f), true);
+            Plain<DroneColliding>(root);
+            GameObject model = Model(root, "Model", new Vector3(0.8f, 0.4f, 0.8f), Vector3.zero);
+            // The model bobs above the ground, looking down from behind the drone; the drone's own path stays as Drone steers it.
+            DroneUpDown upDown = Plain<DroneUpDown>(model);
+            upDown.raycastStart = Child(model, "RaycastStart", new Vector3(0f, 0f, -0.5f));
+            upDown.amplitude = 0.15f;
+            upDown.amplituedChangeSpeed = 0.3f;
+            upDown.heighFromFloor = 3f;
+            upDown.maxHeighFromFloor = 6f;
+            upDown.minHeighFromFloor = 1.5f;
             Drone drone = Plain<Drone>(root);
             drone.distanceMinToTarget = 3f;
             drone.forwardSpeed = 8f;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -5,7 +6,10 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 14: one container set to supply iron and another to demand it in their logistics settings; a drone carries the iron across.</summary>
+    /// <summary>
+    /// Job 14: one container set to supply iron and another to demand it in their logistics settings; a drone carries the
+    /// iron across, its model bobbing as it flies.
+    /// </summary>
     public class LogisticsTests
     {
         [Fact]
@@ -29,7 +33,9 @@ namespace SpaceCraft.Tests
                     "click PlayerInventory Iron", "click PlayerInventory Iron", "screen", "CloseUi", "wait 0.3",
                     "Move 0 -1", "wait 2.5", "Move 0 0", "aim Container1(Clone)", "wait 0.3", "Action", "wait 0.3",
                     "click ContainerInventory LogisticsOpen", "click ContainerInventory DemandOpen", "click ContainerInventory Iron", "screen", "CloseUi",
-                    "wait 8", "aim Container1(Clone)", "wait 0.3", "Action", "wait 0.3", "screen", "CloseUi", "wait 0.3", "Escape", "click PauseSave", "quit");
+                    "wait 1", "where Drone1(Clone)", "where Drone1(Clone) Model", "wait 1", "where Drone1(Clone)", "where Drone1(Clone) Model", "wait 1",
+                    "where Drone1(Clone)", "where Drone1(Clone) Model", "wait 1", "where Drone1(Clone)", "where Drone1(Clone) Model", "wait 4",
+                    "aim Container1(Clone)", "wait 0.3", "Action", "wait 0.3", "screen", "CloseUi", "wait 0.3", "Escape", "click PauseSave", "quit");
                 string[] parts = output.Split("Title: Container");
                 Assert.Equal(4, parts.Length);
                 Assert.Contains("ContainerInventory > SupplySelected/image: [Iron]", parts[1]);
@@ -37,6 +43,11 @@ namespace SpaceCraft.Tests
                 Assert.Contains("ContainerInventory > DemandSelected/image: [Iron]", parts[2]);
                 Assert.DoesNotContain("InventoryBlock(Clone)/groupImage: [Iron]", parts[2]);
                 Assert.Equal(2, Regex.Matches(parts[3], "ContainerInventory > InventoryBlock\\(Clone\\)/groupImage: \\[Iron\\]").Count);
+                // The drone's model bobs up and down on the drone, which keeps its own path.
+                float[] bobs = Regex.Matches(output, @"Drone1\(Clone\) at [^,]+,([-\d.]+),[^\n]*\nDrone1\(Clone\) Model at [^,]+,([-\d.]+),")
+                    .Select(m => float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) - float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToArray();
+                Assert.True(bobs.Distinct().Count() > 1, "the drone's model bobs: " + string.Join(" ", bobs));
+                Assert.DoesNotContain("Exception", output);
                 string demandIds = Regex.Match(File.ReadAllText(save), "\\{\"id\":300000004,\"woIds\":\"([^\"]*)\"").Groups[1].Value;
                 Assert.Equal(new[] { "300000005", "300000006" }, demandIds.Split(',').OrderBy(id => id));
             }
