@@ -109,9 +109,9 @@ namespace SpaceCraft.Host
             Register("ScreenUnlockables", () => Screen("ScreenUnlockables", DataConfig.UiType.Blueprints));
             Register("ScreenTerraStage", ScreenTerraStage);
             Register("Antenna1", () => Screen("Antenna1", DataConfig.UiType.Messages));
-            Register("DNAManipulator", DnaManipulator);
-            Register("Incubator1", () => RecipeConverter("Incubator1", DataConfig.CraftableIn.CraftIncubatorT1));
-            Register("Oven1", () => RecipeConverter("Oven1", DataConfig.CraftableIn.CraftOvenT1));
+            Register("DNAManipulator", () => RecipeConverter("DNAManipulator", new Vector3(2f, 2f, 1.5f), DataConfig.CraftableIn.CraftGeneticT1));
+            Register("Incubator1", () => RecipeConverter("Incubator1", new Vector3(1.5f, 1.5f, 1.5f), DataConfig.CraftableIn.CraftIncubatorT1));
+            Register("Oven1", () => RecipeConverter("Oven1", new Vector3(1.5f, 1.5f, 1.5f), DataConfig.CraftableIn.CraftOvenT1));
             Register("Floater1", Floater);
 
             Register("AsteroidRock", AsteroidRock);
@@ -378,6 +378,15 @@ namespace SpaceCraft.Host
             return button;
         }
 
+        /// <summary>A sound source under the root that plays its clip only when an action asks for it.</summary>
+        private static AudioSource ActionSound(GameObject _root, string _name, string _clip)
+        {
+            AudioSource sound = Child(_root, _name, Vector3.zero).AddComponent<AudioSource>();
+            sound.clip = Resources.Load<AudioClip>(_clip);
+            sound.playOnAwake = false;
+            return sound;
+        }
+
         /// <summary>
         /// Shows the range sphere, centred on the machine's root, while the aimed part (_host) is aimed at or the machine
         /// is a ghost. The sphere has no collider (it would catch the aim ray) and does not glow on hover.
@@ -625,10 +634,7 @@ namespace SpaceCraft.Host
             GameObject button = Button(root, "DestroyButton", new Vector3(0.2f, 0.2f, 0.05f), new Vector3(0f, 1f, -0.62f));
             Plain<ActionDestroyInventory>(button);
             ActionnableInteractive interactive = Plain<ActionnableInteractive>(button);
-            AudioSource sound = Child(root, "DestroySound", Vector3.zero).AddComponent<AudioSource>();
-            sound.clip = Resources.Load<AudioClip>("Art/DestroyContent");
-            sound.playOnAwake = false;
-            interactive.soundsOnAction.Add(sound);
+            interactive.soundsOnAction.Add(ActionSound(root, "DestroySound", "Art/DestroyContent"));
             Plain<MachineDestructInventoryIfFull>(root).actionnableInteractiveToAction = interactive;
             return root;
         }
@@ -921,10 +927,7 @@ namespace SpaceCraft.Host
             GameObject glow = Child(root, "HoverGlow", new Vector3(0f, 0.2f, 0f));
             glow.AddComponent<Light>();
             interactive.enableOnHover.Add(glow);
-            AudioSource sound = Child(root, "TeleportSound", Vector3.zero).AddComponent<AudioSource>();
-            sound.clip = Resources.Load<AudioClip>("Art/Teleport");
-            sound.playOnAwake = false;
-            interactive.soundsOnAction.Add(sound);
+            interactive.soundsOnAction.Add(ActionSound(root, "TeleportSound", "Art/Teleport"));
             interactive.particlesOnAction.Add(Child(root, "TeleportParticles", new Vector3(0f, 1.5f, 0f)).AddComponent<ParticleSystem>());
             Plain<ActionUseTeleporter>(root).actionnableInteractive = interactive;
             WorldObjectText text = Plain<WorldObjectText>(root);
@@ -996,23 +999,13 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>The genetics machine: its window sequences the matching CraftGeneticT1 recipe over time (its growth), which then replaces what it holds.</summary>
-        private static GameObject DnaManipulator()
+        /// <summary>
+        /// The genetics machines (DNA manipulator, incubator, oven): the genetics window in their mode (_craftableIn)
+        /// makes the matching recipe over time (their growth), which then replaces what they hold.
+        /// </summary>
+        private static GameObject RecipeConverter(string _id, Vector3 _size, DataConfig.CraftableIn _craftableIn)
         {
-            GameObject root = Constructible("DNAManipulator", new Vector3(2f, 2f, 1.5f));
-            Plain<InventoryAssociated>(root);
-            ActionOpenable openable = Openable(root, DataConfig.UiType.Genetics);
-            openable.craftableType = DataConfig.CraftableIn.CraftGeneticT1;
-            Energy(root);
-            Plain<MachineGrowerIfLinkedGroup>(root).timeToGrow = 1f;
-            Plain<MachineConvertRecipe>(root);
-            return root;
-        }
-
-        /// <summary>The incubator and the oven: the genetics window in their mode (_craftableIn) makes the matching recipe over time, which then replaces what they hold.</summary>
-        private static GameObject RecipeConverter(string _id, DataConfig.CraftableIn _craftableIn)
-        {
-            GameObject root = Constructible(_id, new Vector3(1.5f, 1.5f, 1.5f));
+            GameObject root = Constructible(_id, _size);
             Plain<InventoryAssociated>(root);
             Openable(root, DataConfig.UiType.Genetics).craftableType = _craftableIn;
             Energy(root);

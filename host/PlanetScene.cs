@@ -35,13 +35,7 @@ namespace SpaceCraft.Host
             Add<WaterVolume>(water);
             Add<HomemadeTag>(water).homemadeTag = DataConfig.HomemadeTag.IsUnderWater;
             // Below the ground: whoever falls through it is sent back to safety.
-            GameObject underTerrain = Go("UnderTerrain");
-            underTerrain.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
-            BoxCollider underCollider = underTerrain.AddComponent<BoxCollider>();
-            underCollider.center = new Vector3(1000f, -40f, 1000f);
-            underCollider.size = new Vector3(2000f, 10f, 2000f);
-            underCollider.isTrigger = true;
-            Add<HomemadeTag>(underTerrain).homemadeTag = DataConfig.HomemadeTag.IsUnderTerrain;
+            Add<HomemadeTag>(SectorScenes.Zone("UnderTerrain", new Vector3(1000f, -45f, 1000f), new Vector3(2000f, 10f, 2000f))).homemadeTag = DataConfig.HomemadeTag.IsUnderTerrain;
             SkyEvents.PlanetZones();
             Terraform.PlanetParts(water);
             World.PlanetPlaces(water);
@@ -78,14 +72,10 @@ namespace SpaceCraft.Host
             FromScene("WaterBottle1", "LooseWaterBottle", _site + new Vector3(-4f, 0f, -3f), _id++);
             FromScene("OxygenCapsule1", "LooseOxygenCapsule", _site + new Vector3(-4f, 0f, 3f), _id++);
             // South: a toxic pool that hurts the player standing in it.
-            GameObject pool = Go("ToxicPool");
-            pool.transform.position = _site + new Vector3(0f, 0f, -10f);
-            pool.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
-            DamageZone damage = Add<DamageZone>(pool);
+            DamageZone damage = Add<DamageZone>(SectorScenes.Zone("ToxicPool", _site + new Vector3(0f, 0f, -10f), new Vector3(4f, 2f, 4f)));
             damage.damagePerHit = 5;
             damage.damageHitInterval = 1f;
             damage.audioOnDamage = Resources.Load<AudioClip>("Art/ToxicBurn");
-            SectorScenes.Trigger(pool, new Vector3(4f, 2f, 4f));
             GameObject loot = FromScene("Container1", "LootCrate", _site + new Vector3(0f, 0f, 30f), _id++);
             InventoryFromScene lootInventory = Add<InventoryFromScene>(loot);
             Set(lootInventory, "size", 10);

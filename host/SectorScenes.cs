@@ -57,6 +57,16 @@ namespace SpaceCraft.Host
             exit.collider = Trigger(exit.gameObject, new Vector3(16f, 6f, 16f));
         }
 
+        /// <summary>An invisible trigger box standing at _position, on the layer that the aim and other rays pass through.</summary>
+        public static GameObject Zone(string _name, Vector3 _position, Vector3 _size)
+        {
+            GameObject zone = Go(_name);
+            zone.transform.position = _position;
+            zone.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
+            Trigger(zone, _size);
+            return zone;
+        }
+
         public static BoxCollider Trigger(GameObject _go, Vector3 _size)
         {
             BoxCollider box = _go.GetComponent<BoxCollider>() ?? _go.AddComponent<BoxCollider>();
@@ -82,10 +92,7 @@ namespace SpaceCraft.Host
             doorCollider.size = new Vector3(0.2f, 2.5f, 1.5f);
             ActionTooltip tooltip = Add<ActionTooltip>(door);
             tooltip.icon = Resources.Load<Sprite>("Art/IconDoor");
-            GameObject doorZone = Go("WreckDoorZone");
-            doorZone.transform.position = _site + offset;
-            doorZone.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
-            Trigger(doorZone, new Vector3(5f, 4f, 5f));
+            GameObject doorZone = Zone("WreckDoorZone", _site + offset, new Vector3(5f, 4f, 5f));
             Add<DoorsHandler>(doorZone).door1 = door.GetComponent<Door>();
             Add<AchievementLocation>(doorZone).achievementToUnlock = AchievementsData.Ids.LOCATION_DOOR;
             // The wreck's inside: a unit box scaled to its size, whose fog blends in toward the middle, and its lamp.
@@ -98,11 +105,7 @@ namespace SpaceCraft.Host
             volume.blendDistance = 0.5f;
             volume.environmentVolumeVariables = Resources.Load<EnvironmentVolumeVariables>("Environment/Wreck");
             // Over the wreck, no one flies.
-            GameObject noFly = Go("NoFlyZone");
-            noFly.transform.position = _site + offset;
-            noFly.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
-            Trigger(noFly, new Vector3(12f, 30f, 12f));
-            Add<HomemadeTag>(noFly).homemadeTag = DataConfig.HomemadeTag.NoFlyZone;
+            Add<HomemadeTag>(Zone("NoFlyZone", _site + offset, new Vector3(12f, 30f, 12f))).homemadeTag = DataConfig.HomemadeTag.NoFlyZone;
             // Beside the door, debris that slides away once the wreck's power comes back.
             GameEventTranslateAndShake debris = Add<GameEventTranslateAndShake>(Go("WreckDebris"));
             debris.startPosition = door.transform.position + new Vector3(0.5f, 0f, 1.2f);

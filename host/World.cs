@@ -35,21 +35,12 @@ namespace SpaceCraft.Host
         /// </summary>
         public static void PlanetPlaces(GameObject _lake)
         {
-            GameObject meadow = Go("LarvaeMeadow");
-            meadow.transform.position = _lake.transform.position;
-            SectorScenes.Trigger(meadow, new Vector3(60f, 10f, 60f));
-            Add<LarvaeZone>(meadow).larvaesToAddToPool = new List<GroupDataItem> { (GroupDataItem)GameData.Group("Larvae1") };
-            AchievementPlace("ShroomRiver", new Vector3(470f, 0f, 500f), new Vector3(10f, 6f, 80f), AchievementsData.Ids.LOCATION_SHROOMRIVER);
-            AchievementPlace("LostParadise", new Vector3(450f, 0f, 500f), new Vector3(20f, 6f, 20f), AchievementsData.Ids.LOCATION_LOSTPARADISE);
-        }
-
-        private static void AchievementPlace(string _name, Vector3 _position, Vector3 _size, AchievementsData.Ids _achievement)
-        {
-            GameObject place = Go(_name);
-            place.transform.position = _position;
-            place.layer = LayerMask.NameToLayer(GameConfig.layerIgnoreRaycast);
-            SectorScenes.Trigger(place, _size);
-            Add<AchievementLocation>(place).achievementToUnlock = _achievement;
+            Add<LarvaeZone>(SectorScenes.Zone("LarvaeMeadow", _lake.transform.position, new Vector3(60f, 10f, 60f))).larvaesToAddToPool
+                = new List<GroupDataItem> { (GroupDataItem)GameData.Group("Larvae1") };
+            Add<AchievementLocation>(SectorScenes.Zone("ShroomRiver", new Vector3(470f, 0f, 500f), new Vector3(10f, 6f, 80f))).achievementToUnlock
+                = AchievementsData.Ids.LOCATION_SHROOMRIVER;
+            Add<AchievementLocation>(SectorScenes.Zone("LostParadise", new Vector3(450f, 0f, 500f), new Vector3(20f, 6f, 20f))).achievementToUnlock
+                = AchievementsData.Ids.LOCATION_LOSTPARADISE;
         }
 
         /// <summary>Under the ores west of a landing site, a vein of the first tier that the map shows.</summary>
