@@ -12,8 +12,8 @@ namespace SpaceCraft.Host
 {
     /// <summary>
     /// The HUD of the game scene: the managers that show texts over the game (BaseHudHandler, DisplayersHandler with
-    /// its displayers, PopupsHandler, CanvasCompass), the alerts, the world values, and what the visuals toggler and
-    /// the visuals resources point to.
+    /// its displayers, PopupsHandler), the compass on its own canvas (CanvasCompass), the alerts, the world values, and
+    /// what the visuals toggler and the visuals resources point to.
     /// </summary>
     public static class Hud
     {
@@ -51,7 +51,9 @@ namespace SpaceCraft.Host
             Wire(popups);
             popups.popupDisplayer.gameObject.SetActive(false);
 
-            Add<CanvasCompass>(handlers).compass = Add<RawImage>(Go("Compass", _hud));
+            GameObject compassCanvas = Canvas("CompassCanvas", _hud);
+            compassCanvas.tag = "Manager";
+            Add<CanvasCompass>(compassCanvas).compass = Add<RawImage>(Go("Compass", compassCanvas));
             Add<AlertNoEnergy>(handlers);
             Add<AlertUnlockables>(handlers);
 
@@ -79,6 +81,8 @@ namespace SpaceCraft.Host
             VisualsResourcesHandler visuals = UnityEngine.Object.FindObjectOfType<VisualsResourcesHandler>();
             visuals.unitTypes = Enum.GetValues(typeof(DataConfig.WorldUnitType)).Cast<DataConfig.WorldUnitType>().ToList();
             visuals.unitSprites = visuals.unitTypes.Select(unit => Resources.Load<Sprite>("Art/Unit" + unit)).ToList();
+            // The hover highlight's asset: GhostFx keeps a material whose name holds "Hover" during a build's fade.
+            visuals.hoverMinableMaterial = Resources.Load<Material>("Art/HoverMinable");
         }
 
         /// <summary>A popup waiting under the screen's bottom edge, that slides up into view, stays and slides back; its button clicked.</summary>

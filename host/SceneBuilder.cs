@@ -19,6 +19,7 @@ namespace SpaceCraft.Host
         private const BindingFlags instanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         private static readonly Dictionary<string, Func<GameObject>> prefabMakers = new Dictionary<string, Func<GameObject>>();
         private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        private static readonly List<(Component owner, FieldInfo field, Component child)> wiredChildren = new List<(Component, FieldInfo, Component)>();
 
         public static GameObject Go(string _name, GameObject _parent = null)
         {
@@ -114,13 +115,40 @@ namespace SpaceCraft.Host
             {
                 return prefab;
             }
+            int firstWired = wiredChildren.Count;
             using (PlayerLoop.DeferWake())
             {
                 prefab = _make();
             }
+            DropUnsetChildren(firstWired);
             PlayerLoop.MakeAsset(prefab);
             prefabs[_key] = prefab;
             return prefab;
+        }
+
+        /// <summary>A scene's build, after which the children that Wire made for fields the build then set itself are gone.</summary>
+        public static Action Scene(Action _build)
+        {
+            return () =>
+            {
+                int firstWired = wiredChildren.Count;
+                _build();
+                DropUnsetChildren(firstWired);
+            };
+        }
+
+        /// <summary>Destroys the children made by Wire since _first whose field now points elsewhere: a saved scene never held them.</summary>
+        private static void DropUnsetChildren(int _first)
+        {
+            foreach ((Component owner, FieldInfo field, Component child) in wiredChildren.Skip(_first))
+            {
+                object value = field.GetValue(owner);
+                if (value != (object)child && value != (object)child.gameObject)
+                {
+                    UnityEngine.Object.DestroyImmediate(child.gameObject);
+                }
+            }
+            wiredChildren.RemoveRange(_first, wiredChildren.Count - _first);
         }
 
         // ---- Serialized fields ----
@@ -147,6 +175,11 @@ namespace SpaceCraft.Host
                     object value = field.GetValue(_component);
                     if (value is UnityEngine.Object unityObject ? unityObject : value != null) { continue; }
                     object made = MakeValue(field, _component, _depth);
+                    Component child = made is GameObject go ? go.transform : made as Component;
+                    if (child != null && child.transform.parent == _component.transform)
+                    {
+                        wiredChildren.Add((_component, field, child));
+                    }
                     if (made != null)
                     {
                         field.SetValue(_component, made);

@@ -10,9 +10,9 @@ namespace SpaceCraft.Host
     {
         public static void Register()
         {
-            SceneManager.RegisterScene("Intro", IntroScene.Build);
-            SceneManager.RegisterScene(GameConfig.mainSceneName, GameScene.Build);
-            SceneManager.RegisterScene(PrimeScene.sceneName, PrimeScene.Build);
+            SceneManager.RegisterScene("Intro", SceneBuilder.Scene(IntroScene.Build));
+            SceneManager.RegisterScene(GameConfig.mainSceneName, SceneBuilder.Scene(GameScene.Build));
+            SceneManager.RegisterScene(PrimeScene.sceneName, SceneBuilder.Scene(PrimeScene.Build));
             SectorScenes.Register();
         }
     }

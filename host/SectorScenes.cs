@@ -39,7 +39,7 @@ namespace SpaceCraft.Host
             {
                 Vector3 at = site;
                 int id = crateId++;
-                SceneManager.RegisterScene(SceneName(at), () => Build(at, id));
+                SceneManager.RegisterScene(SceneName(at), Scene(() => Build(at, id)));
             }
         }
 

@@ -53,7 +53,7 @@ namespace SpaceCraft.Host
             handler.postProcessMenusVolume.SetActive(false);
 
             Hud.Build(_hud);
-            handler.toHideWhenInWindow = new[] { "Gauges", "WorldUnits", "Compass", "Effects" }.Select(n => _hud.transform.Find(n).gameObject).ToList();
+            handler.toHideWhenInWindow = new[] { "Gauges", "WorldUnits", "CompassCanvas", "Effects" }.Select(n => _hud.transform.Find(n).gameObject).ToList();
         }
 
         /// <summary>A window named _name with its title and a button that closes it (its name less "Window", then "Close").</summary>
