@@ -43,7 +43,7 @@ namespace SpaceCraft.Host
             }
             foreach (string id in new[] { "Alloy", "Circuit", "UraniumRod", "FuseProduction1", "WaterBottle1", "OxygenCapsule1", "Vegetable1", "TokenCard",
                 "Backpack1", "Backpack2", "OxygenTank1", "OxygenTank2", "EquipmentIncrease1", "MultiToolLight1", "MultiToolDeconstruct1", "MultiToolBuild1",
-                "MultiToolMineSpeed1", "BootsSpeed1", "CompassChip", "Jetpack1", "AirFilter1", "MapChip", "WaterFilter1", "BlueprintT1", "Larvae1" })
+                "MultiToolMineSpeed1", "BootsSpeed1", "CompassChip", "Jetpack1", "AirFilter1", "MapChip", "WaterFilter1", "BlueprintT1", "Larvae1", "Larvae2" })
             {
                 Register(id, () => Item(id, "Model"));
             }

@@ -30,13 +30,13 @@ namespace SpaceCraft.Host
         }
 
         /// <summary>
-        /// Places of the planet scene: a meadow around the lake where larvae join the pool, and west of the first landing
+        /// Places of the planet scene: a meadow around the lake with larvae of its own, and west of the first landing
         /// site the shroom river and, beside it, the lost paradise, each unlocking its achievement when walked into.
         /// </summary>
         public static void PlanetPlaces(GameObject _lake)
         {
             Add<LarvaeZone>(SectorScenes.Zone("LarvaeMeadow", _lake.transform.position, new Vector3(60f, 10f, 60f))).larvaesToAddToPool
-                = new List<GroupDataItem> { (GroupDataItem)GameData.Group("Larvae1") };
+                = new List<GroupDataItem> { (GroupDataItem)GameData.Group("Larvae2") };
             Add<AchievementLocation>(SectorScenes.Zone("ShroomRiver", new Vector3(470f, 0f, 500f), new Vector3(10f, 6f, 80f))).achievementToUnlock
                 = AchievementsData.Ids.LOCATION_SHROOMRIVER;
             Add<AchievementLocation>(SectorScenes.Zone("LostParadise", new Vector3(450f, 0f, 500f), new Vector3(20f, 6f, 20f))).achievementToUnlock

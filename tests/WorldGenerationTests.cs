@@ -9,8 +9,9 @@ namespace SpaceCraft.Tests
     /// Job 25: a new game with random ores has no herbs or larvae while barren. Past the herbs stage, with the save's
     /// seed set, two sessions find the landing site's ores and the vein the map shows swapped the same way; a loose
     /// bottle picked up stays picked up; herbs and larvae appear around the player; the supply crate, given three more
-    /// slots and a chance at each rare ore by the random ores, holds two to seven items of the moss stage's loot. Past
-    /// the insects stage, larvae still come around the player who walked into the larvae meadow.
+    /// slots and a chance at each rare ore by the random ores, holds two to seven items of the moss stage's loot. Below
+    /// the insects stage, larvae still come around the player who walked into the larvae meadow and out; past it, the
+    /// meadow's own larvae come around the player in it.
     /// </summary>
     public class WorldGenerationTests
     {
@@ -44,10 +45,14 @@ namespace SpaceCraft.Tests
                     "aim Container1(Clone)", "wait 0.3", "Action", "wait 0.5", "click #1", "screen", "wait 10", "where Larvae1(Clone)", "quit");
                 // With random ores the saved supply crates have three more slots.
                 Assert.Contains("\"size\":13", File.ReadAllText(save));
-                // Past the insects stage, the player walks into the meadow around the lake, where larvae join the pool.
-                new SaveEdit(save).WorldUnit("unitHeatLevel", 12000000f).Player("618.2,0.1,460").Write();
-                string reopened = host.Run("click Play", "click OpenSave", "wait 1", "where LooseWaterBottle", "aim LarvaeMeadow", "Move 0 1", "wait 1.5", "Move 0 0",
-                    "wait 5", "where Larvae1(Clone)", "quit");
+                // Below the insects stage, the player walks into the meadow around the lake and out again before the first larva comes.
+                new SaveEdit(save).Player("618.2,0.1,460").Write();
+                string[] intoMeadow = { "click Play", "click OpenSave", "wait 1", "where LooseWaterBottle", "aim LarvaeMeadow", "Move 0 1", "wait 1.5" };
+                string leftMeadow = host.Run(intoMeadow.Concat(new[] { "Move 0 -1", "wait 1.5", "Move 0 0", "wait 5", "where Larvae1(Clone)", "quit" }).ToArray());
+                // Past it, the meadow's own larvae join the pool while the player stays in: five larvae a session, each of either kind by chance.
+                new SaveEdit(save).WorldUnit("unitHeatLevel", 12000000f).Write();
+                string[] inMeadow = intoMeadow.Concat(new[] { "Move 0 0", "wait 25", "where Larvae2(Clone)", "quit" }).ToArray();
+                string reopened = host.Run(inMeadow) + host.Run(inMeadow);
                 Assert.Equal(Placements(barren), Placements(herbs));
                 Assert.Contains("(where IronRock1: nothing there)", barren);
                 Assert.Contains("MapMarker: [", barren);
@@ -56,11 +61,12 @@ namespace SpaceCraft.Tests
                 // Herbs are placed on a ring of 20 to 24 m around where the player was when they were last placed.
                 Assert.InRange(Distance(herbs, "Herb(Clone)"), 0f, 30f);
                 Assert.InRange(Distance(herbs, "Larvae1(Clone)"), 0f, 40f);
-                Assert.InRange(Distance(reopened, "Larvae1(Clone)"), 0f, 40f);
+                Assert.InRange(Distance(leftMeadow, "Larvae1(Clone)"), 0f, 40f);
+                Assert.InRange(Distance(reopened, "Larvae2(Clone)"), 0f, 40f);
                 string[] loot = Regex.Matches(herbs.Split("(click #1: nothing there)").Last(), @"ContainerInventory > InventoryBlock\(Clone\)/groupImage: \[(\w+)\]").Select(m => m.Groups[1].Value).ToArray();
                 Assert.InRange(loot.Length, 2, 7);
                 Assert.All(loot, item => Assert.Contains(item, mossLoot));
-                Assert.DoesNotContain("Exception", barren + herbs + reopened);
+                Assert.DoesNotContain("Exception", barren + herbs + leftMeadow + reopened);
             }
         }
 
