@@ -537,7 +537,7 @@ namespace SpaceCraft.Host
         /// </summary>
         private static GameObject Habitat()
         {
-            Vector3 size = new Vector3(4f, 3.5f, 4f);
+            Vector3 size = new Vector3(3f, 3.5f, 3f);
             GameObject root = new GameObject("Pod");
             Plain<WorldObjectAssociated>(root);
             Model(root, "Model", new Vector3(4f, 0.2f, 4f), Vector3.zero);
@@ -554,21 +554,22 @@ namespace SpaceCraft.Host
             GameObject floor = Child(root, "Floor", Vector3.zero);
             Box(floor, new Vector3(4f, 0.2f, 4f), new Vector3(0f, 0.1f, 0f));
             Tag(floor, DataConfig.HomemadeTag.SurfaceFloor);
-            // Wall i faces outward along -transform.right, which Panel looks along for a contiguous module. Its thickness
-            // lies inside the module, so the facing walls of two modules side by side touch without overlapping.
-            Vector3[] positions = { new Vector3(2f, 0f, 0f), new Vector3(-2f, 0f, 0f), new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, -2f) };
+            // Wall i faces outward along -transform.right, which Panel looks along for a contiguous module. It stands 1.5 m
+            // from the centre, its thickness about its pivot: ConstraintAgainstPanel puts facing walls 1 m apart, so
+            // modules on the 4 m grid are neighbours toward each side, and the metre between them is the corridor.
+            Vector3[] positions = { new Vector3(1.5f, 0f, 0f), new Vector3(-1.5f, 0f, 0f), new Vector3(0f, 0f, 1.5f), new Vector3(0f, 0f, -1.5f) };
             float[] angles = { 180f, 0f, 90f, -90f };
             for (int i = 0; i < positions.Length; i++)
             {
                 GameObject wall = Child(root, "Wall" + (i + 1), positions[i]);
                 wall.transform.localRotation = Quaternion.Euler(0f, angles[i], 0f);
-                Box(wall, new Vector3(0.2f, size.y, size.z), new Vector3(0.1f, size.y / 2f, 0f));
+                Box(wall, new Vector3(0.2f, size.y, size.z), new Vector3(0f, size.y / 2f, 0f));
                 SetLayer(wall, GameConfig.layerPanelName);
                 Panel panel = Plain<Panel>(wall);
                 panel.panelType = DataConfig.BuildPanelType.Wall;
                 panel.subPanelType = DataConfig.BuildPanelSubType.WallPlain;
             }
-            Tag(Zone(root, "Inside", new Vector3(3.6f, 3.2f, 3.6f), new Vector3(0f, 1.7f, 0f)), DataConfig.HomemadeTag.IsInsideLivable);
+            Tag(Zone(root, "Inside", new Vector3(2.8f, 3.2f, 2.8f), new Vector3(0f, 1.7f, 0f)), DataConfig.HomemadeTag.IsInsideLivable);
             ActionDeconstructible deconstructible = Deconstructible(root, new Vector3(3f, 0.3f, 3f), new Vector3(0f, 0.15f, 0f));
             deconstructible.checkInsideBeforeDeconstruction = true;
             // After ConstraintOnSurfaces: each moves the ghost in LateUpdate, in the order they were added.
@@ -583,7 +584,7 @@ namespace SpaceCraft.Host
         private static GameObject Door()
         {
             GameObject root = new GameObject("Door");
-            Model(root, "Model", new Vector3(0.2f, 3.5f, 4f), Vector3.zero);
+            Model(root, "Model", new Vector3(0.2f, 3.5f, 3f), Vector3.zero);
             ConstraintSamePanel samePanel = Plain<ConstraintSamePanel>(root);
             samePanel.panelType = DataConfig.BuildPanelType.Wall;
             samePanel.panelSubType = DataConfig.BuildPanelSubType.WallDoor;
@@ -599,9 +600,8 @@ namespace SpaceCraft.Host
                 return root;
             }
             bool isFloor = _subType.ToString().StartsWith("Floor");
-            Vector3 size = isFloor ? new Vector3(4f, 0.2f, 4f) : new Vector3(0.2f, 3.5f, 4f);
-            // A wall's thickness lies on the module's side, as the habitat's wall colliders do.
-            Model(root, "Model", size, isFloor ? Vector3.zero : new Vector3(0.1f, 0f, 0f));
+            Vector3 size = isFloor ? new Vector3(4f, 0.2f, 4f) : new Vector3(0.2f, 3.5f, 3f);
+            Model(root, "Model", size, Vector3.zero);
             return root;
         }
 

@@ -8,7 +8,7 @@ namespace SpaceCraft.Tests
 {
     /// <summary>
     /// Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing
-    /// gives them back; a habitat module snaps against another's wall on the grid.
+    /// gives them back; a habitat module snaps against another's wall on the grid, 4 m away toward each side.
     /// </summary>
     public class BuildTests
     {
@@ -53,6 +53,12 @@ namespace SpaceCraft.Tests
                     "click Pod", "wait 0.5", "where snapsIcon", "Action", "wait 1", "Escape", "click PauseSave", "quit");
                 Assert.Contains("snapsIcon at", output);
                 Assert.Equal(new[] { "564,2.47,484 1,1,2,1", "564,2.47,488 1,1,1,2" },
+                    TestSave.Read(host.DataPath, out _).Objects.Where(o => o.gId == "Pod").Select(o => o.pos + " " + o.pnls));
+                // Toward the west and the south too: aimed at the west wall of a module north-east of the player, then at the new one's south wall.
+                new TestSave().Machine("Pod", 9.8f, 9.9f).Equipment("MultiToolBuild1").Backpack("Iron", "Iron", "Silicon", "Iron", "Iron", "Silicon").Write(host.DataPath);
+                host.Run("click Play", "click OpenSave", "wait 2", "aim Wall2", "LookDirection 0 -100", "OpenConstruction", "wait 0.3", "click Pod", "wait 0.5", "Action", "wait 1",
+                    "aim Wall4", "LookDirection 0 -100", "OpenConstruction", "wait 0.3", "click Pod", "wait 0.5", "Action", "wait 1", "Escape", "click PauseSave", "quit");
+                Assert.Equal(new[] { "568,2.47,504 1,2,1,1", "564,2.47,504 2,1,1,2", "564,2.4700003,500 1,1,2,1" },
                     TestSave.Read(host.DataPath, out _).Objects.Where(o => o.gId == "Pod").Select(o => o.pos + " " + o.pnls));
             }
         }
