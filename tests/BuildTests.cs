@@ -8,7 +8,8 @@ namespace SpaceCraft.Tests
 {
     /// <summary>
     /// Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing
-    /// gives them back; a habitat module snaps against another's wall on the grid, 4 m away toward each side.
+    /// gives them back; a habitat module snaps against another's wall on the grid, 4 m away toward each side; a new
+    /// build can be hovered while it fades in.
     /// </summary>
     public class BuildTests
     {
@@ -60,6 +61,14 @@ namespace SpaceCraft.Tests
                     "aim Wall4", "LookDirection 0 -100", "OpenConstruction", "wait 0.3", "click Pod", "wait 0.5", "Action", "wait 1", "Escape", "click PauseSave", "quit");
                 Assert.Equal(new[] { "568,2.47,504 1,2,1,1", "564,2.47,504 2,1,1,2", "564,2.4700003,500 1,1,2,1" },
                     TestSave.Read(host.DataPath, out _).Objects.Where(o => o.gId == "Pod").Select(o => o.pos + " " + o.pnls));
+            }
+            // A container just built in a new creative game, aimed at during its build's fade, takes the hover highlight.
+            using (HostRun host = new HostRun())
+            {
+                string output = host.Run("click Play", "click NewGameButton", "type GameMode Creative", "click Create", "click OpenSave", "wait 2", "LookDirection 0 -900",
+                    "OpenConstruction", "wait 0.3", "click Container1", "wait 0.5", "Action", "aim Container1(Clone)", "wait 1", "where Container1(Clone)", "quit");
+                Assert.Contains("Container1(Clone) at", output);
+                Assert.DoesNotContain("Exception", output);
             }
         }
     }
