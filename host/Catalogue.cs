@@ -563,7 +563,8 @@ namespace SpaceCraft.Host
             {
                 GameObject wall = Child(root, "Wall" + (i + 1), positions[i]);
                 wall.transform.localRotation = Quaternion.Euler(0f, angles[i], 0f);
-                Box(wall, new Vector3(0.2f, size.y, size.z), new Vector3(0f, size.y / 2f, 0f));
+                // The panel's own box is only found by the panel rays; what stops the player is in its visual.
+                Box(wall, new Vector3(0.2f, size.y, size.z), new Vector3(0f, size.y / 2f, 0f), true);
                 SetLayer(wall, GameConfig.layerPanelName);
                 Panel panel = Plain<Panel>(wall);
                 panel.panelType = DataConfig.BuildPanelType.Wall;
@@ -591,7 +592,11 @@ namespace SpaceCraft.Host
             return root;
         }
 
-        /// <summary>The visual a Panel shows for its sub type; WallNull is the opening left while a panel is replaced.</summary>
+        /// <summary>
+        /// The visual a Panel shows for its sub type; WallNull is the opening left while a panel is replaced. A closed wall
+        /// stops the player, a corridor lets it through, and a door's leaf opens as the player comes near. Their boxes
+        /// are on the Panel layer, which the aim passes.
+        /// </summary>
         private static GameObject PanelVisual(DataConfig.BuildPanelSubType _subType)
         {
             GameObject root = new GameObject("Panel" + _subType);
@@ -602,6 +607,18 @@ namespace SpaceCraft.Host
             bool isFloor = _subType.ToString().StartsWith("Floor");
             Vector3 size = isFloor ? new Vector3(4f, 0.2f, 4f) : new Vector3(0.2f, 3.5f, 3f);
             Model(root, "Model", size, Vector3.zero);
+            if (_subType == DataConfig.BuildPanelSubType.WallDoor)
+            {
+                GameObject leaf = Child(root, "DoorLeaf", Vector3.zero);
+                Box(leaf, size, new Vector3(0f, size.y / 2f, 0f));
+                SetLayer(leaf, GameConfig.layerPanelName);
+                Plain<DoorsHandler>(Zone(root, "DoorZone", new Vector3(4f, 3f, 3f), new Vector3(0f, 1.5f, 0f))).door1 = Plain<Door>(leaf);
+            }
+            else if (!isFloor && _subType != DataConfig.BuildPanelSubType.WallCorridor)
+            {
+                Box(root, size, new Vector3(0f, size.y / 2f, 0f));
+                SetLayer(root, GameConfig.layerPanelName);
+            }
             return root;
         }
 

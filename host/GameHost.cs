@@ -223,6 +223,10 @@ namespace SpaceCraft.Host
             }
             float pitch = -Mathf.Atan2(direction.y, flat.magnitude) * Mathf.Rad2Deg;
             lookable.m_Camera.localEulerAngles = new Vector3(pitch, 0f, 0f);
+            // The look goes on from here: PlayerLookable sets the camera from its accumulated pitch, and eases in the
+            // mouse's earlier moves, which the aim has replaced.
+            SceneBuilder.Set(lookable, "m_Pitch", pitch);
+            SceneBuilder.Set(lookable, "smoothMouse", Vector2.zero);
         }
 
         /// <summary>Prints the texts that the active UI shows, one a line, and what Observation adds.</summary>
