@@ -31,7 +31,8 @@ namespace SpaceCraft.Tests
                 Assert.Contains("(where WreckDoor: nothing there)", screens[2]);
                 Assert.DoesNotContain("WreckSignText", screens[2]);
                 Assert.Contains("WreckSignText: Wreck of the survey ship", screens[3]);
-                Assert.Contains("fog 2 to 40", screens[3]);
+                // The wreck's fog (2 to 40), a little farther when a random storm blends in.
+                Assert.InRange(Value(screens[3], @"fog 2 to ([\d.]+)"), 40f, 60f);
                 Assert.Equal(3f, Value(screens[3], @"WreckDoor at [\d.]+,([\d.]+)") - Value(screens[4], @"WreckDoor at [\d.]+,([\d.]+)"), 2);
                 Assert.Contains("WreckSignText", screens[4]);
                 Assert.DoesNotContain("fog 2 to 40", screens[4]);
