@@ -607,18 +607,18 @@ namespace SpaceCraft.Host
             bool isFloor = _subType.ToString().StartsWith("Floor");
             Vector3 size = isFloor ? new Vector3(4f, 0.2f, 4f) : new Vector3(0.2f, 3.5f, 3f);
             Model(root, "Model", size, Vector3.zero);
+            if (isFloor || _subType == DataConfig.BuildPanelSubType.WallCorridor)
+            {
+                return root;
+            }
+            GameObject solid = root;
             if (_subType == DataConfig.BuildPanelSubType.WallDoor)
             {
-                GameObject leaf = Child(root, "DoorLeaf", Vector3.zero);
-                Box(leaf, size, new Vector3(0f, size.y / 2f, 0f));
-                SetLayer(leaf, GameConfig.layerPanelName);
-                Plain<DoorsHandler>(Zone(root, "DoorZone", new Vector3(4f, 3f, 3f), new Vector3(0f, 1.5f, 0f))).door1 = Plain<Door>(leaf);
+                solid = Child(root, "DoorLeaf", Vector3.zero);
+                Plain<DoorsHandler>(Zone(root, "DoorZone", new Vector3(4f, 3f, 3f), new Vector3(0f, 1.5f, 0f))).door1 = Plain<Door>(solid);
             }
-            else if (!isFloor && _subType != DataConfig.BuildPanelSubType.WallCorridor)
-            {
-                Box(root, size, new Vector3(0f, size.y / 2f, 0f));
-                SetLayer(root, GameConfig.layerPanelName);
-            }
+            Box(solid, size, new Vector3(0f, size.y / 2f, 0f));
+            SetLayer(solid, GameConfig.layerPanelName);
             return root;
         }
 
