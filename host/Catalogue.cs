@@ -594,7 +594,7 @@ namespace SpaceCraft.Host
 
         /// <summary>
         /// The visual a Panel shows for its sub type; WallNull is the opening left while a panel is replaced. A closed wall
-        /// stops the player, a corridor lets it through, and a door's leaf opens as the player comes near. Their boxes
+        /// stops the player, a corridor lets it through between closed sides, and a door's leaf opens as the player comes near. Their boxes
         /// are on the Panel layer, which the aim passes.
         /// </summary>
         private static GameObject PanelVisual(DataConfig.BuildPanelSubType _subType)
@@ -607,8 +607,18 @@ namespace SpaceCraft.Host
             bool isFloor = _subType.ToString().StartsWith("Floor");
             Vector3 size = isFloor ? new Vector3(4f, 0.2f, 4f) : new Vector3(0.2f, 3.5f, 3f);
             Model(root, "Model", size, Vector3.zero);
-            if (isFloor || _subType == DataConfig.BuildPanelSubType.WallCorridor)
+            if (isFloor)
             {
+                return root;
+            }
+            if (_subType == DataConfig.BuildPanelSubType.WallCorridor)
+            {
+                // The metre outward to the neighbour's corridor: its sides closed, its air reaching both rooms' Inside zones.
+                foreach (float side in new[] { -1.5f, 1.5f })
+                {
+                    SetLayer(Box(Child(root, "Side", Vector3.zero), new Vector3(1f, size.y, 0.2f), new Vector3(-0.5f, size.y / 2f, side)).gameObject, GameConfig.layerPanelName);
+                }
+                Tag(Zone(root, "Inside", new Vector3(1.4f, 3.2f, 2.8f), new Vector3(-0.5f, 1.7f, 0f)), DataConfig.HomemadeTag.IsInsideLivable);
                 return root;
             }
             GameObject solid = root;

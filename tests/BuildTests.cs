@@ -9,8 +9,9 @@ namespace SpaceCraft.Tests
 {
     /// <summary>
     /// Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing
-    /// gives them back; a habitat module snaps against another's wall on the grid, 4 m away toward each side; a door
-    /// fitted to its wall lets the player in to breathe; a new build can be hovered while it fades in.
+    /// gives them back; a habitat module snaps against another's wall on the grid, 4 m away toward each side, the corridor
+    /// between them closed at its sides and breathable; a door fitted to its wall lets the player in to breathe; a new
+    /// build can be hovered while it fades in.
     /// </summary>
     public class BuildTests
     {
@@ -57,6 +58,12 @@ namespace SpaceCraft.Tests
                 Assert.Contains("snapsIcon at", output);
                 Assert.Equal(new[] { "564,2.47,484 1,1,2,1", "564,2.47,488 1,1,1,2" },
                     TestSave.Read(host.DataPath, out _).Objects.Where(o => o.gId == "Pod").Select(o => o.pos + " " + o.pnls));
+                // Put in the corridor facing east, the player walks at its side, which holds, and breathes there.
+                File.WriteAllText(save, Regex.Replace(File.ReadAllText(save), "\"playerPosition\":\"[^\"]*\",\"playerRotation\":\"[^\"]*\"",
+                    "\"playerPosition\":\"564,2.6,486\",\"playerRotation\":\"0,0.7071068,0,0.7071068\""));
+                output = host.Run("click Play", "click OpenSave", "wait 1", "screen", "Move 0 1", "wait 2", "Move 0 0", "wait 6", "screen", "quit");
+                Assert.InRange(MoveTests.Positions(output).Last().x, 564f, 565.5f);
+                Assert.True(SurviveTests.Gauge(output, "Oxygen")[1] >= SurviveTests.Gauge(output, "Oxygen")[0], "the corridor is breathable");
                 // Toward the west and the south too: aimed at the west wall of a module north-east of the player, then at the new one's south wall.
                 new TestSave().Machine("Pod", 9.8f, 9.9f).Equipment("MultiToolBuild1").Backpack("Iron", "Iron", "Silicon", "Iron", "Iron", "Silicon").Write(host.DataPath);
                 host.Run("click Play", "click OpenSave", "wait 2", "aim Wall2", "LookDirection 0 -100", "OpenConstruction", "wait 0.3", "click Pod", "wait 0.5", "Action", "wait 1",
