@@ -594,8 +594,8 @@ namespace SpaceCraft.Host
 
         /// <summary>
         /// The visual a Panel shows for its sub type; WallNull is the opening left while a panel is replaced. A closed wall
-        /// stops the player, a corridor lets it through between closed sides, and a door's leaf opens as the player comes near. Their boxes
-        /// are on the Panel layer, which the aim passes.
+        /// stops the player, a corridor lets it through between closed sides, and a door's leaf opens as the player comes
+        /// near. Their boxes are on the Panel layer, which the aim passes.
         /// </summary>
         private static GameObject PanelVisual(DataConfig.BuildPanelSubType _subType)
         {

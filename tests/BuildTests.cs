@@ -63,7 +63,8 @@ namespace SpaceCraft.Tests
                     "\"playerPosition\":\"564,2.6,486\",\"playerRotation\":\"0,0.7071068,0,0.7071068\""));
                 output = host.Run("click Play", "click OpenSave", "wait 1", "screen", "Move 0 1", "wait 2", "Move 0 0", "wait 6", "screen", "quit");
                 Assert.InRange(MoveTests.Positions(output).Last().x, 564f, 565.5f);
-                Assert.True(SurviveTests.Gauge(output, "Oxygen")[1] >= SurviveTests.Gauge(output, "Oxygen")[0], "the corridor is breathable");
+                List<float> corridorOxygen = SurviveTests.Gauge(output, "Oxygen");
+                Assert.True(corridorOxygen[1] >= corridorOxygen[0], "the corridor is breathable");
                 // Toward the west and the south too: aimed at the west wall of a module north-east of the player, then at the new one's south wall.
                 new TestSave().Machine("Pod", 9.8f, 9.9f).Equipment("MultiToolBuild1").Backpack("Iron", "Iron", "Silicon", "Iron", "Iron", "Silicon").Write(host.DataPath);
                 host.Run("click Play", "click OpenSave", "wait 2", "aim Wall2", "LookDirection 0 -100", "OpenConstruction", "wait 0.3", "click Pod", "wait 0.5", "Action", "wait 1",
