@@ -116,6 +116,7 @@ namespace SpaceCraft
         public override void OnHoverOut()
         {
             timeMineStoped = Time.time;
+            CancelInvoke("FinishMining");
             StopAllCoroutines();
             itemWorldDisplayer.Hide();
             playerAnimations.AnimateRecolt(false);
