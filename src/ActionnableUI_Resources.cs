@@ -45,7 +45,7 @@ namespace SpaceCraft
             Inventory playerInventory = Managers.GetManager<PlayersManager>().GetActivePlayerController().GetPlayerBackpack().GetInventory();
             Inventory containerInventory = inventoryAssociated.GetInventory();
             UiWindowContainer uiWindowContainer = (UiWindowContainer)Managers.GetManager<WindowsHandler>().OpenAndReturnUi(uiType);
-            // OpenAndReturnUi returns null when the window is refused, so the window setup is
+            // OpenAndReturnUi returns null when the window is refused, so the rest of the setup is
             // skipped.
             if (uiWindowContainer != null)
             {
@@ -53,6 +53,10 @@ namespace SpaceCraft
                 uiWindowContainer.SetInventories(playerInventory, containerInventory, GetComponent<WorldObjectFromScene>());
                 WorldObjectAssociated worldObjectAssociated = GetComponentInParent<WorldObjectAssociated>();
                 uiWindowContainer.SetGeneticsData(worldObjectAssociated.GetWorldObject(), craftableType);
+            }
+            else
+            {
+                return;
             }
 
             // The loading bar reflects whether global energy is currently increasing.
