@@ -120,6 +120,13 @@ namespace SpaceCraft
         {
             while (true)
             {
+                // Colliders destroyed or disabled while inside the trigger never send an exit event.
+                if (collidersTriggered.RemoveAll(c => c == null || !c.enabled || !c.gameObject.activeInHierarchy) > 0)
+                {
+                    SetConstraintRespected((collidersTriggered.Count > 0));
+                    collidersTriggeredHasChanged = true;
+                }
+
                 // The flag keeps highlight cubes from being rebuilt every 0.1 s when nothing has
                 // changed.
                 if (collidersTriggeredHasChanged)
