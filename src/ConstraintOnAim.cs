@@ -41,10 +41,10 @@ namespace SpaceCraft
                     Vector3 col = new Vector3(0, diffY.y, 0);
 
                     // The rotation maps the object's right axis onto the world vertical, taking
-                    // the sign of the height difference; any rotation it already had is discarded.
+                    // the sign of the height difference; it is applied on top of the current rotation.
                     Quaternion rotationNeeded = Quaternion.FromToRotation(transform.right, col);
 
-                    gameObject.transform.rotation = rotationNeeded;
+                    gameObject.transform.rotation = rotationNeeded * gameObject.transform.rotation;
 
                     hasFirstTimeRotated = true;
                 }
