@@ -206,8 +206,8 @@ namespace SpaceCraft
             }
             
             // colorAdjustments is set only if the global volume profile has a Color Adjustments
-            // override; it is not checked for null here.
-            if(finalEnvironmentValues.changePostProcess){
+            // override; without one the hue shift is skipped.
+            if(finalEnvironmentValues.changePostProcess && colorAdjustments != null){
                 colorAdjustments.hueShift.value = finalEnvironmentValues.hueShift;
             }
 
