@@ -176,7 +176,9 @@ namespace SpaceCraft
 			{
 				if (constantlyUpdate)
 				{
+					Object.Destroy(liveEnvironmentVolumeVariables);
 					liveEnvironmentVolumeVariables = Object.Instantiate(environmentVolumeVariables);
+					liveEnvironmentVolumeVariables.id = "Volume-" + GetInstanceID().ToString();
 				}
 
 				liveEnvironmentVolumeVariables.lerpValue = interpFactor;
