@@ -51,11 +51,14 @@ namespace SpaceCraft
 				envToModify.groundColor = envBase.groundColor;
 			}
 			
-			// With the flag off, the multiplier keeps whatever envToModify already holds rather
-			// than copying the base.
+			// With the flag off, the multiplier copies the base.
 			if (envChange.changeIntensity)
 			{
 				envToModify.intensityMultiplier = Mathf.Lerp(envBase.intensityMultiplier, envChange.intensityMultiplier, lerpValue);
+			}
+			else
+			{
+				envToModify.intensityMultiplier = envBase.intensityMultiplier;
 			}
 
 			if(envChange.changeSkyBox){
