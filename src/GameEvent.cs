@@ -41,6 +41,7 @@ namespace SpaceCraft
             if (linkedStoryEvent != null)
             {
                 StartCoroutine(CheckIfAlreadyTriggered(0.1f));
+                this.enabled = false;
             }
             else
             {
