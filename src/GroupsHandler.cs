@@ -103,7 +103,7 @@ namespace SpaceCraft
         public static List<Group> GetGroupsViaString(string _groupsIdString)
         {
             List<Group> _groups = new List<Group>();
-            if (_groupsIdString == null)
+            if (string.IsNullOrEmpty(_groupsIdString))
             {
                 return _groups;
             }
