@@ -290,13 +290,14 @@ namespace SpaceCraft
 
         public void OnMoveAll()
         {
-            // The loop counts the items once and always takes index 0, since each click is
-            // expected to move the first item out; a locked first item is skipped on every pass.
-            for (int i = inventory.GetInsideWorldObjects().Count - 1; i > -1; i--)
+            // The items are copied once and each one is clicked in order; locked items are
+            // skipped.
+            List<WorldObject> worldObjectsToMove = new List<WorldObject>(inventory.GetInsideWorldObjects());
+            for (int i = 0; i < worldObjectsToMove.Count; i++)
             {
-                if(!inventory.GetInsideWorldObjects()[0].GetIsLockedInInventory())
+                if(worldObjectsToMove[i] != null && !worldObjectsToMove[i].GetIsLockedInInventory())
                 {
-                    InventoriesHandler.AnInventoryHasBeenClicked(inventory, inventory.GetInsideWorldObjects()[0]);
+                    InventoriesHandler.AnInventoryHasBeenClicked(inventory, worldObjectsToMove[i]);
                 }   
             }
         }
