@@ -412,7 +412,8 @@ namespace SpaceCraft
 
         /// <summary>
         /// A task that already picked its item keeps running when the supply goes away; only tasks
-        /// still heading to supply are closed, while any task toward a removed demand is closed.
+        /// not yet attributed or still heading to supply are closed, while any task toward a
+        /// removed demand is closed.
         /// </summary>
         public void RemoveInventoryFromLogistics(Inventory _inventory)
         {
@@ -426,7 +427,7 @@ namespace SpaceCraft
                 {
                     task.SetTaskState(LogisticData.TaskState.Done);
                 }
-                else if (task.GetSupplyInventory() == _inventory && task.GetTaskState() == LogisticData.TaskState.ToSupply)
+                else if (task.GetSupplyInventory() == _inventory && (task.GetTaskState() == LogisticData.TaskState.ToSupply || task.GetTaskState() == LogisticData.TaskState.NotAttributed))
                 {
                     task.SetTaskState(LogisticData.TaskState.Done);
                 }
