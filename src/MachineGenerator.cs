@@ -195,9 +195,9 @@ namespace SpaceCraft
 
             if (gameObject.GetComponentInChildren<ActionOpenable>() != null)
             { 
-                if (gameObject.GetComponentInChildren<ActionOpenable>().GetGroupLoading() == null)
+                if (gameObject.GetComponentInChildren<ActionOpenable>().GetGroupLoading() == null && groupDatas.Count > 0)
                 { 
-                    // Needs a non empty pool at this point, since it reads the last group.
+                    // Reads the last group, so an empty pool sets nothing.
                     gameObject.GetComponentInChildren<ActionOpenable>().SetGroupLoading(groupDatas[groupDatas.Count - 1]);
 
                 }
