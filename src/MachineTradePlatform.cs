@@ -122,6 +122,7 @@ namespace SpaceCraft
             machineRocket.Ignite(false);
             // Setting growth to 1 starts the flight. Growth 0 would mean the rocket is on site.
             worldObject.SetGrowth(1);
+            StopAllCoroutines();
             StartCoroutine(UpdateGrowth(updateGrowthEvery));
         }
 
