@@ -97,7 +97,7 @@ namespace SpaceCraft
                 var colliderItem = collidersLivableEntered[i];
                 // Uses the axis-aligned bounds, so for rotated or odd-shaped volumes this is
                 // approximate.
-                if (!colliderItem.bounds.Contains(transform.position))
+                if (colliderItem == null || !colliderItem.bounds.Contains(transform.position))
                 {
                     collidersEnteredTags.Remove(DataConfig.HomemadeTag.IsInsideLivable);
                     collidersLivableEntered.Remove(colliderItem);
