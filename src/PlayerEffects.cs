@@ -42,7 +42,7 @@ namespace SpaceCraft
         {
             while (true)
             {
-                // Once no effects are left, StopAllCoroutines ends this loop. The next
+                // Once no effects are left, this loop ends. The next
                 // ActivateEffect starts it again.
                 if (activeEffects.Count == 0) StopAllCoroutines();
 
@@ -63,6 +63,8 @@ namespace SpaceCraft
                         activeEffectsUi.RemoveAt(i);
                     }
                 }
+
+                if (activeEffects.Count == 0) yield break;
 
                 yield return new WaitForSeconds(timeRepeat);
             }
