@@ -30,6 +30,8 @@ namespace SpaceCraft
         private PlayerDirectEnvironment playerDirectEnvironment;
 
         private int noLarvaeZoneEntered;
+
+        private List<LarvaeZone> larvaeZonesEntered = new List<LarvaeZone>();
         /// <summary>
         /// Does nothing unless isActive is set; must be called before the coroutine or trigger
         /// callbacks use the handler fields.
@@ -156,13 +158,14 @@ namespace SpaceCraft
         }
         private void OnTriggerEnter(Collider other)
         {
-            // Zones are only counted while the world is in the end stage; exits are always
-            // counted, so the counter can drop below zero.
+            // Zones are only counted while the world is in the end stage; exits are only
+            // counted for zones whose entry was counted.
             if (worldUnitsHandler.IsWorldValuesAreBetweenStages(larvaesEnd))
             {
                 var _larvaeAroundZone = other.gameObject.GetComponent<LarvaeZone>();
                 if (_larvaeAroundZone != null)
                 {
+                    larvaeZonesEntered.Add(_larvaeAroundZone);
                     if (_larvaeAroundZone.GetNoLarvaeZone())
                     {
                         noLarvaeZoneEntered++;
@@ -178,7 +181,7 @@ namespace SpaceCraft
         private void OnTriggerExit(Collider other)
         {
             var _larvaeAroundZone = other.gameObject.GetComponent<LarvaeZone>();
-            if (_larvaeAroundZone != null)
+            if (_larvaeAroundZone != null && larvaeZonesEntered.Remove(_larvaeAroundZone))
             {
 
                 if (_larvaeAroundZone.GetNoLarvaeZone())
