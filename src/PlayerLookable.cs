@@ -69,13 +69,13 @@ namespace SpaceCraft
         }
         public void UpdateRotation()
         {
-            // The delta is overwritten by each input, so this in-place scale isn't compounded
+            // The stored delta is scaled into a local copy, so the scale isn't compounded
             // across frames.
-            mouseDelta = Vector2.Scale(mouseDelta, new Vector2(sensitivity.x * 3, sensitivity.y * 3));
+            Vector2 scaledDelta = Vector2.Scale(mouseDelta, new Vector2(sensitivity.x * 3, sensitivity.y * 3));
             // With smoothing off the factor is 1/3, so each step covers a third of the gap to the
             // target.
-            smoothMouse.x = Mathf.Lerp(smoothMouse.x, mouseDelta.x, smoothingValue / 3);
-            smoothMouse.y = Mathf.Lerp(smoothMouse.y, mouseDelta.y, smoothingValue / 3);
+            smoothMouse.x = Mathf.Lerp(smoothMouse.x, scaledDelta.x, smoothingValue / 3);
+            smoothMouse.y = Mathf.Lerp(smoothMouse.y, scaledDelta.y, smoothingValue / 3);
 
             // Calculate the new camera angles
             m_Pitch = Mathf.Clamp(m_Pitch - 0.02f * PitchSpeed * smoothMouse.y, -MaxPitch, MaxPitch); // 0.02f = Time.fixedDeltaTime, but here we use a constant as it causes less lags and because we do not want to take in acount the real time here
@@ -102,6 +102,10 @@ namespace SpaceCraft
         }
         private void Update()
         {
+            if (playerCanAct.GetCanMove() == false)
+            {
+                return;
+            }
             UpdateRotation();
         }
         public void InputOnLookDirection(Vector2 value, bool _isController = false)
