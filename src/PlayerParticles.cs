@@ -52,6 +52,10 @@ namespace SpaceCraft
                         dustParticlesFront.Stop();
                     }
                 }
+                else if (!spawnDustOnGround)
+                {
+                    dustParticlesFront.Stop();
+                }
 
                 yield return new WaitForSeconds(0.5f);
             }
