@@ -89,7 +89,11 @@ namespace SpaceCraft
 
         public void OnShowGameSettings()
         {
-            gameSettingsUi.SetPresets(gameSettingsUi.GetAllAvailableGameSettings()[dropDownGameMode.GetIndexOfSelectedItem()]);
+            int selectedIndex = dropDownGameMode.GetIndexOfSelectedItem();
+            if (selectedIndex < gameSettingsUi.GetAllAvailableGameSettings().Count)
+            {
+                gameSettingsUi.SetPresets(gameSettingsUi.GetAllAvailableGameSettings()[selectedIndex]);
+            }
             gameSettingsUi.ShowGameSettingsUi(true, "");
         }
         void OnChangeSelectionGameMode(int _index)
