@@ -68,6 +68,7 @@ namespace SpaceCraft
             // MaxValue makes the first stage above the current value always win the first
             // comparison.
             float nextBestTerraStageStart = float.MaxValue; // the lowest difficulty higher above the actual one
+            nextGlobalStage = null;
 
             foreach (TerraformStage terraStageToTest in allGlobalTerraStage)
             {
