@@ -66,9 +66,9 @@ namespace SpaceCraft
                     planet.sharedMaterials[0].SetColor("_WaterColor", Color.Lerp(origWaterColor, waterFinalColor, changeFactor));
                     planet.sharedMaterials[0].SetColor("_BaseColormodifier", Color.Lerp(origBaseColor, baseFinalColor, changeFactor));
 
-                    // This blend is scaled by Time.time, so the atmosphere reaches its final
-                    // colour long before the planet does.
-                    atmosphere.sharedMaterials[0].SetColor("_AtmosphereColor", Color.Lerp(origAtmo, atmosphereFinalColor, Time.time * changeFactor));
+                    // This blend uses the same factor, so the atmosphere reaches its final
+                    // colour together with the planet.
+                    atmosphere.sharedMaterials[0].SetColor("_AtmosphereColor", Color.Lerp(origAtmo, atmosphereFinalColor, changeFactor));
                     changeFactor += changeSpeed;
                 }
                 // Looping restarts from the start colours only once the factor reaches 2, so each
