@@ -182,8 +182,8 @@ namespace SpaceCraft
             }
 
             machineTradePlatform.SetMachineTradeLinkedGroups(asd);
-            // A group that was never added reaches this line with no key.
-            _uiGroupLine.UpdateQuantity(groupsWithNumber[_group]);
+            // A group that was never added reaches this line with no key and shows zero.
+            _uiGroupLine.UpdateQuantity(groupsWithNumber.ContainsKey(_group) ? groupsWithNumber[_group] : 0);
             UpdateTokenUi();
 
         }

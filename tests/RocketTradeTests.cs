@@ -23,7 +23,7 @@ namespace SpaceCraft.Tests
                 // The cheapest good is a tree seed, at 6 tokens; the trade rocket goes with one ordered and is back 100 s later.
                 // The oxygen rocket is given 3 s to rise off the pad before the player aims past it at the platform's screen.
                 string output = host.Run("click Play", "click OpenSave", "wait 1", "aim Screen", "wait 0.3", "Action", "wait 0.3",
-                    "click TradeGoods Plus", "screen", "click TradeLaunch", "wait 0.3", "aim LaunchButton", "Move 0 1", "wait 0.4", "Move 0 0",
+                    "click TradeGoods Minus", "click TradeGoods Plus", "screen", "click TradeLaunch", "wait 0.3", "aim LaunchButton", "Move 0 1", "wait 0.4", "Move 0 0",
                     "aim LaunchPlatform(Clone)", "wait 0.3", "Action", "wait 0.5", "click RocketOxygen1", "wait 4", "CloseUi", "wait 0.5",
                     "aim LaunchButton", "wait 0.3", "Action", "wait 3", "aim LaunchPlatform(Clone) Screen", "Move 0 1", "wait 0.3", "Move 0 0",
                     "aim LaunchPlatform(Clone) Screen", "wait 0.3", "Action", "wait 0.3", "screen", "CloseUi", "wait 105", "Escape", "click PauseSave", "quit");
@@ -32,6 +32,7 @@ namespace SpaceCraft.Tests
                 Assert.Contains("Title: Rockets in orbit", output);
                 Assert.Contains("GenerationRockets > UiGroupLine(Clone)/imageContainer: [RocketOxygen1]", output);
                 Assert.Contains("labelText: Oxygen +1000%", output);
+                Assert.DoesNotContain("Exception", output);
                 // 6 tokens, plus 3 for the iron sold, less 6 for the seed bought.
                 string saved = File.ReadAllText(save);
                 Assert.Contains("\"terraTokens\":3", saved);
