@@ -58,11 +58,14 @@ namespace SpaceCraft
 			{
 				return;
 			}
-			// The default colour is never written back, so the object keeps its "no custom colour"
-			// value.
+			// The default colour is stored as the "no custom colour" value.
 			if (_color != defaultColor)
 			{
 				worldObject.SetColor(_color);
+			}
+			else
+			{
+				worldObject.SetColor(new Color(0f, 0f, 0f, 0f));
 			}
 			machineColor = _color;
 			UpdateMachineColors();
