@@ -5,7 +5,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 22: the wreck's door is an achievement place. Walking in unlocks it: the handler asks Steam (not initialised
+    /// The wreck's door is an achievement place. Walking in unlocks it: the handler asks Steam (not initialised
     /// here) and GOG (no client: the call throws, the game goes on), each once; walking out and in again asks neither,
     /// as the handler keeps what it unlocked, and no poll of its checks asks again either. In the planet scene, the shroom
     /// river and the lost paradise each ask once as the player walks in.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 16: a rocket's launch brings an asteroid onto the asteroid field; its impact hurts the player nearby and leaves ores, and the event ends as its data says.</summary>
+    /// <summary>A rocket's launch brings an asteroid onto the asteroid field; its impact hurts the player nearby and leaves ores, and the event ends as its data says.</summary>
     public class AsteroidTests
     {
         private static readonly string[] ores = { "Iron", "Cobalt", "Titanium", "Iridium" };

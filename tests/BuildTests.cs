@@ -8,7 +8,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 9: a constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing
+    /// A constructible's ghost is placed where its constraints allow, takes its ingredients, and deconstructing
     /// gives them back; a habitat module snaps against another's wall on the grid, 4 m away toward each side, the corridor
     /// between them closed at its sides and breathable; a door fitted to its wall lets the player in to breathe; a new
     /// build can be hovered while it fades in.

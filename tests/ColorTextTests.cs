@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 24: the crate's text and colour are changed from its buttons, saved, and the text is back after loading; a beacon is named too.</summary>
+    /// <summary>The crate's text and colour are changed from its buttons, saved, and the text is back after loading; a beacon is named too.</summary>
     public class ColorTextTests
     {
         [Fact]

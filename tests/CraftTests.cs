@@ -2,7 +2,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 8: the pod's craft station lists its recipes; a recipe crafts only with its ingredients in the backpack.</summary>
+    /// <summary>The pod's craft station lists its recipes; a recipe crafts only with its ingredients in the backpack.</summary>
     public class CraftTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 28: the development keys the game answers (held DevSecretKey): the HUD and the multitool hidden, the HUD
+    /// The development keys the game answers (held DevSecretKey): the HUD and the multitool hidden, the HUD
     /// shown again, the balancing window with the stages, creative mode on and off; the intro's scene menu. LiveDevTools
     /// and EditorScriptsShortcuts are empty and the Trailer* tools answer only in a trailer build.
     /// </summary>

@@ -4,7 +4,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 11: a wind turbine cannot feed a food grower: the lack of energy is told, the terraformation screen's energy
+    /// A wind turbine cannot feed a food grower: the lack of energy is told, the terraformation screen's energy
     /// window lists what produces and what uses it, and the grower stops. A second turbine built brings the energy
     /// back, which is told, and the grower grows again.
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 26: a music of the game's plays and windows sound as they open and close. Walking into the sector east of
+    /// A music of the game's plays and windows sound as they open and close. Walking into the sector east of
     /// the pod loads its scene (the wreck's sign shows): its door opens as the player comes near and closes as the
     /// player steps back, the wreck's fog holds inside; its hatch, aimed at, offers to open and moves the player inside;
     /// walking out unloads it. Meanwhile the night falls.

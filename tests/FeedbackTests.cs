@@ -6,7 +6,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 23: the feedback popup slides in; the form opens from its key and pauses the game; it is filled and sent (to
+    /// The feedback popup slides in; the form opens from its key and pauses the game; it is filled and sent (to
     /// a file here), then the pause menu shows; a second one, opened from the popup, is sent to its own file.
     /// </summary>
     public class FeedbackTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 19: a seed and a larva put from the backpack into the DNA manipulator are analysed, the matching recipe is
+    /// A seed and a larva put from the backpack into the DNA manipulator are analysed, the matching recipe is
     /// sequenced, and once sequenced it holds the new item. The incubator and the oven work the same way in their own
     /// modes: a larva and water become fish eggs (shown as the window's egg group), a vegetable and water a soup.
     /// </summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 7: a container gives items to the backpack; equipping moves an item to the equipment with its effect, unequipping undoes it.</summary>
+    /// <summary>A container gives items to the backpack; equipping moves an item to the equipment with its effect, unequipping undoes it.</summary>
     public class InventoryTests
     {
         [Fact]

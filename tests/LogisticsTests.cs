@@ -7,7 +7,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 14: one container set to supply iron and another to demand it in their logistics settings; a drone carries the
+    /// One container set to supply iron and another to demand it in their logistics settings; a drone carries the
     /// iron across, its model bobbing as it flies.
     /// </summary>
     public class LogisticsTests

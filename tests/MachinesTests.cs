@@ -7,7 +7,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 10: powered machines of a save work: the ore extractor over the landing site's vein (sped up by the optimizer's
+    /// Powered machines of a save work: the ore extractor over the landing site's vein (sped up by the optimizer's
     /// two fuses) extracts and mines the vein, the auto-crafter crafts what is chosen on its selector from what lies in
     /// range, growers grow and the food grower yields, the tree spreader grows its trees within 6 m, butterflies fly over
     /// their farm, a floater in the lake floats at its surface, the recipe converter converts, and its ghost does nothing.

@@ -6,7 +6,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 20: the map opens with the map chip and, once a map rocket is in orbit, shows its view centred on the player
+    /// The map opens with the map chip and, once a map rocket is in orbit, shows its view centred on the player
     /// with the ore veins' markers (the nearest the landing site's iron vein); a teleporter named by play is listed by that
     /// name, and a teleporter sends the player to another with its sound. Higher map rockets let the map zoom out
     /// further, and the fourth tier moves it. The compass shows with its chip, out of windows.

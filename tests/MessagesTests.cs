@@ -6,7 +6,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 17: the old log north of the pod is read in the reader and filed among the messages; meanwhile the welcome
+    /// The old log north of the pod is read in the reader and filed among the messages; meanwhile the welcome
     /// story event fires on the barren planet, its message arrives and a popup tells so, then goes. With an antenna put
     /// behind the player in the save, the antenna's messages window shows the space and world messages, and the next
     /// save has both read. Then at the wreck, an iron put in its crate fills it: the debris beside the door moves, the

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 4: walk, jump, run, look and fly, read from the HUD's position of the player.</summary>
+    /// <summary>Walk, jump, run, look and fly, read from the HUD's position of the player.</summary>
     public class MoveTests
     {
         public static List<Vector3> Positions(string _output)

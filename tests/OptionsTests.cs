@@ -5,7 +5,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 21: the language chosen in the intro's options is kept, applied in the game, and switched back from the pause
+    /// The language chosen in the intro's options is kept, applied in the game, and switched back from the pause
     /// menu's options, where autorun and the field of view are set too: applied, the player runs at once; at the next
     /// start the options show them kept and the player runs again.
     /// </summary>

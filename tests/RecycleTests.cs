@@ -6,8 +6,8 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 9, recycling: a built recycler turns the item put in it back into its recipe's ingredients, dropped beside it;
-    /// its window closes once its one slot is full (job 7).
+    /// Recycling: a built recycler turns the item put in it back into its recipe's ingredients, dropped beside it;
+    /// its window closes once its one slot is full.
     /// </summary>
     public class RecycleTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 15: a rocket crafted and launched at its platform is listed in orbit; the trade rocket sells what its platform holds for tokens and brings back what was bought.</summary>
+    /// <summary>A rocket crafted and launched at its platform is listed in orbit; the trade rocket sells what its platform holds for tokens and brings back what was bought.</summary>
     public class RocketTradeTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 2: the pause menu's Save writes the save, Quit returns to the intro, and the save loads back the same world.</summary>
+    /// <summary>The pause menu's Save writes the save, Quit returns to the intro, and the save loads back the same world.</summary>
     public class SaveLoadTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 1: the intro lists the saves, creates one from a chosen mode with settings of its own, opens it at the chosen
+    /// The intro lists the saves, creates one from a chosen mode with settings of its own, opens it at the chosen
     /// start location and the session starts; back in the intro, a save's delete asks to confirm. F1 and the newsletter
     /// form answer in the intro.
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 3: the gauges drain outside, a drink from the backpack refills thirst, and death in Hardcore deletes the save.</summary>
+    /// <summary>The gauges drain outside, a drink from the backpack refills thirst, and death in Hardcore deletes the save.</summary>
     public class SurviveTests
     {
         public static List<float> Gauge(string _output, string _gauge)

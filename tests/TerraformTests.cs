@@ -5,7 +5,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 12: powered heaters, a vegetube, a drill, a grower, a butterfly farm and a fish farm raise heat, oxygen,
+    /// Powered heaters, a vegetube, a drill, a grower, a butterfly farm and a fish farm raise heat, oxygen,
     /// pressure and biomass (plants, insects and animals), so the terraformation passes from the lakes into the moss
     /// stage: the stage screen shows it and the moss starts to cover the ground's layer. Before the liquid water stage
     /// the lake lies low under an ice sheet; past the lakes stage it has risen and the ice is gone. A sign shows the

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace SpaceCraft.Tests
 {
-    /// <summary>Job 18: the tutorial's goals show, and equipping the backpack and oxygen tank from the crate ticks theirs off.</summary>
+    /// <summary>The tutorial's goals show, and equipping the backpack and oxygen tank from the crate ticks theirs off.</summary>
     public class TutorialTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 13: the blueprint screen's window shows the unlocks of each unit and decodes a blueprint chip into a tier-1
+    /// The blueprint screen's window shows the unlocks of each unit and decodes a blueprint chip into a tier-1
     /// blueprint; when the heaters raise the terraformation past 2500 Ti the solar panel unlocks and its alert pops.
     /// </summary>
     public class UnlockTests

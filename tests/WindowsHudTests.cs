@@ -4,7 +4,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 27: one window at a time (the feedback form takes the equipment's place, but not on the very next frame,
+    /// One window at a time (the feedback form takes the equipment's place, but not on the very next frame,
     /// even after a pause), Escape and CloseUi close them, the HUD's gauges and values hide behind a window, the pause
     /// menu stops the game's time and resumes it, the HUD shows the version, the mode and a notice that goes.
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 namespace SpaceCraft.Tests
 {
     /// <summary>
-    /// Job 25: a new game with random ores has no herbs or larvae while barren. Past the herbs stage, with the save's
+    /// A new game with random ores has no herbs or larvae while barren. Past the herbs stage, with the save's
     /// seed set, two sessions find the landing site's ores and the vein the map shows swapped the same way; a loose
     /// bottle picked up stays picked up; herbs and larvae appear around the player; the supply crate, given three more
     /// slots and a chance at each rare ore by the random ores, holds two to seven items of the moss stage's loot. Below
