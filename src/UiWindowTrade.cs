@@ -172,16 +172,16 @@ namespace SpaceCraft
             }
 
 
-            List<Group> asd = new List<Group>();
+            List<Group> groupsToBuy = new List<Group>();
             foreach (KeyValuePair<Group, int> kvp in groupsWithNumber)
             {
                 for (int i = 0; i < kvp.Value; i++)
                 {
-                    asd.Add(kvp.Key);
+                    groupsToBuy.Add(kvp.Key);
                 }
             }
 
-            machineTradePlatform.SetMachineTradeLinkedGroups(asd);
+            machineTradePlatform.SetMachineTradeLinkedGroups(groupsToBuy);
             // A group that was never added reaches this line with no key and shows zero.
             _uiGroupLine.UpdateQuantity(groupsWithNumber.ContainsKey(_group) ? groupsWithNumber[_group] : 0);
             UpdateTokenUi();
@@ -240,8 +240,7 @@ namespace SpaceCraft
             int sum = 0;
             // The value shown sums the trade value of every item currently in the platform
             // inventory.
-            List<WorldObject> asd = machineTradePlatform.GetMachineTradeInventory().GetInsideWorldObjects();
-            foreach(WorldObject worldObject in asd)
+            foreach(WorldObject worldObject in machineTradePlatform.GetMachineTradeInventory().GetInsideWorldObjects())
             {
                 sum += worldObject.GetGroup().GetTradeValue();
             }

@@ -19,7 +19,7 @@ namespace SpaceCraft
         }
         public void ReplaceOreVein(MachineGenerationGroupVein _machineGenerationGroupVein)
         {
-            List<GroupData> asd = new List<GroupData>();   
+            List<GroupData> replacedGroups = new List<GroupData>();   
             
             // Order and duplicates are kept; groups with no replacement stay as they are.
             foreach(GroupData group in _machineGenerationGroupVein.GetGroups())
@@ -27,14 +27,14 @@ namespace SpaceCraft
                 GroupData replacement = worldRandomizer.GetReplacementForGroup(group);
                 if (replacement != null)
                 {
-                    asd.Add(replacement);
+                    replacedGroups.Add(replacement);
                 }
                 else
                 {
-                    asd.Add(group);
+                    replacedGroups.Add(group);
                 }
             }
-            _machineGenerationGroupVein.SetGroups(asd);
+            _machineGenerationGroupVein.SetGroups(replacedGroups);
         }
 
     }
