@@ -25,8 +25,7 @@ public class AsteroidsHandler : MonoBehaviour
 		authorizedPlaces = new List<Collider>();
 		// A zone may be both a spawn box and an authorized place, and then its collider sits in
 		// both lists.
-		AsteroidZone[] array = UnityEngine.Object.FindObjectsOfType<AsteroidZone>();
-		foreach (AsteroidZone asteroidZone in array)
+		foreach (AsteroidZone asteroidZone in UnityEngine.Object.FindObjectsOfType<AsteroidZone>())
 		{
 			if (asteroidZone.GetIsSpawnBox())
 			{
@@ -91,28 +90,28 @@ public class AsteroidsHandler : MonoBehaviour
 		}
 		Vector3 position = Managers.GetManager<PlayersManager>().GetActivePlayerController().gameObject.transform.position;
 		// Needs at least one spawn box in the scene, or indexing the empty list throws.
-		Collider collider = spawnBoxes[0];
+		Collider nearestSpawnBox = spawnBoxes[0];
 		foreach (Collider spawnBox in spawnBoxes)
 		{
-			if (Vector3.Distance(spawnBox.transform.position, position) < Vector3.Distance(collider.transform.position, position))
+			if (Vector3.Distance(spawnBox.transform.position, position) < Vector3.Distance(nearestSpawnBox.transform.position, position))
 			{
-				collider = spawnBox;
+				nearestSpawnBox = spawnBox;
 			}
 		}
 		// Up to 50 random targets around the player are tried; if none lands in an authorized
 		// place, nothing spawns and the counters stay unchanged.
-		int num = 50;
-		for (int i = 0; i < num; i++)
+		int maxTargetAttempts = 50;
+		for (int i = 0; i < maxTargetAttempts; i++)
 		{
-			Vector2 vector = UnityEngine.Random.insideUnitCircle * (float)_asteroidEvent.distanceFromPlayer;
+			Vector2 randomOffset = UnityEngine.Random.insideUnitCircle * (float)_asteroidEvent.distanceFromPlayer;
 			// The target keeps the player's height, so only its horizontal position is tested
 			// against the allowed bounds.
-			Vector3 vector2 = new Vector3(position.x + vector.x, position.y, position.z + vector.y);
-			if (IsInAuthorizedBounds(vector2))
+			Vector3 targetPosition = new Vector3(position.x + randomOffset.x, position.y, position.z + randomOffset.y);
+			if (IsInAuthorizedBounds(targetPosition))
 			{
-				GameObject obj = UnityEngine.Object.Instantiate(_asteroidEvent.asteroidGameObject, BoundsHelper.RandomPointInBounds(collider.bounds), Quaternion.identity, base.gameObject.transform);
-				obj.transform.LookAt(vector2);
-				obj.GetComponent<Asteroid>().SetLinkedAsteroidEvent(_asteroidEvent);
+				GameObject asteroid = UnityEngine.Object.Instantiate(_asteroidEvent.asteroidGameObject, BoundsHelper.RandomPointInBounds(nearestSpawnBox.bounds), Quaternion.identity, base.gameObject.transform);
+				asteroid.transform.LookAt(targetPosition);
+				asteroid.GetComponent<Asteroid>().SetLinkedAsteroidEvent(_asteroidEvent);
 				_asteroidEvent.ChangeExistingAsteroidsCount(1);
 				_asteroidEvent.ChangeTotalAsteroidsCount(1);
 				break;

@@ -48,7 +48,7 @@ namespace SpaceCraft
             groupInfosDisplayerBlocksSwitches.showUnlockablesFullUnit = true;
             groupInfosDisplayerBlocksSwitches.showRecipe = true;
 
-            int num = 0;
+            int displayIndex = 0;
 
             // Sorted ascending so that stage markers can be placed by comparing each group with
             // the one before it.
@@ -80,17 +80,17 @@ namespace SpaceCraft
                                     GameObject terraStageValueDisplayer = Instantiate(terraStageDisplayer, listRectTransform);
                                     terraStageValueDisplayer.GetComponent<TerraStageDisplayer>().SetTerraStageDisplay(terraStage.GetStageImage(), Readable.GetTerraformStageName(terraStage),
                                         Managers.GetManager<WorldUnitsHandler>().GetUnit(worldUnitType).GetDisplayStringForValue(terraStageValue));
-                                    Position(terraStageValueDisplayer, num);
-                                    num++;
+                                    Position(terraStageValueDisplayer, displayIndex);
+                                    displayIndex++;
                                 }
                             }
                         }
                     }
                     GameObject groupItemInList = Instantiate(groupDisplayer, listRectTransform);
                     groupItemInList.GetComponent<GroupDisplayer>().SetGroupAndUpdateDisplay(group);
-                    Position(groupItemInList, num);
+                    Position(groupItemInList, displayIndex);
                     groupItemInList.AddComponent<EventHoverShowGroup>().SetHoverGroupEvent(group, groupInfosDisplayerBlocksSwitches);
-                    num++;
+                    displayIndex++;
 
                     // Both are set to the same group; previousGroupInGraph is the one read after
                     // the loop.
@@ -113,8 +113,8 @@ namespace SpaceCraft
                         GameObject terraStageValueDisplayer = Instantiate(terraStageDisplayer, listRectTransform);
                         terraStageValueDisplayer.GetComponent<TerraStageDisplayer>().SetTerraStageDisplay(terraStage.GetStageImage(), Readable.GetTerraformStageName(terraStage),
                             Managers.GetManager<WorldUnitsHandler>().GetUnit(worldUnitType).GetDisplayStringForValue(terraStageValue));
-                        Position(terraStageValueDisplayer, num);
-                        num++;
+                        Position(terraStageValueDisplayer, displayIndex);
+                        displayIndex++;
                     }
                 }
             }
@@ -127,8 +127,7 @@ namespace SpaceCraft
         /// </summary>
         private void Position(GameObject _gameObject, int _index)
         {
-            Vector3 vector3 = new Vector3(distanceBetweenGroups * _index, 0, 0);
-            _gameObject.GetComponent<RectTransform>().localPosition = vector3;
+            _gameObject.GetComponent<RectTransform>().localPosition = new Vector3(distanceBetweenGroups * _index, 0, 0);
             _gameObject.GetComponent<RectTransform>().localScale = new Vector3(0.65f, 0.65f, 0.65f);
         }
     }

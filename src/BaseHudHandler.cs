@@ -23,11 +23,11 @@ namespace SpaceCraft
         /// frames counted over 0.2 s shows 60.
         /// </summary>
         private float updateHudEvery = .2f;
-        private int frameTillLastSecond;
+        private int framesSinceLastHudUpdate;
         private bool hasMods;
-        private float totalFrames;
+        private float fpsSampleCount;
         private float totalFps;
-        private float averageFrames;
+        private float averageFps;
         private int hudUpdated;
         public bool showAverageFps;
 
@@ -52,7 +52,7 @@ namespace SpaceCraft
         private void Update()
         {
             // Counts frames since the last HUD refresh; UpdateHud reads and resets it.
-            frameTillLastSecond++;
+            framesSinceLastHudUpdate++;
         }
 
         private IEnumerator UpdateHudCoroutine(float timeRepeat)
@@ -93,22 +93,22 @@ namespace SpaceCraft
             }
             // Frames since the previous refresh divided by the interval; coroutine timing is not
             // exact, so this is an estimate.
-            float fps = frameTillLastSecond / updateHudEvery;
+            float fps = framesSinceLastHudUpdate / updateHudEvery;
             textBottomRight.text += "(" + QualitySettings.GetQualityLevel().ToString() + " : " + fps.ToString() + ")";
             // Reset right after use so each refresh measures only its own interval.
-            frameTillLastSecond = 0;
+            framesSinceLastHudUpdate = 0;
             if (showAverageFps)
             {
-                totalFrames++;
+                fpsSampleCount++;
                 totalFps += fps;
                 // Running mean over every refresh since enabling, not over a time window.
-                averageFrames = totalFps / totalFrames;
+                averageFps = totalFps / fpsSampleCount;
                 textBottomRight.fontSize = 25;
-                textBottomRight.text += "Avg fps : " + averageFrames.ToString();
+                textBottomRight.text += "Avg fps : " + averageFps.ToString();
                 hudUpdated++;
                 // Logs only on every tenth refresh, about every two seconds at the 0.2 s interval.
                 if (hudUpdated % 10 == 0)
-                    Debug.Log("Avg fps : " + Time.time.ToString() + " : " + averageFrames.ToString());
+                    Debug.Log("Avg fps : " + Time.time.ToString() + " : " + averageFps.ToString());
             }
             if (gameSettingsHandler.GetCurrentGameSettings().GetFreeCraft())
             {

@@ -39,13 +39,13 @@ public class CloudsHandler : MonoBehaviour
 				float stageStartValue = fullCloudsTerraStage.GetStageStartValue();
 				// With a start value 1000, clouds begin at 700 and reach full rate 5 at 1000; 850
 				// gives 2.5.
-				float num = stageStartValue * 0.7f;
-				if (value > num)
+				float cloudsStartValue = stageStartValue * 0.7f;
+				if (value > cloudsStartValue)
 				{
-					float num2 = Mathf.InverseLerp(num, stageStartValue, value);
-					float rate = Mathf.Lerp(0f, maxEmissionClouds, num2);
+					float cloudsProgress = Mathf.InverseLerp(cloudsStartValue, stageStartValue, value);
+					float rate = Mathf.Lerp(0f, maxEmissionClouds, cloudsProgress);
 					SetCloudsRate(rate);
-					if (num2 >= 1f)
+					if (cloudsProgress >= 1f)
 					{
 						// Once full, the loop stops for good; clouds never thin out again if the
 						// value later drops.

@@ -82,8 +82,8 @@ namespace SpaceCraft
 
             // A collider that enters twice is stored twice, and one exit removes only one copy.
             collidersTriggered.Add(other);
-            // The argument means "is touching", so passing true marks the constraint as broken.
-            SetConstraintRespected(true);
+            // Passing true marks the constraint as broken.
+            SetIsTouching(true);
             collidersTriggeredHasChanged = true;
         }
 
@@ -93,11 +93,11 @@ namespace SpaceCraft
             {
                 collidersTriggered.Remove(other);
                 // Placement stays blocked while any tracked collider remains.
-                SetConstraintRespected((collidersTriggered.Count > 0));
+                SetIsTouching((collidersTriggered.Count > 0));
                 collidersTriggeredHasChanged = true;
             }
         }
-        private void SetConstraintRespected(bool _isTouching)
+        private void SetIsTouching(bool _isTouching)
         {
             isConstraintRespected = !_isTouching;
         }
@@ -123,7 +123,7 @@ namespace SpaceCraft
                 // Colliders destroyed or disabled while inside the trigger never send an exit event.
                 if (collidersTriggered.RemoveAll(c => c == null || !c.enabled || !c.gameObject.activeInHierarchy) > 0)
                 {
-                    SetConstraintRespected((collidersTriggered.Count > 0));
+                    SetIsTouching((collidersTriggered.Count > 0));
                     collidersTriggeredHasChanged = true;
                 }
 

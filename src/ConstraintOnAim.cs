@@ -38,11 +38,11 @@ namespace SpaceCraft
                     Vector3 diffAimObjectOrientationRef = (gameObject.transform.position - orientationReference.transform.position);
                     Vector3 diffY = gameObject.transform.position - playerAimController.gameObject.transform.position - diffAimObjectOrientationRef;
                     Debug.Log(diffY.y);
-                    Vector3 col = new Vector3(0, diffY.y, 0);
+                    Vector3 verticalDirection = new Vector3(0, diffY.y, 0);
 
                     // The rotation maps the object's right axis onto the world vertical, taking
                     // the sign of the height difference; it is applied on top of the current rotation.
-                    Quaternion rotationNeeded = Quaternion.FromToRotation(transform.right, col);
+                    Quaternion rotationNeeded = Quaternion.FromToRotation(transform.right, verticalDirection);
 
                     gameObject.transform.rotation = rotationNeeded * gameObject.transform.rotation;
 

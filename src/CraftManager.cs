@@ -18,12 +18,12 @@ namespace SpaceCraft
             bool hasIngredients = inventory.ContainsItems(recipeGroups);
 
             // free craft
-            bool freeCraftBool = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft();
+            bool isFreeCraftEnabled = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft();
             // Crafting goes ahead with the ingredients or with free craft. The return value
             // reports whether a craft happened.
-            bool freeCraft = hasIngredients || freeCraftBool;
+            bool canCraft = hasIngredients || isFreeCraftEnabled;
 
-            if (freeCraft)
+            if (canCraft)
             {
                 // An empty recipe or free craft needs a free slot. Otherwise consuming ingredients
                 // is expected to make room for the result.
@@ -33,7 +33,7 @@ namespace SpaceCraft
                     return false;
                     
                 }
-                else if ((freeCraftBool) && inventory.IsFull())
+                else if ((isFreeCraftEnabled) && inventory.IsFull())
                 {
                     Managers.GetManager<BaseHudHandler>().DisplayCursorText("UI_InventoryFull", 2f);
                     return false;
@@ -48,7 +48,7 @@ namespace SpaceCraft
                 totalCraft++;
             }
 
-            return freeCraft;
+            return canCraft;
         }
 
         public static bool TryToCraftInWorld(ActionCrafter _sourceCrafter, PlayerMainController _playerController, GroupItem groupItem)
@@ -58,10 +58,10 @@ namespace SpaceCraft
             bool hasIngredients = inventory.ContainsItems(recipeGroups);
 
             // free craft
-            bool freeCraftBool = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft();
-            bool freeCraft = hasIngredients || freeCraftBool;
+            bool isFreeCraftEnabled = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft();
+            bool canCraft = hasIngredients || isFreeCraftEnabled;
 
-            if (freeCraft)
+            if (canCraft)
             {
                  _sourceCrafter.CraftAnimation(groupItem);
 
@@ -82,7 +82,7 @@ namespace SpaceCraft
                 myGameObject.AddComponent<ShowMeAfterDelay>().SetDelay(_sourceCrafter.GetCraftTime());
                 totalCraft++;
             }
-            return freeCraft;
+            return canCraft;
         }
 
         public static void SetTotalCraftedObjects(int _totalCraftFromDb)

@@ -33,8 +33,8 @@ namespace SpaceCraft
             playerGameObject = Managers.GetManager<PlayersManager>().GetActivePlayerController().gameObject;
 
             // Performances
-            minDistanceToEnable = Performances.ReduceFloatAccordingToLevel(minDistanceToEnable, 20);
-            maxDronesCloseToPlayerWithCollider = Performances.ReduceIntAccordingToLevel(maxDronesCloseToPlayerWithCollider, 20);
+            minDistanceToEnable = Performances.ReduceFloatAccordingToLevel(minDistanceToEnable, Performances.LowFPSLevel.medium);
+            maxDronesCloseToPlayerWithCollider = Performances.ReduceIntAccordingToLevel(maxDronesCloseToPlayerWithCollider, Performances.LowFPSLevel.medium);
         }
 
         private void OnTriggerEnter(Collider other)

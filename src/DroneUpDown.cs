@@ -49,10 +49,10 @@ namespace SpaceCraft
 
             // Offset from the reference height; crossing +amplitude turns the drone down, crossing
             // -amplitude turns it up, so it oscillates around the reference.
-            float currentIndexDrone = transform.position.y - referencePosition.y;
-            if(currentIndexDrone > amplitude) {
+            float heightOffset = transform.position.y - referencePosition.y;
+            if(heightOffset > amplitude) {
                 goUp = false;
-            } else if(currentIndexDrone < amplitude * (-1.0f)) {
+            } else if(heightOffset < amplitude * (-1.0f)) {
                 goUp = true;
             }
 

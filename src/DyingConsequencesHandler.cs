@@ -24,8 +24,8 @@ namespace SpaceCraft
 			if (_dyingSetting == DataConfig.GameSettingDyingConsequences.DropSomeItems)
 			{
 				// If inventory has items
-				Inventory m_Inventory = _playerMainController.GetPlayerBackpack().GetInventory();
-				System.Collections.Generic.List<WorldObject> _playerBackPackWorldObjects = m_Inventory.GetInsideWorldObjects();
+				Inventory playerInventory = _playerMainController.GetPlayerBackpack().GetInventory();
+				System.Collections.Generic.List<WorldObject> _playerBackPackWorldObjects = playerInventory.GetInsideWorldObjects();
 				if (_playerBackPackWorldObjects.Count == 0)
 				{
 					return;
@@ -70,7 +70,7 @@ namespace SpaceCraft
 								{
 									// Removed only after the container accepted it, so nothing is
 									// lost when the container is full.
-									m_Inventory.RemoveItem(_worldObject, false);
+									playerInventory.RemoveItem(_worldObject, false);
 								}
 							}
 						}
@@ -80,8 +80,8 @@ namespace SpaceCraft
 			// Drop all items
 			else if (_dyingSetting == DataConfig.GameSettingDyingConsequences.DropAllItems)
 			{
-				Inventory m_Inventory = _playerMainController.GetPlayerBackpack().GetInventory();
-				System.Collections.Generic.List<WorldObject> _playerBackPackWorldObjects = m_Inventory.GetInsideWorldObjects();
+				Inventory playerInventory = _playerMainController.GetPlayerBackpack().GetInventory();
+				System.Collections.Generic.List<WorldObject> _playerBackPackWorldObjects = playerInventory.GetInsideWorldObjects();
 				// Loop backwards to avoid index errors when removing items
 				for (int i = _playerBackPackWorldObjects.Count - 1; i > -1; i--)
 				{
@@ -91,7 +91,7 @@ namespace SpaceCraft
 					{
 						// Unlike the drop-some branch, items are removed outright rather than
 						// moved to a container.
-						m_Inventory.RemoveItem(_worldObject, true);
+						playerInventory.RemoveItem(_worldObject, true);
 					}
 				}
 				Managers.GetManager<BaseHudHandler>().DisplayCursorText("Dying_Info_Lost_All_Items", 6f, "");
@@ -110,8 +110,8 @@ namespace SpaceCraft
 		/// </summary>
 		private static GameObject SpawnAndReturnCanister(Vector3 _playerPosition, Group _containerGroup)
 		{
-			Vector3 _rayToPlayer = new Vector3(_playerPosition.x + 0.5f, _playerPosition.y + 1, _playerPosition.z + 0.5f);
-			Ray _ray = new Ray(_rayToPlayer, Vector3.up * -1);
+			Vector3 _rayOrigin = new Vector3(_playerPosition.x + 0.5f, _playerPosition.y + 1, _playerPosition.z + 0.5f);
+			Ray _ray = new Ray(_rayOrigin, Vector3.up * -1);
 			// Subtracting a downward vector raises this fallback 0.75 above the player; it is used
 			// only when the ray hits nothing within 500 units.
 			Vector3 _position = _playerPosition - Vector3.up * -0.75f;
@@ -124,8 +124,7 @@ namespace SpaceCraft
 				Quaternion _downRotation = Quaternion.Euler(0, 0, _randomRotationAngle);
 				_rotation = Quaternion.LookRotation(_hit.normal) * (_downRotation * Quaternion.Euler(90f, 0f, 0f)); // sets ready transform rotation
 			}
-			GameObject _canister = WorldObjectsHandler.CreateAndInstantiateWorldObject(_containerGroup, _position, _rotation);
-			return _canister;
+			return WorldObjectsHandler.CreateAndInstantiateWorldObject(_containerGroup, _position, _rotation);
 		}
 	}
 }
