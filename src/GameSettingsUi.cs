@@ -139,10 +139,9 @@ namespace SpaceCraft
 
         /// <summary>
         /// Option order follows the given array, with the localization keys built as code + value
-        /// and code + "Desc_" + value. The name of the first parameter does not limit it to
-        /// locations.
+        /// and code + "Desc_" + value.
         /// </summary>
-        UiDropDownAndHover CreateDropDown<T>(T[] startLocationValues, string _localizationCode)
+        UiDropDownAndHover CreateDropDown<T>(T[] enumValues, string _localizationCode)
         {
             List<string> localizedOptions = new List<string>();
             List<string> localizedOptionsDesc = new List<string>();
@@ -150,9 +149,9 @@ namespace SpaceCraft
             UiDropDownAndHover uiDropDown = Instantiate(dropDownAndHoverGameObject, gridLeftContainer.transform).GetComponent<UiDropDownAndHover>();
             uiDropDown.ClearOptions();
 
-            for (int i = 0; i < startLocationValues.Length; i++)
+            for (int i = 0; i < enumValues.Length; i++)
             {
-                T element = startLocationValues[i];
+                T element = enumValues[i];
 
                 localizedOptions.Add(Localization.GetLocalizedString(_localizationCode + element.ToString()));
                 localizedOptionsDesc.Add(Localization.GetLocalizedString(_localizationCode + "Desc_" + element.ToString()));
@@ -323,18 +322,18 @@ namespace SpaceCraft
 
 
         /// <summary>
-        /// Any manual change moves the mode drop-down to index 5 and shows the warning.
+        /// Any manual change moves the mode drop-down to the Custom entry and shows the warning.
         /// </summary>
         void OnChangeDropDowns(int _index = 0)
         {
-            uiDropDowns["gameMode"].SelectOption(5);
+            uiDropDowns["gameMode"].SelectOption((int)DataConfig.GameSettingMode.Custom);
             SetWarningStatus(true);
         }
 
 
         void OnChangeBoolOrFloat()
         {
-            uiDropDowns["gameMode"].SelectOption(5);
+            uiDropDowns["gameMode"].SelectOption((int)DataConfig.GameSettingMode.Custom);
             SetWarningStatus(true);
         }
 

@@ -60,7 +60,7 @@ namespace SpaceCraft
 
         public List<RectTransform> rectTransformToRefresh;
 
-        private List<GroupDisplayer> groupDisplayer;
+        private List<GroupDisplayer> groupDisplayers;
 
         /// <summary>
         /// Disabled until Show, so LateUpdate runs only once after each display.
@@ -76,11 +76,11 @@ namespace SpaceCraft
         /// </summary>
         public void Init()
         {
-            if (groupDisplayer != null && groupDisplayer.Count != 0)
+            if (groupDisplayers != null && groupDisplayers.Count != 0)
             {
                 return;
             }
-            groupDisplayer = new List<GroupDisplayer>(grid.GetComponentsInChildren<GroupDisplayer>());
+            groupDisplayers = new List<GroupDisplayer>(grid.GetComponentsInChildren<GroupDisplayer>());
         }
 
         public void Show(Vector2 _pointerPosition, Group _group, GroupInfosDisplayerBlocksSwitches _blocksSwitches)
@@ -100,26 +100,26 @@ namespace SpaceCraft
             if (_blocksSwitches.showRecipe)
             {
                 List<Group> ingredientsGroupInRecipe = _group.GetRecipe().GetIngredientsGroupInRecipe();
-                List<bool> list = Managers.GetManager<PlayersManager>().GetActivePlayerController().GetPlayerBackpack()
+                List<bool> ingredientsInBackpack = Managers.GetManager<PlayersManager>().GetActivePlayerController().GetPlayerBackpack()
                     .GetInventory().ItemsContainsStatus(ingredientsGroupInRecipe);
-                int num = 0;
+                int ingredientIndex = 0;
                 // Recipe slots beyond the ingredient count are hidden; ingredients beyond the slot
                 // count are not shown.
-                foreach (GroupDisplayer groupDisplayer in groupDisplayer)
+                foreach (GroupDisplayer groupDisplayer in groupDisplayers)
                 {
-                    if (num < ingredientsGroupInRecipe.Count)
+                    if (ingredientIndex < ingredientsGroupInRecipe.Count)
                     {
                         // Greys out an ingredient missing from the backpack, unless availability
                         // display is turned off.
-                        bool flag = _blocksSwitches.showIngredientsAvailibility && !list[num];
-                        groupDisplayer.SetGroupAndUpdateDisplay(ingredientsGroupInRecipe[num], flag, true);
+                        bool isMissing = _blocksSwitches.showIngredientsAvailibility && !ingredientsInBackpack[ingredientIndex];
+                        groupDisplayer.SetGroupAndUpdateDisplay(ingredientsGroupInRecipe[ingredientIndex], isMissing, true);
                         groupDisplayer.gameObject.SetActive(true);
                     }
                     else
                     {
                         groupDisplayer.gameObject.SetActive(false);
                     }
-                    num++;
+                    ingredientIndex++;
                 }
                 grid.gameObject.SetActive(true);
             }
@@ -156,15 +156,14 @@ namespace SpaceCraft
                 if (_group is GroupConstructible)
                 {
                     GroupConstructible groupConstructible = (GroupConstructible)_group;
-                    foreach (WorldUnit allWorldUnit in manager.GetAllWorldUnits())
+                    foreach (WorldUnit worldUnit in manager.GetAllWorldUnits())
                     {
-                        WorldUnitType unitType = allWorldUnit.GetUnitType();
+                        WorldUnitType unitType = worldUnit.GetUnitType();
                         // Only units that this constructible actually generates are listed, one
                         // per line.
                         if (groupConstructible.GetGroupUnitGeneration(unitType) != 0f)
                         {
-                            TextMeshProUGUI textMeshProUGUI = unitsText;
-                            textMeshProUGUI.text = textMeshProUGUI.text + Readable.GetReadableUnitGeneration(unitType, groupConstructible.GetGroupUnitGeneration(unitType)) + "\n";
+                            unitsText.text = unitsText.text + Readable.GetReadableUnitGeneration(unitType, groupConstructible.GetGroupUnitGeneration(unitType)) + "\n";
                         }
                     }
                     if (unitsText.text != "")
@@ -179,38 +178,33 @@ namespace SpaceCraft
                 unlockableText.text = Localization.GetLocalizedString("UI_UNLOCK_AT") + " : ";
                 float unlockingValue = _group.GetUnlockingInfos().GetUnlockingValue();
                 WorldUnitType worldUnit = _group.GetUnlockingInfos().GetWorldUnit();
-                TextMeshProUGUI textMeshProUGUI = unlockableText;
                 // The unlocking value is shown in its own unit and, optionally, also formatted in
                 // the Terraformation unit.
-                textMeshProUGUI.text = textMeshProUGUI.text + manager.GetUnit(worldUnit).GetDisplayStringForValue(unlockingValue);
+                unlockableText.text = unlockableText.text + manager.GetUnit(worldUnit).GetDisplayStringForValue(unlockingValue);
                 if (_blocksSwitches.showUnlockablesFullUnit)
                 {
-                    TextMeshProUGUI textMeshProUGUI2 = unlockableText;
-                    textMeshProUGUI2.text = textMeshProUGUI2.text + " - " + manager.GetUnit(WorldUnitType.Terraformation).GetDisplayStringForValue(unlockingValue);
+                    unlockableText.text = unlockableText.text + " - " + manager.GetUnit(WorldUnitType.Terraformation).GetDisplayStringForValue(unlockingValue);
                 }
             }
             multipliersText.text = "";
             if (_blocksSwitches.showMultipliers && _group is GroupItem)
             {
-                foreach (WorldUnit allWorldUnit2 in manager.GetAllWorldUnits())
+                foreach (WorldUnit worldUnit in manager.GetAllWorldUnits())
                 {
-                    WorldUnitType unitType2 = allWorldUnit2.GetUnitType();
-                    float groupUnitMultiplier = ((GroupItem)_group).GetGroupUnitMultiplier(unitType2);
+                    WorldUnitType unitType = worldUnit.GetUnitType();
+                    float groupUnitMultiplier = ((GroupItem)_group).GetGroupUnitMultiplier(unitType);
                     if (groupUnitMultiplier != 0f)
                     {
-                        TextMeshProUGUI textMeshProUGUI3 = multipliersText;
-                        textMeshProUGUI3.text = textMeshProUGUI3.text + Readable.GetMultiplerLabel(unitType2) + " : ";
-                        TextMeshProUGUI textMeshProUGUI4 = multipliersText;
+                        multipliersText.text = multipliersText.text + Readable.GetMultiplerLabel(unitType) + " : ";
                         // Multipliers are shown as percentages, e.g. 25 gives "25 %".
-                        textMeshProUGUI4.text = textMeshProUGUI4.text + groupUnitMultiplier + " %<br>";
+                        multipliersText.text = multipliersText.text + groupUnitMultiplier + " %<br>";
                     }
                 }
             }
             if (_blocksSwitches.showMultipliers && _group is GroupItem && ((GroupItem)_group).GetItemSubCategory() == ItemSubCategory.FuseProduction)
             {
-                TextMeshProUGUI textMeshProUGUI5 = multipliersText;
                 // For production fuses the group value is shown as a factor, e.g. 150 gives 1.5.
-                textMeshProUGUI5.text = textMeshProUGUI5.text + Localization.GetLocalizedString("MULTIPLIER_Production") + " : " + (((GroupItem)_group).GetGroupValue() / 100f);
+                multipliersText.text = multipliersText.text + Localization.GetLocalizedString("MULTIPLIER_Production") + " : " + (((GroupItem)_group).GetGroupValue() / 100f);
             }
             multipliersBlock.SetActive(_blocksSwitches.showMultipliers && multipliersText.text != "");
             infosText.text = "";
@@ -218,50 +212,45 @@ namespace SpaceCraft
             {
                 if (((GroupItem)_group).GetEquipableType() == EquipableType.MultiToolMineSpeed)
                 {
-                    TextMeshProUGUI textMeshProUGUI6 = infosText;
                     // Mining speed is shown with a minus sign, e.g. 20 gives "-20%".
-                    textMeshProUGUI6.text = textMeshProUGUI6.text + Localization.GetLocalizedString("UI_mining_speed") + " : -" + ((GroupItem)_group).GetGroupValue() + "%";
+                    infosText.text = infosText.text + Localization.GetLocalizedString("UI_mining_speed") + " : -" + ((GroupItem)_group).GetGroupValue() + "%";
                 }
                 if (((GroupItem)_group).GetEquipableType() == EquipableType.BootsSpeed)
                 {
-                    TextMeshProUGUI textMeshProUGUI7 = infosText;
-                    textMeshProUGUI7.text = textMeshProUGUI7.text + Localization.GetLocalizedString("UI_boots_speed") + " : +" + ((GroupItem)_group).GetGroupValue() + "%";
+                    infosText.text = infosText.text + Localization.GetLocalizedString("UI_boots_speed") + " : +" + ((GroupItem)_group).GetGroupValue() + "%";
                 }
                 if (((GroupItem)_group).GetEquipableType() == EquipableType.Jetpack)
                 {
-                    TextMeshProUGUI textMeshProUGUI8 = infosText;
-                    textMeshProUGUI8.text = textMeshProUGUI8.text + Localization.GetLocalizedString("UI_jetpack_thrust") + " : +" + ((GroupItem)_group).GetGroupValue();
+                    infosText.text = infosText.text + Localization.GetLocalizedString("UI_jetpack_thrust") + " : +" + ((GroupItem)_group).GetGroupValue();
                 }
                 if (((GroupItem)_group).GetUsableType() == UsableType.Eatable)
                 {
-                    TextMeshProUGUI textMeshProUGUI9 = infosText;
-                    textMeshProUGUI9.text = textMeshProUGUI9.text + Localization.GetLocalizedString("UI_eatable_value") + " : " + ((GroupItem)_group).GetGroupValue();
+                    infosText.text = infosText.text + Localization.GetLocalizedString("UI_eatable_value") + " : " + ((GroupItem)_group).GetGroupValue();
                 }
                 if (((GroupItem)_group).GetItemSubCategory() == ItemSubCategory.FuseHeat)
                 {
-                    TextMeshProUGUI textMeshProUGUI10 = infosText;
-                    textMeshProUGUI10.text = textMeshProUGUI10.text + Localization.GetLocalizedString("UI_eatable_value") + " : " + ((GroupItem)_group).GetGroupValue();
+                    infosText.text = infosText.text + Localization.GetLocalizedString("UI_eatable_value") + " : " + ((GroupItem)_group).GetGroupValue();
                 }
             }
             infosBlock.SetActive(_blocksSwitches.showInfos && infosText.text != "");
             // Trade value shows only when it is positive and trading is turned on.
-            bool flag2 = _group.GetTradeValue() > 0 && TokensHandler.GetIsTradingActivated();
-            if (flag2)
+            bool showTradeValue = _group.GetTradeValue() > 0 && TokensHandler.GetIsTradingActivated();
+            if (showTradeValue)
             {
                 tradeText.text = Localization.GetLocalizedString("Tokens_trade_value") + " : " + _group.GetTradeValue() + " " + Localization.GetLocalizedString("Tokens_terratoken_name");
             }
-            tradeBlock.SetActive(flag2);
-            bool flag3 = false;
+            tradeBlock.SetActive(showTradeValue);
+            bool hasEffect = false;
             if (_group is GroupItem)
             {
                 EffectOnPlayer effectOnPlayer = ((GroupItem)_group).GetEffectOnPlayer();
                 if (effectOnPlayer != null)
                 {
                     effectText.text = Localization.GetLocalizedString(effectOnPlayer.GetLocalizationId());
-                    flag3 = true;
+                    hasEffect = true;
                 }
             }
-            effectBlock.SetActive(flag3);
+            effectBlock.SetActive(hasEffect);
             Sprite groupItemCategoriesSprite = Managers.GetManager<VisualsResourcesHandler>().GetGroupItemCategoriesSprite(_group);
             categoryBlock.SetActive(value: false);
             if (groupItemCategoriesSprite != null)
@@ -274,9 +263,9 @@ namespace SpaceCraft
             // the BlueprintT1 description, overriding the description switch.
             if (_group is GroupItem && ((GroupItem)_group).GetUnlocksGroup() != null)
             {
-                Group groupViaId = GroupsHandler.GetGroupViaId("BlueprintT1");
+                Group blueprintGroup = GroupsHandler.GetGroupViaId("BlueprintT1");
                 nameText.text = Readable.GetGroupName(((GroupItem)_group).GetUnlocksGroup());
-                descriptionText.text = Readable.GetGroupDescription(groupViaId);
+                descriptionText.text = Readable.GetGroupDescription(blueprintGroup);
                 descriptionBlock.SetActive(value: true);
                 imageBlock.SetActive(value: true);
                 imageImage.sprite = ((GroupItem)_group).GetUnlocksGroup().GetImage();

@@ -18,23 +18,22 @@ namespace SpaceCraft
         public void SetDisplayLoadingGroup(Group _group, bool _rotate, bool giveMatterBack = false)
         {
             // Turns rotation on or off for every auto-rotating child.
-            foreach (RectTransformAutoRotate componentsInChild in GetComponentsInChildren<RectTransformAutoRotate>())
+            foreach (RectTransformAutoRotate autoRotate in GetComponentsInChildren<RectTransformAutoRotate>())
             {
-                componentsInChild.enabled = _rotate;
+                autoRotate.enabled = _rotate;
             }
             base.gameObject.SetActive(value: true);
             // Replaces any previously shown icon, so only one is present at a time.
             GameObjects.DestroyAllChildren(groupDisplayerContainer, goActive: false);
             GroupInfosDisplayerBlocksSwitches groupInfosDisplayerBlocksSwitches = new GroupInfosDisplayerBlocksSwitches();
             groupInfosDisplayerBlocksSwitches.showDescription = true;
-            GroupInfosDisplayerBlocksSwitches _infosDisplayerGroup = groupInfosDisplayerBlocksSwitches;
             GameObject gameObject = Object.Instantiate(groupDisplayerGameObject, groupDisplayerContainer.transform);
             groupDisplayer = gameObject.GetComponent<GroupDisplayer>();
             groupDisplayer.SetGroupAndUpdateDisplay(_group, _greyed: false, _showName: false);
             // A null group gets an empty icon with no hover info.
             if (_group != null)
             {
-                gameObject.AddComponent<EventHoverShowGroup>().SetHoverGroupEvent(_group, _infosDisplayerGroup);
+                gameObject.AddComponent<EventHoverShowGroup>().SetHoverGroupEvent(_group, groupInfosDisplayerBlocksSwitches);
             }
             groupDisplayerContainer.SetActive(value: true);
             // The question mark is reset first and then set from the argument.

@@ -103,10 +103,10 @@ namespace SpaceCraft
             groupSelector.gameObject.SetActive(Application.isEditor && Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft());
             List<Group> authorizedGroups = inventory.GetAuthorizedGroups();
 
-            Sprite authorisedGroups = null;
+            Sprite authorizedGroupSprite = null;
             if (authorizedGroups.Count > 0)
             {
-                authorisedGroups = visualsResourcesHandler.GetGroupItemCategoriesSprite(authorizedGroups[0]);
+                authorizedGroupSprite = visualsResourcesHandler.GetGroupItemCategoriesSprite(authorizedGroups[0]);
             }
 
            // The logistics status is computed once here rather than per slot; it needs global
@@ -117,7 +117,7 @@ namespace SpaceCraft
             {
                 GameObject newInventoryBlock = Instantiate(inventoryBlockPrefab, grid.transform);
                 InventoryBlock inventoryBlockScript = newInventoryBlock.GetComponent<InventoryBlock>();
-                inventoryBlockScript.SetAuthorizedGroupIcon(authorisedGroups);
+                inventoryBlockScript.SetAuthorizedGroupIcon(authorizedGroupSprite);
                 // The item list can be shorter than the size or hold nulls, and those slots stay
                 // empty.
                 if (worldObjects.Count > i && worldObjects[i] != null)

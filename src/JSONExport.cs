@@ -29,29 +29,28 @@ namespace SpaceCraft
 
 		public static void SaveToJson(string _saveFileName, JsonableWorldState _worldState, JsonablePlayerState _playerState, JsonablePlayerStats _playerStats, JsonableGameState _gameSate, List<JsonableWorldObject> _worldObjects, List<JsonableInventory> _inventories, List<JsonableMessage> _messages, List<JsonableStoryEvent> _storyEvents, List<JsonableTerrainLayer> _terrainLayers)
 		{
-			string text = JsonUtility.ToJson(_worldState);
-			string text2 = JsonUtility.ToJson(_playerState);
-			string text3 = JsonUtility.ToJson(_playerStats);
-			string text4 = JsonUtility.ToJson(_gameSate);
-			string listForExport = JSONExport.GetListForExport<JsonableWorldObject>(_worldObjects);
-			string listForExport2 = JSONExport.GetListForExport<JsonableInventory>(_inventories);
-			string listForExport3 = JSONExport.GetListForExport<JsonableMessage>(_messages);
-			string listForExport4 = JSONExport.GetListForExport<JsonableStoryEvent>(_storyEvents);
-			string listForExport5 = JSONExport.GetListForExport<JsonableTerrainLayer>(_terrainLayers);
-			string text5 = _saveFileName;
+			string worldStateJson = JsonUtility.ToJson(_worldState);
+			string playerStateJson = JsonUtility.ToJson(_playerState);
+			string playerStatsJson = JsonUtility.ToJson(_playerStats);
+			string gameStateJson = JsonUtility.ToJson(_gameSate);
+			string worldObjectsJson = JSONExport.GetListForExport<JsonableWorldObject>(_worldObjects);
+			string inventoriesJson = JSONExport.GetListForExport<JsonableInventory>(_inventories);
+			string messagesJson = JSONExport.GetListForExport<JsonableMessage>(_messages);
+			string storyEventsJson = JSONExport.GetListForExport<JsonableStoryEvent>(_storyEvents);
+			string terrainLayersJson = JSONExport.GetListForExport<JsonableTerrainLayer>(_terrainLayers);
 			List<string> saveStrings = new List<string>
 			{
-				text,
-				text2,
-				listForExport,
-				listForExport2,
-				text3,
-				listForExport3,
-				listForExport4,
-				text4,
-				listForExport5
+				worldStateJson,
+				playerStateJson,
+				worldObjectsJson,
+				inventoriesJson,
+				playerStatsJson,
+				messagesJson,
+				storyEventsJson,
+				gameStateJson,
+				terrainLayersJson
 			};
-			JSONExport.SaveStringsInFile(text5, saveStrings);
+			JSONExport.SaveStringsInFile(_saveFileName, saveStrings);
 		}
 
 		public static bool LoadFromJson(string _saveFileName)
@@ -71,38 +70,38 @@ namespace SpaceCraft
 				JSONExport.terrainLayers = new List<JsonableTerrainLayer>();
 				// Line breaks added on save are dropped before splitting on the chunk delimiter.
 				// Any text that still holds '@' would shift every chunk after it.
-				string[] array = File.ReadAllText(worldStateSaveFilePath).Replace("\n", "").Replace("\r", "").Split(JSONExport.chunckDelimiter, StringSplitOptions.None);
+				string[] chunks = File.ReadAllText(worldStateSaveFilePath).Replace("\n", "").Replace("\r", "").Split(JSONExport.chunckDelimiter, StringSplitOptions.None);
 				// Older saves named the plants level unitBiomassLevel; the rename lets JsonUtility
 				// fill the current field.
-				JsonUtility.FromJsonOverwrite(array[0].Replace("unitBiomassLevel", "unitPlantsLevel"), JSONExport.worldState);
-				JsonUtility.FromJsonOverwrite(array[1], JSONExport.playerState);
+				JsonUtility.FromJsonOverwrite(chunks[0].Replace("unitBiomassLevel", "unitPlantsLevel"), JSONExport.worldState);
+				JsonUtility.FromJsonOverwrite(chunks[1], JSONExport.playerState);
 				// The chunk order is fixed by the save list: 0 world, 1 player, 2 objects, 3
 				// inventories, 4 stats, 5 messages, 6 story events, 7 game state, 8 terrain.
 				// Chunks 0 to 4 are required, and a shorter file throws and returns false.
-				JsonUtility.FromJsonOverwrite(array[4], JSONExport.playerStats);
-				JSONExport.ParseStringAndAddJsonablesToList<JsonableWorldObject>(array[2].Replace("SpaceMultiplierBiomass", "SpaceMultiplierPlants"), ref JSONExport.worldObjects);
-				JSONExport.ParseStringAndAddJsonablesToList<JsonableInventory>(array[3], ref JSONExport.inventories);
+				JsonUtility.FromJsonOverwrite(chunks[4], JSONExport.playerStats);
+				JSONExport.ParseStringAndAddJsonablesToList<JsonableWorldObject>(chunks[2].Replace("SpaceMultiplierBiomass", "SpaceMultiplierPlants"), ref JSONExport.worldObjects);
+				JSONExport.ParseStringAndAddJsonablesToList<JsonableInventory>(chunks[3], ref JSONExport.inventories);
 				// Chunks 5 to 8 are optional so older, shorter files still load and leave those
 				// lists empty.
-				if (array.Length > 5)
+				if (chunks.Length > 5)
 				{
-					JSONExport.ParseStringAndAddJsonablesToList<JsonableMessage>(array[5], ref JSONExport.messages);
+					JSONExport.ParseStringAndAddJsonablesToList<JsonableMessage>(chunks[5], ref JSONExport.messages);
 				}
-				if (array.Length > 6)
+				if (chunks.Length > 6)
 				{
-					JSONExport.ParseStringAndAddJsonablesToList<JsonableStoryEvent>(array[6], ref JSONExport.storyEvents);
+					JSONExport.ParseStringAndAddJsonablesToList<JsonableStoryEvent>(chunks[6], ref JSONExport.storyEvents);
 				}
-				if (array.Length > 7)
+				if (chunks.Length > 7)
 				{
-					JsonUtility.FromJsonOverwrite(array[7], JSONExport.gameState);
+					JsonUtility.FromJsonOverwrite(chunks[7], JSONExport.gameState);
 					// When no game state chunk exists, gameState keeps its defaults and the labels
 					// are never converted.
 					JSONExport.gameState.ConvertOldFormatToNew();
 					JSONExport.gameState.ConvertStringsToEnum();
 				}
-				if (array.Length > 8)
+				if (chunks.Length > 8)
 				{
-					JSONExport.ParseStringAndAddJsonablesToList<JsonableTerrainLayer>(array[8], ref JSONExport.terrainLayers);
+					JSONExport.ParseStringAndAddJsonablesToList<JsonableTerrainLayer>(chunks[8], ref JSONExport.terrainLayers);
 				}
 				result = true;
 			}
@@ -165,43 +164,42 @@ namespace SpaceCraft
 			// The enums are copied into the label strings first because only the strings survive
 			// CleanSaveStringOfVariables.
 			_gameSettings.ConvertEnumToStrings();
-			string text = JsonUtility.ToJson(_gameSettings);
-			List<JsonableInventory> list = new List<JsonableInventory>();
+			string gameSettingsJson = JsonUtility.ToJson(_gameSettings);
+			List<JsonableInventory> jsonableInventories = new List<JsonableInventory>();
 			// Inventory ids 1 and 2 are the player's inventory and equipment at their starting
 			// sizes.
-			list.Add(new JsonableInventory(1, "", GameConfig.startPlayerInventorySize, "", "", 0));
-			list.Add(new JsonableInventory(2, "", GameConfig.startPlayerEquipmentSize, "", "", 0));
-			List<JsonableWorldObject> list2 = new List<JsonableWorldObject>();
+			jsonableInventories.Add(new JsonableInventory(1, "", GameConfig.startPlayerInventorySize, "", "", 0));
+			jsonableInventories.Add(new JsonableInventory(2, "", GameConfig.startPlayerEquipmentSize, "", "", 0));
+			List<JsonableWorldObject> jsonableWorldObjects = new List<JsonableWorldObject>();
 			WorldObject worldObject = WorldObjectsHandler.CreateNewWorldObject(GroupsHandler.GetGroupViaId(GameConfig.groupIdForEscapePod), 0, null);
 			PositionAndRotation positionDepedingOnSpawnSetting = SpawnLocationHandler.GetPositionDepedingOnSpawnSetting(_gameSettings.GetStartLocation());
 			worldObject.SetPositionAndRotation(positionDepedingOnSpawnSetting.position, positionDepedingOnSpawnSetting.rotation);
-			list2.Add(JsonablesHelper.WorldObjectToJsonable(worldObject));
-			List<JsonableMessage> list3 = new List<JsonableMessage>();
-			List<JsonableStoryEvent> list4 = new List<JsonableStoryEvent>();
-			List<JsonableTerrainLayer> list5 = new List<JsonableTerrainLayer>();
+			jsonableWorldObjects.Add(JsonablesHelper.WorldObjectToJsonable(worldObject));
+			List<JsonableMessage> jsonableMessages = new List<JsonableMessage>();
+			List<JsonableStoryEvent> jsonableStoryEvents = new List<JsonableStoryEvent>();
+			List<JsonableTerrainLayer> jsonableTerrainLayers = new List<JsonableTerrainLayer>();
 			// The player starts at the pod position but with an identity rotation, not the pod's
 			// rotation.
-			string text2 = JsonUtility.ToJson(new JsonablePlayerState(positionDepedingOnSpawnSetting.position, Quaternion.identity, 100f, 100f, 100f, ""));
-			string listForExport = JSONExport.GetListForExport<JsonableWorldObject>(list2);
-			string listForExport2 = JSONExport.GetListForExport<JsonableInventory>(list);
-			string listForExport3 = JSONExport.GetListForExport<JsonableMessage>(list3);
-			string listForExport4 = JSONExport.GetListForExport<JsonableStoryEvent>(list4);
-			string listForExport5 = JSONExport.GetListForExport<JsonableTerrainLayer>(list5);
-			string text3 = _saveFileName;
+			string playerStateJson = JsonUtility.ToJson(new JsonablePlayerState(positionDepedingOnSpawnSetting.position, Quaternion.identity, 100f, 100f, 100f, ""));
+			string worldObjectsJson = JSONExport.GetListForExport<JsonableWorldObject>(jsonableWorldObjects);
+			string inventoriesJson = JSONExport.GetListForExport<JsonableInventory>(jsonableInventories);
+			string messagesJson = JSONExport.GetListForExport<JsonableMessage>(jsonableMessages);
+			string storyEventsJson = JSONExport.GetListForExport<JsonableStoryEvent>(jsonableStoryEvents);
+			string terrainLayersJson = JSONExport.GetListForExport<JsonableTerrainLayer>(jsonableTerrainLayers);
 			// This order must match the chunk indices read in LoadFromJson.
 			List<string> saveStrings = new List<string>
 			{
 				worldStateJson,
-				text2,
-				listForExport,
-				listForExport2,
+				playerStateJson,
+				worldObjectsJson,
+				inventoriesJson,
 				playerStatsJson,
-				listForExport3,
-				listForExport4,
-				text,
-				listForExport5
+				messagesJson,
+				storyEventsJson,
+				gameSettingsJson,
+				terrainLayersJson
 			};
-			JSONExport.SaveStringsInFile(text3, saveStrings);
+			JSONExport.SaveStringsInFile(_saveFileName, saveStrings);
 		}
 
 		private static string GetWorldStateSaveFilePath(string _saveFileName)
@@ -228,35 +226,34 @@ namespace SpaceCraft
 
 		private static void ParseStringAndAddJsonablesToList<T>(string listString, ref List<T> listToStore)
 		{
-			string[] array = listString.Split(JSONExport.listDelimiter, StringSplitOptions.None);
-			for (int i = 0; i < array.Length; i++)
+			string[] entries = listString.Split(JSONExport.listDelimiter, StringSplitOptions.None);
+			for (int i = 0; i < entries.Length; i++)
 			{
 				// Empty entries are skipped so an empty chunk yields no elements.
-				if (!(array[i] == ""))
+				if (!(entries[i] == ""))
 				{
-					listToStore.Add(JsonUtility.FromJson<T>(array[i]));
+					listToStore.Add(JsonUtility.FromJson<T>(entries[i]));
 				}
 			}
 		}
 
 		private static void SaveStringsInFile(string _saveFileName, List<string> _saveStrings)
 		{
-			string text = "";
-			foreach (string text2 in _saveStrings)
+			string fileContent = "";
+			foreach (string chunk in _saveStrings)
 			{
 				// Each chunk is wrapped in '\r' and gets a newline after every '|' to make the
 				// file readable; LoadFromJson removes both. Every chunk, the last included, ends
 				// with '@'.
-				string str = "\r" + text2.Replace(JSONExport.listDelimiter.ToString(), JSONExport.listDelimiter.ToString() + "\n") + "\r";
-				text = text + str + JSONExport.chunckDelimiter.ToString();
+				fileContent = fileContent + "\r" + chunk.Replace(JSONExport.listDelimiter.ToString(), JSONExport.listDelimiter.ToString() + "\n") + "\r" + JSONExport.chunckDelimiter.ToString();
 			}
 			Debug.Log("Saving in : " + JSONExport.GetWorldStateSaveFilePath(_saveFileName));
 			// Default logistics values and a zero setting are dropped to shrink the file. On load,
 			// JsonUtility leaves those fields at their defaults: empty or null strings and 0.
-			text = text.Replace(",\"demandGrps\":\"\",\"supplyGrps\":\"\",\"priority\":0", "");
-			text = text.Replace(",\"set\":0", "");
-			text = new JsonableGameState().CleanSaveStringOfVariables(text);
-			File.WriteAllText(JSONExport.GetWorldStateSaveFilePath(_saveFileName), text);
+			fileContent = fileContent.Replace(",\"demandGrps\":\"\",\"supplyGrps\":\"\",\"priority\":0", "");
+			fileContent = fileContent.Replace(",\"set\":0", "");
+			fileContent = new JsonableGameState().CleanSaveStringOfVariables(fileContent);
+			File.WriteAllText(JSONExport.GetWorldStateSaveFilePath(_saveFileName), fileContent);
 		}
 
 		public static void DeleteSaveFile(string _saveFileName)

@@ -188,16 +188,16 @@ namespace SpaceCraft
 			// old mode name then picks the dying rule and gauge drain.
 			if (this.dyingConsequencesLabel == null)
 			{
-				string text = this.mode;
-				if (text != null)
+				string oldModeName = this.mode;
+				if (oldModeName != null)
 				{
-					if (!(text == "Chill"))
+					if (!(oldModeName == "Chill"))
 					{
-						if (!(text == "Standard"))
+						if (!(oldModeName == "Standard"))
 						{
-							if (!(text == "Intense"))
+							if (!(oldModeName == "Intense"))
 							{
-								if (text == "Hardcore")
+								if (oldModeName == "Hardcore")
 								{
 									this.dyingConsequencesLabel = DataConfig.GameSettingDyingConsequences.DeleteSaveFile.ToString();
 									// These literals are the float values 1.6f, 1.2f and 0.8f

@@ -21,45 +21,44 @@ namespace SpaceCraft
 
 		public static JsonableInventory InventoryToJsonable(Inventory _inventory)
 		{
-			string text = "";
+			string worldObjectIds = "";
 			foreach (WorldObject worldObject in _inventory.GetInsideWorldObjects())
 			{
 				// Ids are joined with commas; the trailing comma is removed below.
-				text = text + worldObject.GetId().ToString() + ",";
+				worldObjectIds = worldObjectIds + worldObject.GetId().ToString() + ",";
 			}
-			if (text.Length > 0)
+			if (worldObjectIds.Length > 0)
 			{
-				text = text.Remove(text.Length - 1);
+				worldObjectIds = worldObjectIds.Remove(worldObjectIds.Length - 1);
 			}
 			// The logistics demand, supply and priority are saved with the inventory, and defaults
 			// are later removed from the file text.
-			return new JsonableInventory(_inventory.GetId(), text, _inventory.GetSize(), GroupsHandler.GetGroupsStringIds(_inventory.GetLogisticEntity().GetDemandGroups()), GroupsHandler.GetGroupsStringIds(_inventory.GetLogisticEntity().GetSupplyGroups()), _inventory.GetLogisticEntity().GetPriority());
+			return new JsonableInventory(_inventory.GetId(), worldObjectIds, _inventory.GetSize(), GroupsHandler.GetGroupsStringIds(_inventory.GetLogisticEntity().GetDemandGroups()), GroupsHandler.GetGroupsStringIds(_inventory.GetLogisticEntity().GetSupplyGroups()), _inventory.GetLogisticEntity().GetPriority());
 		}
 
 		public static Inventory JsonableToInventory(JsonableInventory _jsonableInventory, Dictionary<int, WorldObject> _objectMap)
 		{
-			List<WorldObject> list = new List<WorldObject>();
+			List<WorldObject> worldObjects = new List<WorldObject>();
 			// An empty woIds string splits into one empty entry, which is skipped, so the
 			// inventory loads empty.
-			string[] array = _jsonableInventory.woIds.Split(',', StringSplitOptions.None);
-			for (int i = 0; i < array.Length; i++)
+			string[] idStrings = _jsonableInventory.woIds.Split(',', StringSplitOptions.None);
+			for (int i = 0; i < idStrings.Length; i++)
 			{
-				if (!(array[i] == ""))
+				if (!(idStrings[i] == ""))
 				{
-					int num;
+					int worldObjectId;
 					// An entry that fails to parse gives 0, and an id missing from the map is
 					// dropped without an error.
-					int.TryParse(array[i], out num);
-					if (_objectMap.ContainsKey(num))
+					int.TryParse(idStrings[i], out worldObjectId);
+					if (_objectMap.ContainsKey(worldObjectId))
 					{
-						WorldObject worldObject = _objectMap[num];
-						list.Add(worldObject);
+						worldObjects.Add(_objectMap[worldObjectId]);
 					}
 				}
 			}
 			// Supply groups come before demand here, the reverse of the JsonableInventory
 			// constructor.
-			return new Inventory(_jsonableInventory.id, _jsonableInventory.size, list, GroupsHandler.GetGroupsViaString(_jsonableInventory.supplyGrps), GroupsHandler.GetGroupsViaString(_jsonableInventory.demandGrps), _jsonableInventory.priority);
+			return new Inventory(_jsonableInventory.id, _jsonableInventory.size, worldObjects, GroupsHandler.GetGroupsViaString(_jsonableInventory.supplyGrps), GroupsHandler.GetGroupsViaString(_jsonableInventory.demandGrps), _jsonableInventory.priority);
 		}
 	}
 }

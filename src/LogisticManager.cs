@@ -78,9 +78,9 @@ namespace SpaceCraft
             {
                 return;
             }
-            foreach (Drone fleet in droneFleet)
+            foreach (Drone drone in droneFleet)
             {
-                fleet.UpdateState(allDroneStations);
+                drone.UpdateState(allDroneStations);
             }
         }
 
@@ -307,18 +307,18 @@ namespace SpaceCraft
                         LogisticTask logisticTask = allLogisticTasks[task.Key];
 
                         List<LogisticStationDistanceToTask> distanceToTaskOrdered = new List<LogisticStationDistanceToTask>();
-                        foreach (MachineDroneStation wobj in allDroneStations)
+                        foreach (MachineDroneStation station in allDroneStations)
                         {
                             // Stations only get a distance when the task has a known pick-up
                             // point: the spawned object itself, or the supplying inventory's world
                             // object.
                             if (logisticTask.GetIsSpawnedObject() || logisticTask.GetSupplyInventoryWorldObject() != null)
                             {
-                                Vector3 mineralPosition = logisticTask.GetIsSpawnedObject() ? logisticTask.GetWorldObjectToMove().GetPosition() : logisticTask.GetSupplyInventoryWorldObject().GetPosition();
+                                Vector3 pickupPosition = logisticTask.GetIsSpawnedObject() ? logisticTask.GetWorldObjectToMove().GetPosition() : logisticTask.GetSupplyInventoryWorldObject().GetPosition();
                                 // Distance is rounded to whole units, so stations 12.4 and 12.6
                                 // away rank as 12 and 13.
-                                int distance = Mathf.RoundToInt(Vector3.Distance(wobj.gameObject.transform.position, mineralPosition));
-                                distanceToTaskOrdered.Add(new LogisticStationDistanceToTask(wobj, distance));
+                                int distance = Mathf.RoundToInt(Vector3.Distance(station.gameObject.transform.position, pickupPosition));
+                                distanceToTaskOrdered.Add(new LogisticStationDistanceToTask(station, distance));
                             }
                         }
 

@@ -76,9 +76,9 @@ namespace SpaceCraft
         {
             foreach (WorldObject objectInside in inventory.GetInsideWorldObjects())
             {
-                foreach (Group drone in dronesGroups)
+                foreach (Group droneGroup in dronesGroups)
                 {
-                    if(objectInside.GetGroup() == drone)
+                    if(objectInside.GetGroup() == droneGroup)
                     {
                         soundOnRelease.Play();
                         inventory.RemoveItem(objectInside, false);
@@ -100,11 +100,11 @@ namespace SpaceCraft
 
             foreach (WorldObject objectInside in inventory.GetInsideWorldObjects())
             {
-                foreach (Group drone in dronesGroups)
+                foreach (Group droneGroup in dronesGroups)
                 {
                     // An item is counted once per matching entry, so a group listed twice in
                     // droneGroupsData counts each drone twice.
-                    if (objectInside.GetGroup() == drone)
+                    if (objectInside.GetGroup() == droneGroup)
                     {
                         count++;
                     }
