@@ -112,13 +112,13 @@ namespace SpaceCraft
                     .Where(q => q.GetPosition() != Vector3.zero && Vector3.Distance(q.GetPosition(), gameObject.transform.position) <= range)
                     .OrderBy(x => Vector3.Distance(x.GetPosition(), gameObject.transform.position))
                     .ToList();
-            foreach (WorldObject woho in worldObjectsHavingNotOrdered)
+            foreach (WorldObject worldObject in worldObjectsHavingNotOrdered)
             {
                 // Only objects that have a GameObject with a MachineGenerator can take the
                 // production boost. The distance order is preserved.
-                if (woho.GetGameObject() != null && woho.GetGameObject().GetComponent<MachineGenerator>() != null)
+                if (worldObject.GetGameObject() != null && worldObject.GetGameObject().GetComponent<MachineGenerator>() != null)
                 {
-                    worldObjectsHaving.Add(woho);
+                    worldObjectsHaving.Add(worldObject);
                 }
             }
             return worldObjectsHaving;

@@ -18,9 +18,9 @@ namespace SpaceCraft
         /// </summary>
         public void AddMarker(Vector3 _position, Sprite _icon)
         {
-            GameObject gameObject = Object.Instantiate(mapMarkerGameObject, uiContainer.transform);
-            gameObject.transform.position = new Vector3(_position.x, 900f, _position.z);
-            gameObject.GetComponent<MapMarker>().SetIcon(_icon);
+            GameObject marker = Object.Instantiate(mapMarkerGameObject, uiContainer.transform);
+            marker.transform.position = new Vector3(_position.x, 900f, _position.z);
+            marker.GetComponent<MapMarker>().SetIcon(_icon);
         }
 
         public void SetVisibility(bool _show)

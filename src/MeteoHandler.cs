@@ -87,8 +87,8 @@ public class MeteoHandler : MonoBehaviour
 					meteoSound.SetMeteoLerpValue(meteoLerpValue);
 					if (selectedDataMeteoEvent.rainEmission > 0)
 					{
-						int num = Performances.ReduceIntAccordingToLevel(selectedDataMeteoEvent.rainEmission, 10);
-						playerParticles.SetRainParticlesEmission(Mathf.Lerp(0f, num, meteoLerpValue));
+						int rainEmission = Performances.ReduceIntAccordingToLevel(selectedDataMeteoEvent.rainEmission, Performances.LowFPSLevel.low);
+						playerParticles.SetRainParticlesEmission(Mathf.Lerp(0f, rainEmission, meteoLerpValue));
 					}
 					terrainVisualsHandler.SetTerrainWetness(meteoLerpValue, selectedDataMeteoEvent.wetness);
 				}
@@ -121,8 +121,8 @@ public class MeteoHandler : MonoBehaviour
 			meteoEventQueue.RemoveAt(0);
 			return;
 		}
-		float num = Random.Range(0f, 100f);
-		if (eventChanceOnOneHundred > num)
+		float roll = Random.Range(0f, 100f);
+		if (eventChanceOnOneHundred > roll)
 		{
 			LaunchRandomMeteoEvent();
 		}
@@ -132,10 +132,10 @@ public class MeteoHandler : MonoBehaviour
 	{
 		if (!GameConfig.IsTrailerBuild && !(selectedDataMeteoEvent != null))
 		{
-			int num = 100;
+			int maxTries = 100;
 			// Picks up to 100 random events and starts the first whose terraform window fits; if
 			// none fits, no event starts.
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < maxTries; i++)
 			{
 				MeteoEventData meteoEventData = meteoEvents[Random.Range(0, meteoEvents.Count)];
 				if (worldUnitsHandler.IsWorldValuesAreBetweenStages(meteoEventData.GetMeteoStartTerraformStage(), meteoEventData.GetMeteoStopTerraformStage()))
@@ -155,17 +155,17 @@ public class MeteoHandler : MonoBehaviour
 		}
 		// Duration is split into fifths: fade in over the first, hold, fade out over the last. For
 		// 100 s: 0→1 over 0–20 s, 1 until 80 s, back to 0 at 100 s.
-		float num = selectedDataMeteoEvent.duration / 5f;
-		float num2 = Time.time - timeNewMeteoSet;
-		if (num2 < num)
+		float fadeDuration = selectedDataMeteoEvent.duration / 5f;
+		float elapsed = Time.time - timeNewMeteoSet;
+		if (elapsed < fadeDuration)
 		{
-			return num2 / num;
+			return elapsed / fadeDuration;
 		}
-		if (num2 > num * 4f && num2 < selectedDataMeteoEvent.duration)
+		if (elapsed > fadeDuration * 4f && elapsed < selectedDataMeteoEvent.duration)
 		{
-			return (selectedDataMeteoEvent.duration - num2) / num;
+			return (selectedDataMeteoEvent.duration - elapsed) / fadeDuration;
 		}
-		if (num2 < selectedDataMeteoEvent.duration)
+		if (elapsed < selectedDataMeteoEvent.duration)
 		{
 			return 1f;
 		}
@@ -199,7 +199,7 @@ public class MeteoHandler : MonoBehaviour
 		asteroidsHandler.AddAsteroidEvent(selectedAsteroidEventData);
 		if (Application.isEditor && _meteoEvent.environmentVolume != null)
 		{
-			Debug.Log((object)("Start Meteo Event " + _meteoEvent.environmentVolume.name));
+			Debug.Log("Start Meteo Event " + _meteoEvent.environmentVolume.name);
 		}
 		timeNewMeteoSet = Time.time;
 	}

@@ -63,15 +63,13 @@ namespace SpaceCraft
             //modify alpha
             for (int x = 0; x < white.width; x++) {               
                 for (int y = 0; y < white.height; y++) {
-                    // Despite the variable names, pixelWhite is read from the black capture and
-                    // pixelBlack from the white one.
-                    var pixelWhite = black.GetPixel(x, y);
-                    var pixelBlack = white.GetPixel(x, y);
+                    var pixelOnBlack = black.GetPixel(x, y);
+                    var pixelOnWhite = white.GetPixel(x, y);
                     // Pixels that are pure black on the black background are treated as fully
                     // transparent.
-                    if(pixelWhite != Color.black)
+                    if(pixelOnBlack != Color.black)
                     {
-                        white.SetPixel(x, y, getColor(pixelWhite, pixelBlack));
+                        white.SetPixel(x, y, getColor(pixelOnBlack, pixelOnWhite));
                     }
                     else
                     {
@@ -81,20 +79,19 @@ namespace SpaceCraft
             }
             white.Apply(); 
             // The white texture is returned; the caller owns it and must destroy it.
-            var tex = white;
             Object.DestroyImmediate(black);
             
             // Reset camera settings:
             camera.backgroundColor = oldCol;
             camera.clearFlags = oldFlags;
 
-            return tex;
+            return white;
         }
         static Color getColor(Color pColorWhenBlack, Color pColorWhenWhite) {
-            var aclr = getAlpha(pColorWhenBlack.r, pColorWhenWhite.r);
+            var alpha = getAlpha(pColorWhenBlack.r, pColorWhenWhite.r);
             // Dividing by alpha undoes the premultiplication. Example: on black r = 0.2 and on
             // white r = 0.7 gives alpha 0.5 and r 0.4. An alpha of 0 would divide by zero.
-            return new Color(pColorWhenBlack.r / aclr, pColorWhenBlack.g / aclr, pColorWhenBlack.b / aclr, aclr);
+            return new Color(pColorWhenBlack.r / alpha, pColorWhenBlack.g / alpha, pColorWhenBlack.b / alpha, alpha);
         }
 
         static float getAlpha(float pColorWhenZero, float pColorWhenOne) {

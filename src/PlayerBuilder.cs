@@ -22,9 +22,9 @@ namespace SpaceCraft
 
             ghostGroupConstructible = groupConstructible;
             var ingredients = groupConstructible.GetRecipe().GetIngredientsGroupInRecipe();
-            var playerItems = this.GetComponent<PlayerMainController>().GetPlayerBackpack().GetInventory().ContainsItems(ingredients);
+            var hasIngredients = this.GetComponent<PlayerMainController>().GetPlayerBackpack().GetInventory().ContainsItems(ingredients);
             bool freeBuild = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft();
-            bool hasIngredientsOrFreebuild = playerItems || freeBuild;
+            bool hasIngredientsOrFreebuild = hasIngredients || freeBuild;
 
             //can create only if didn't had ghost create before
             if (ghost == null && hasIngredientsOrFreebuild)

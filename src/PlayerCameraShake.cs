@@ -83,8 +83,8 @@ namespace SpaceCraft
 
         private void OnTriggerEnter(Collider other)
         {
-            HomemadeTag tagDart = other.GetComponent<HomemadeTag>();
-            if (tagDart != null && tagDart.GetHomemadeTag() == DataConfig.HomemadeTag.StopCameraShaking)
+            HomemadeTag homemadeTag = other.GetComponent<HomemadeTag>();
+            if (homemadeTag != null && homemadeTag.GetHomemadeTag() == DataConfig.HomemadeTag.StopCameraShaking)
             {
                 isShaking = false;
             }

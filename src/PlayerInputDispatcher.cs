@@ -67,9 +67,9 @@ namespace SpaceCraft
             playerMovable.InputOnRun(isRunning);
             playerAudio.InputOnRun(isRunning);
 
-            var isGroundPlaning = jumpAction.action.ReadValue<float>();
-            playerMovable.InputOnJump(isGroundPlaning);
-            playerAudio.InputOnJump(isGroundPlaning);
+            var jumpValue = jumpAction.action.ReadValue<float>();
+            playerMovable.InputOnJump(jumpValue);
+            playerAudio.InputOnJump(jumpValue);
 
             // Gamepad look is polled here instead of via OnLookDirection; a zero stick leaves the
             // controller flag untouched so mouse look keeps working.

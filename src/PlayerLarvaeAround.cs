@@ -139,21 +139,21 @@ namespace SpaceCraft
                 var _hittedGameObject = _hit.collider.gameObject;
                 if (_hittedGameObject == gameObject)
                     return;
-                var _obstacle = WorldObjectsHandler.CreateAndInstantiateWorldObject(GroupsHandler.GetGroupViaId(_larvaeGroupData.id), _hit.point, Quaternion.identity);
+                var _spawnedLarvae = WorldObjectsHandler.CreateAndInstantiateWorldObject(GroupsHandler.GetGroupViaId(_larvaeGroupData.id), _hit.point, Quaternion.identity);
                 //create pool and located it there
-                _obstacle.transform.SetParent(poolContainer.transform);
-                larvaesSpawned.Add(_obstacle);
+                _spawnedLarvae.transform.SetParent(poolContainer.transform);
+                larvaesSpawned.Add(_spawnedLarvae);
                 // Marked not to be saved so ambient larvae never persist in the save file.
-                _obstacle.GetComponentInChildren<WorldObjectAssociated>().GetWorldObject().SetDontSaveMe(true);
+                _spawnedLarvae.GetComponentInChildren<WorldObjectAssociated>().GetWorldObject().SetDontSaveMe(true);
                 // Generate a random rotation only around the normal
                 float randomRotationAngle = Random.value * 360.0F; // Random angle in degrees
                 Quaternion randomAroundNormalRotation = Quaternion.Euler(0, 0, randomRotationAngle);
                 // Calculate the rotation to match the normal of the hit point but keep Y-axis aligned with the normal
                 Quaternion normalAlignedRotation = Quaternion.LookRotation(_hit.normal) * randomAroundNormalRotation * Quaternion.Euler(90, 0, 0);
                 // Apply the final rotation to the spawned tile
-                _obstacle.transform.rotation = normalAlignedRotation;
+                _spawnedLarvae.transform.rotation = normalAlignedRotation;
                 // Scale is reset after reparenting under the pool container.
-                _obstacle.transform.localScale = new Vector3(1, 1, 1);
+                _spawnedLarvae.transform.localScale = new Vector3(1, 1, 1);
             }
         }
         private void OnTriggerEnter(Collider other)

@@ -61,8 +61,8 @@ namespace SpaceCraft
                 {
                     // Alpha ramps from 0 to 1.5 over dyingTime. Halfway gives 0.75, and alpha
                     // reaches 1 at two thirds.
-                    float thisPlop = Mathf.InverseLerp(timeStartDying, timeStartDying + GameConfig.dyingTime, Time.time) * 1.5f;
-                    dyingOveraly.color = new Color(dyingOveraly.color.r, dyingOveraly.color.g, dyingOveraly.color.b, thisPlop);
+                    float dyingFade = Mathf.InverseLerp(timeStartDying, timeStartDying + GameConfig.dyingTime, Time.time) * 1.5f;
+                    dyingOveraly.color = new Color(dyingOveraly.color.r, dyingOveraly.color.g, dyingOveraly.color.b, dyingFade);
                     // This is true in the last tenth of dyingTime. With dyingTime 10, it applies
                     // from 9 s on.
                     if (Time.time + GameConfig.dyingTime / 10 > timeStartDying + GameConfig.dyingTime)
@@ -70,7 +70,7 @@ namespace SpaceCraft
                         GetComponent<PlayerCanAct>().SetIsDying(true);
                     }
 
-                    dyingSound.volume = thisPlop;
+                    dyingSound.volume = dyingFade;
                 }
                 else
                 {

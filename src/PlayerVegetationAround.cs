@@ -44,7 +44,7 @@ namespace SpaceCraft
 
             // poolSize is replaced by the reduced count, so afterwards the field holds the number
             // actually built.
-            poolSize = Performances.ReduceIntAccordingToLevel(poolSize, 10);
+            poolSize = Performances.ReduceIntAccordingToLevel(poolSize, Performances.LowFPSLevel.low);
 
             for (int i = 0; i < poolSize; i++)
             {

@@ -368,9 +368,9 @@ namespace SpaceCraft
 			List<JsonableStoryEvent> jsonableStoryEvents = new List<JsonableStoryEvent>();
 			// Only the event data id is saved. On load it is passed to GetStoryEventDataViaId as
 			// stringId, so the two must match.
-			foreach (StoryEvent receivedMessage in triggeredStoriesEvents)
+			foreach (StoryEvent storyEvent in triggeredStoriesEvents)
 			{
-				JsonableStoryEvent jsonableStoryEvent = new JsonableStoryEvent(receivedMessage.GetStoryEventData().id);
+				JsonableStoryEvent jsonableStoryEvent = new JsonableStoryEvent(storyEvent.GetStoryEventData().id);
 				jsonableStoryEvents.Add(jsonableStoryEvent);
 			}
 
