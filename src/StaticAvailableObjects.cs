@@ -36,8 +36,7 @@ namespace SpaceCraft
             Localization.SetCsvName("LocalizationSpaceCrafter");
             Localization.SetLangage("english");
             string ids = "";
-            List<GroupData> groupDataList = this.groupsData;
-            foreach (GroupData groupData in groupDataList)
+            foreach (GroupData groupData in this.groupsData)
             {
                 string id = GameConfig.localizationGroupNameId + groupData.id + "\n";
                 id += GameConfig.localizationGroupDescriptionId + groupData.id + "\n";

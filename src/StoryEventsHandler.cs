@@ -71,19 +71,19 @@ namespace SpaceCraft
 					break;
                 }
 				int _eventID = Random.Range(0, _availableStoryEventsCopy.Count);
-				StoryEventData _test = _availableStoryEventsCopy[_eventID];
+				StoryEventData _pickedEvent = _availableStoryEventsCopy[_eventID];
 
-				if (worldUnitsHandler.IsWorldValuesAreBetweenStages(_test.GetStoryEventStartTerraformStage(), _test.GetStoryEventStopTerraformStage()))
+				if (worldUnitsHandler.IsWorldValuesAreBetweenStages(_pickedEvent.GetStoryEventStartTerraformStage(), _pickedEvent.GetStoryEventStopTerraformStage()))
 				{
 					// Passing the chance roll alone does not launch; a later check can still
 					// reject it, and the event is then dropped for this round.
-					if (_test.GetChanceToAppear() >= Random.Range(0, 100))
+					if (_pickedEvent.GetChanceToAppear() >= Random.Range(0, 100))
 					{
-						if (_test.CanBeTriggeredMultipleTimes() || !EventHasBeenTriggered(_test))
+						if (_pickedEvent.CanBeTriggeredMultipleTimes() || !EventHasBeenTriggered(_pickedEvent))
 						{
-							if (EventsHasBeenTriggered(_test.GetOnlyIfAllHaveTriggered()) && GroupsRequirementsMet(_test.GetOnlyIfGroupsConstructed()))
+							if (EventsHasBeenTriggered(_pickedEvent.GetOnlyIfAllHaveTriggered()) && GroupsRequirementsMet(_pickedEvent.GetOnlyIfGroupsConstructed()))
 							{
-								LaunchSpecificStoryEventEvent(_test);
+								LaunchSpecificStoryEventEvent(_pickedEvent);
 								return;
 							}
 						}

@@ -150,16 +150,16 @@ namespace SpaceCraft
 
         int GetNumberOfLayerAtMax()
         {
-            int x = 0;
+            int layersAtMaxCount = 0;
             foreach (TerrainLayerData data in terrainVisualsHandler.GetTerrainLayersData())
             {
                 if (data.GetColorBaseLerp() >= 100)
                 {
-                    x++;
+                    layersAtMaxCount++;
                 }
             }
 
-            return x;
+            return layersAtMaxCount;
         }
 
         /// <summary>

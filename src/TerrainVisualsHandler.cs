@@ -87,8 +87,7 @@ namespace SpaceCraft
 
             foreach (TerrainLayer TL in allLayers)
             {
-                string layerName = TL.name;
-                TerrainLayerData data = GetTerrainLayerDataByName(layerName);
+                TerrainLayerData data = GetTerrainLayerDataByName(TL.name);
 
 
                 // Stored smoothness and metallic are the originals captured at init, so lerps
@@ -160,8 +159,7 @@ namespace SpaceCraft
             }
             foreach (TerrainLayer TL in allLayers)
             {
-                string layerName = TL.name;
-                TerrainLayerData data = GetTerrainLayerDataByName(layerName);
+                TerrainLayerData data = GetTerrainLayerDataByName(TL.name);
 
                 TL.smoothness = data.smoothness;
                 TL.metallic = data.metallic;

@@ -31,10 +31,10 @@ namespace SpaceCraft
         }
 
         // decrease tokens number
-        public static void LoseTokens(int _tokensGained)
+        public static void LoseTokens(int _tokensLost)
         {
             // No floor is applied, so the balance can go below zero.
-            tokensNumber -= _tokensGained;
+            tokensNumber -= _tokensLost;
         }
 
         // trading allowed ?

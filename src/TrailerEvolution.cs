@@ -77,9 +77,9 @@ namespace SpaceCraft
             // affects the list from the previous build.
             allWaterPositioning = new List<WorldUnitPositioning>();
 
-            foreach (var planetWaterVolumeColor in FindObjectsOfType<WaterVolume>())
+            foreach (var waterVolume in FindObjectsOfType<WaterVolume>())
             {
-                WorldUnitPositioning worldUnitPositioning = planetWaterVolumeColor.GetComponent<WorldUnitPositioning>();
+                WorldUnitPositioning worldUnitPositioning = waterVolume.GetComponent<WorldUnitPositioning>();
                 allWaterPositioning.Add(worldUnitPositioning);
                 worldUnitPositioning.GoToStartPosition();
                 worldUnitPositioning.startTerraformStage = waterStartPositioning;

@@ -117,9 +117,9 @@ namespace SpaceCraft
             AddTutorialGroup("Create" + screenTerraStage.id, screenTerraStage, craftText + ": " + Readable.GetGroupName(GroupsHandler.GetGroupViaId(screenTerraStage.id)));
 
             // group of text
-            string stringTextForSpawn = Managers.GetManager<WorldUnitsHandler>().GetUnit(blueSkyTerraStage.GetWorldUnitType()).GetDisplayStringForValue(blueSkyTerraStage.GetStageStartValue(), true, 0);
+            string blueSkyTargetText = Managers.GetManager<WorldUnitsHandler>().GetUnit(blueSkyTerraStage.GetWorldUnitType()).GetDisplayStringForValue(blueSkyTerraStage.GetStageStartValue(), true, 0);
             // The target value is formatted by the blue sky stage's own world unit.
-            AddTutorialText("ReachBlueSky", Localization.GetLocalizedString("Tutorial_reachBlueSky") + ": " + stringTextForSpawn);
+            AddTutorialText("ReachBlueSky", Localization.GetLocalizedString("Tutorial_reachBlueSky") + ": " + blueSkyTargetText);
 
             // get the current text for tutorial
              lastKnowFirstStepsText = textFirstStep.text;
@@ -243,9 +243,9 @@ namespace SpaceCraft
         {
             // play sound and destroy tutorial apppended gameobject
             // but dont play the sound right after player instanciation
-            bool shouldValidate = Time.time > startTutoTime + dontPlaySoundUntilTimeHasPassed;
+            bool canPlaySound = Time.time > startTutoTime + dontPlaySoundUntilTimeHasPassed;
             // Uses the non-short-circuit &, so both sides are always evaluated.
-            if (_gameObject != null & shouldValidate)
+            if (_gameObject != null & canPlaySound)
             {
                 Managers.GetManager<GlobalAudioHandler>().PlayCheckTutorial();
             }

@@ -67,10 +67,10 @@ namespace SpaceCraft
             quantityText.text = _quantity.ToString();
         }
 
-        public void OnClickPlusMinus(int _int)
+        public void OnClickPlusMinus(int _quantityChange)
         {
             // Throws if SetButtons was never called, since the callback is only set there.
-            callback(this, group, _int);
+            callback(this, group, _quantityChange);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace SpaceCraft
         private void CreateGrid()
         {
             GameObjects.DestroyAllChildren(grid.gameObject);
-            List<GroupItem> _groundGroupItems = GroupsHandler.GetGroupsItem();
+            List<GroupItem> _groupItems = GroupsHandler.GetGroupsItem();
 
             GroupInfosDisplayerBlocksSwitches _groupInfosDisplayer = new GroupInfosDisplayerBlocksSwitches();
             _groupInfosDisplayer.showDescription = true;
@@ -52,7 +52,7 @@ namespace SpaceCraft
             
             bool _everythingUnlocked = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetEverythingUnlocked();
 
-            foreach (GroupItem _groupItem in _groundGroupItems)
+            foreach (GroupItem _groupItem in _groupItems)
             {
                 if (!_groupItem.GetUnlockingInfos().GetIsUnlocked() 
                     && !_everythingUnlocked 

@@ -189,8 +189,7 @@ namespace SpaceCraft
                     }
 
                     // Remove the one selected, we will take another in the remaining list
-                    int index = currentStack.IndexOf(selectedGroup);
-                    currentStack.RemoveAt(index);
+                    currentStack.RemoveAt(currentStack.IndexOf(selectedGroup));
                 }
             }
 
@@ -311,12 +310,12 @@ namespace SpaceCraft
             {
                 // Casting is valid because Analyse only ever fills matchingGroup from GroupItem
                 // entries.
-                GroupItem fish = (GroupItem)matchingGroup;
-                if (fish.GetItemSubCategory() == DataConfig.ItemSubCategory.EggFish)
+                GroupItem matchingItem = (GroupItem)matchingGroup;
+                if (matchingItem.GetItemSubCategory() == DataConfig.ItemSubCategory.EggFish)
                 {
                     groupLoadingDisplayer.SetDisplayLoadingGroup(GroupsHandler.GetGroupViaId(groupEgg.id), _rotate, giveMatterBack: true);
                 }
-                else if (fish.GetItemSubCategory() == DataConfig.ItemSubCategory.EggAmphibian)
+                else if (matchingItem.GetItemSubCategory() == DataConfig.ItemSubCategory.EggAmphibian)
                 {
                     groupLoadingDisplayer.SetDisplayLoadingGroup(GroupsHandler.GetGroupViaId(groupAmphibiansEgg.id), _rotate, giveMatterBack: true);
                 }

@@ -40,7 +40,7 @@ namespace SpaceCraft
             GameObjects.DestroyAllChildren(_grid.gameObject, false);
 
             Dictionary<Group, int> inventoriesFilled = new Dictionary<Group, int>();
-            string howManyPrefund = _isSupply ? Localization.GetLocalizedString("Logistic_menu_supply") : Localization.GetLocalizedString("Logistic_menu_demand");
+            string lineLabel = _isSupply ? Localization.GetLocalizedString("Logistic_menu_supply") : Localization.GetLocalizedString("Logistic_menu_demand");
             foreach (Inventory inventory in _inventories)
             {
                 // A group counts once per inventory that lists it, so three chests demanding iron
@@ -61,7 +61,7 @@ namespace SpaceCraft
             foreach(KeyValuePair<Group, int> item in inventoriesFilled)
             {
                 GameObject instantiatedLine = Instantiate(groupLineGameObject, _grid.transform);
-                instantiatedLine.GetComponent<UiGroupLine>().SetValues(item.Key, item.Value, howManyPrefund);
+                instantiatedLine.GetComponent<UiGroupLine>().SetValues(item.Key, item.Value, lineLabel);
             }
         }
 

@@ -153,7 +153,7 @@ namespace SpaceCraft
                 else if (worldObject.GetGroup() == GroupsHandler.GetGroupViaId(groupRocketMapT4.id) || Application.isEditor)
                 {
                     show = true;
-                    maxStep = maxStep < 8 ? 8 : maxStep;
+                    maxStep = maxStep < steps ? steps : maxStep;
                     moveArrowsObject.SetActive(true); // Left / Right / Up / Down better navigation
                     rocket2Icon.GetComponent<Image>().color = new Color(1, 1, 1, 1);
                     rocket3Icon.GetComponent<Image>().color = new Color(1, 1, 1, 1);

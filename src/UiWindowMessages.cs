@@ -72,7 +72,7 @@ namespace SpaceCraft
             GameObjects.DestroyAllChildren(messagesTitleBlockGrid.gameObject, false);
 
             MessagesHandler messagesHandler = Managers.GetManager<MessagesHandler>();
-            WindowsGamepadHandler windowsHandler = Managers.GetManager<WindowsGamepadHandler>();
+            WindowsGamepadHandler windowsGamepadHandler = Managers.GetManager<WindowsGamepadHandler>();
             List<Message> messages = messagesHandler.GetReceivedMessages();
             int firstShownIndex = -1;
             for (int i = 0; i < messages.Count; i++)
@@ -96,7 +96,7 @@ namespace SpaceCraft
                     instantiated.AddComponent<EventGamepadAction>().SetEventGamepadAction(_callBackAction: OnItemClickedViaGamepad, _referenceInt: i, _group: null);
 
                     // Add the object to list
-                    windowsHandler.SelectForController(instantiated);
+                    windowsGamepadHandler.SelectForController(instantiated);
                 }
             }
 

@@ -36,9 +36,9 @@ namespace SpaceCraft
 
         private void SetPlanetChangeColors()
         {
-            var terraformationUnit = Managers.GetManager<WorldUnitsHandler>();
-            if (planetChanger != null && terraformationUnit != null)
-                planetChanger.SetColors(terraformationUnit.GetUnit(DataConfig.WorldUnitType.Terraformation).GetValue());
+            var worldUnitsHandler = Managers.GetManager<WorldUnitsHandler>();
+            if (planetChanger != null && worldUnitsHandler != null)
+                planetChanger.SetColors(worldUnitsHandler.GetUnit(DataConfig.WorldUnitType.Terraformation).GetValue());
         }
 
         /// <summary>

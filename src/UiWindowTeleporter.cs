@@ -69,23 +69,23 @@ namespace SpaceCraft
                 }
             }
 
-            List<string> labelWithDistance = new List<string>();
+            List<string> teleporterLabels = new List<string>();
 
             foreach (var item in teleporters)
             {
                 // An empty or "..." name falls back to rounded coordinates such as "12 : 40 : -7".
                 if (item.GetText() != null && item.GetText() != "" && item.GetText() != "...")
                 {
-                    labelWithDistance.Add(item.GetText());
+                    teleporterLabels.Add(item.GetText());
                 }
                 else
                 {
-                    labelWithDistance.Add(GetLabelViaPosition(item.GetPosition()));
+                    teleporterLabels.Add(GetLabelViaPosition(item.GetPosition()));
                 }
 
             }
 
-            uiClickList.SetValues(labelWithDistance, OnClickList);
+            uiClickList.SetValues(teleporterLabels, OnClickList);
         }
 
         private void OnClickList(int _indexOfElement)
@@ -105,10 +105,10 @@ namespace SpaceCraft
         {
             // Arrival also plays the target's interactive, when it has one.
             player.SetPlayerPlacement(teleporterToGo.GetPosition(), teleporterToGo.GetRotation());
-            var states = teleporterToGo.GetGameObject().GetComponentInChildren<ActionnableInteractive>();
-            if (states != null)
+            var targetInteractive = teleporterToGo.GetGameObject().GetComponentInChildren<ActionnableInteractive>();
+            if (targetInteractive != null)
             {
-                states.OnActionInteractive();
+                targetInteractive.OnActionInteractive();
             }
         }
 

@@ -52,11 +52,11 @@ namespace SpaceCraft
             // The countdown coroutine from an earlier platform is stopped before the new state is
             // shown.
             StopAllCoroutines();
-            bool roket = machineTradePlatform.IsRocketOnSite();
-            uiRocketOnSite.SetActive(roket);
-            uiRocketOffSite.SetActive(!roket);
+            bool isRocketOnSite = machineTradePlatform.IsRocketOnSite();
+            uiRocketOnSite.SetActive(isRocketOnSite);
+            uiRocketOffSite.SetActive(!isRocketOnSite);
 
-            if (roket)
+            if (isRocketOnSite)
             {
                 CreateGrid();
             }
@@ -116,19 +116,16 @@ namespace SpaceCraft
                 // SetButtons dans la boucle foreach
                 uiGroupLine.SetValues(group, groupsWithNumber.ContainsKey(group) ? groupsWithNumber[group] : 0, group.GetTradeValue().ToString());
                 uiGroupLine.SetButtons(OnClickButtons);
-                goUiLine.AddComponent<EventHoverShowGroup>();
-                var item = goUiLine.GetComponent<EventHoverShowGroup>();
-                item.SetHoverGroupEvent(group, groupDisplayDatasSwitches);
+                goUiLine.AddComponent<EventHoverShowGroup>().SetHoverGroupEvent(group, groupDisplayDatasSwitches);
                 goUiLine.AddComponent<EventFixScrollRect>();
 
                 goUiLine.transform.SetParent(grid.transform);
                 goUiLine.GetComponent<RectTransform>().localScale = Vector3.one;
 
                 goUiLine.SetActive(true);
-                var gamepadHandler = Managers.GetManager<WindowsGamepadHandler>();
                 // Only the first line gets gamepad selection, since SelectForController ignores
                 // later calls until a new window opens.
-                gamepadHandler.SelectForController(goUiLine);
+                Managers.GetManager<WindowsGamepadHandler>().SelectForController(goUiLine);
             }
             if (!hasBeenInited)
             {
@@ -193,14 +190,14 @@ namespace SpaceCraft
         /// </summary>
         int GetNumberOfItemsToBuy()
         {
-            int tileValue = 0;
+            int itemsCount = 0;
 
             foreach (KeyValuePair<Group, int> kvp in groupsWithNumber)
             {
-                tileValue += kvp.Value;
+                itemsCount += kvp.Value;
             }
 
-            return tileValue;
+            return itemsCount;
         }
 
         /// <summary>
@@ -208,14 +205,14 @@ namespace SpaceCraft
         /// </summary>
         int GetCostOfItemsToBuy()
         {
-            int tileValue = 0;
+            int totalCost = 0;
 
             foreach (KeyValuePair<Group, int> kvp in groupsWithNumber)
             {
-                tileValue += kvp.Key.GetTradeValue() * kvp.Value;
+                totalCost += kvp.Key.GetTradeValue() * kvp.Value;
             }
 
-            return tileValue;
+            return totalCost;
         }
 
         private void UpdateTokenUi()

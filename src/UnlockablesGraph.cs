@@ -79,8 +79,7 @@ namespace SpaceCraft
             {
                 GameObject groupItemInList = Instantiate(groupDisplayer, listRectTransform);
                 groupItemInList.GetComponent<GroupDisplayer>().SetGroupAndUpdateDisplay(group);
-                Vector3 vector3 = new Vector3(distanceBetweenGroups * num, 0, 0);
-                groupItemInList.GetComponent<RectTransform>().localPosition = vector3;
+                groupItemInList.GetComponent<RectTransform>().localPosition = new Vector3(distanceBetweenGroups * num, 0, 0);
                 groupItemInList.AddComponent<EventHoverShowGroup>().SetHoverGroupEvent(group, groupInfosDisplayerBlocksSwitches);
 
                 // Gamepad support
@@ -115,8 +114,7 @@ namespace SpaceCraft
 
                 // Locked items start right after the unlocked ones: with 4 unlocked at 120 apart,
                 // the first locked item is at x = 480.
-                Vector3 vector3 = new Vector3(unlockedGroups.Count * distanceBetweenGroups + distanceBetweenGroups * numBis, 0, 0);
-                groupItemInList.GetComponent<RectTransform>().localPosition = vector3;
+                groupItemInList.GetComponent<RectTransform>().localPosition = new Vector3(unlockedGroups.Count * distanceBetweenGroups + distanceBetweenGroups * numBis, 0, 0);
                 windowsGamepadHandler.SelectForController(groupItemInList);
                 numBis++;
                 // Stops at the display limit so the row does not grow without bound.
@@ -162,7 +160,7 @@ namespace SpaceCraft
         {
             // A step of one item spacing (120) in world units, scaled by the first child's world
             // scale; it needs at least one item in the list.
-            float modifierRight = listRectTransform.transform.GetChild(0).transform.lossyScale.x * 120;
+            float modifierRight = listRectTransform.transform.GetChild(0).transform.lossyScale.x * distanceBetweenGroups;
             if (_isRight)
                 modifierRight = -modifierRight;
             listRectTransform.position += new Vector3(modifierRight, 0, 0);

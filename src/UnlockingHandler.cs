@@ -40,19 +40,19 @@ namespace SpaceCraft
             GroupsHandler.GetUnlockedGroups();
 
             // get a random tier1 group if any, else another group 
-            Group randomTier1Group = GetUnlockableGroup(tier1GroupToUnlock);
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier2GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier3GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier4GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier5GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier6GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier7GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier8GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier9GroupToUnlock); }
-            if (randomTier1Group == null) { randomTier1Group = GetUnlockableGroup(tier10GroupToUnlock); }
+            Group unlockableGroup = GetUnlockableGroup(tier1GroupToUnlock);
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier2GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier3GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier4GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier5GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier6GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier7GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier8GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier9GroupToUnlock); }
+            if (unlockableGroup == null) { unlockableGroup = GetUnlockableGroup(tier10GroupToUnlock); }
 
 
-            return randomTier1Group;
+            return unlockableGroup;
         }
 
         /// <summary>
@@ -68,9 +68,9 @@ namespace SpaceCraft
             {
                 // An empty list returns null at once rather than trying 500 times.
                 if (_referenceList.Count < 1 ) { return null; } // not interesting to iterate if no group in the list
-                GroupData getRandomTier1Group = _referenceList[UnityEngine.Random.Range(0, _referenceList.Count)];
-                if (getRandomTier1Group == null) { continue; } // no Group data, back to the loop
-                Group possibleGroup = GroupsHandler.GetGroupViaId(getRandomTier1Group.id);
+                GroupData randomGroupData = _referenceList[UnityEngine.Random.Range(0, _referenceList.Count)];
+                if (randomGroupData == null) { continue; } // no Group data, back to the loop
+                Group possibleGroup = GroupsHandler.GetGroupViaId(randomGroupData.id);
                 if (!GroupsHandler.IsGloballyUnlocked(possibleGroup))
                 {
                     return possibleGroup;

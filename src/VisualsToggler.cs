@@ -27,27 +27,27 @@ namespace SpaceCraft
             SetCamera(!cameraWorldUi.activeSelf);
         }
 
-        public void SetUi(bool _tohide)
+        public void SetUi(bool _show)
         {
             // The argument goes straight to SetActive, so true shows the objects. Null entries are
             // skipped.
             foreach (GameObject ui in uisToHide)
             {
                 if (ui != null)
-                    ui.SetActive(_tohide);
+                    ui.SetActive(_show);
             }
         }
-        public void SetHand(bool _tohide)
+        public void SetHand(bool _show)
         {
             foreach (GameObject ui in handObjectsToHide)
             {
                 if (ui != null)
-                    ui.SetActive(_tohide);
+                    ui.SetActive(_show);
             }
         }
-        public void SetCamera(bool _toDisable)
+        public void SetCamera(bool _enable)
         {
-            cameraWorldUi.SetActive(_toDisable);
+            cameraWorldUi.SetActive(_enable);
         }
 
     }

@@ -9,12 +9,12 @@ namespace SpaceCraft
         /// </summary>
         public static int GetNewWorldObjectIdForDb()
         {
-            int subIdCount = 20;
+            int idPrefix = 20;
 
             // Try to find a non existing worldId
             for (int i = 0; i < 10000; i++)
             {
-                int newWorldObjectId = (subIdCount * 10000000) + GetNewWorldObjectSubId();
+                int newWorldObjectId = (idPrefix * 10000000) + GetNewWorldObjectSubId();
                 if (WorldObjectsHandler.GetWorldObjectViaId(newWorldObjectId) == null)
                 {
                     return newWorldObjectId;

@@ -58,10 +58,10 @@ namespace SpaceCraft
             decreaseValuePerSec = 0;
         }
 
-        public void Compute(float _callPerSec)
+        public void Compute(float _tickSeconds)
         {
-            // _callPerSec is the tick length in seconds: 0.1 s at 5/s adds 0.5.
-            currentTotalValue += (currentValuePerSec * _callPerSec);
+            // _tickSeconds is the tick length in seconds: 0.1 s at 5/s adds 0.5.
+            currentTotalValue += (currentValuePerSec * _tickSeconds);
             SetCurrentLabelIndex();
         }
 

@@ -127,8 +127,8 @@ namespace SpaceCraft
             if (AreUnitsInited() == false) return false;
             // If no unit of the stage's type exists, GetUnit returns null and this throws.
             bool isWorldValueOverCurrentMilestone = _eventStageStart == null || GetUnit(_eventStageStart.GetWorldUnitType()).GetValue() >= _eventStageStart.GetStageStartValue();
-            bool isWorldValueUnderPreviousMilestone = _eventStageStop == null || GetUnit(_eventStageStop.GetWorldUnitType()).GetValue() < _eventStageStop.GetStageStartValue();
-            return isWorldValueOverCurrentMilestone && isWorldValueUnderPreviousMilestone;
+            bool isWorldValueUnderStopStage = _eventStageStop == null || GetUnit(_eventStageStop.GetWorldUnitType()).GetValue() < _eventStageStop.GetStageStartValue();
+            return isWorldValueOverCurrentMilestone && isWorldValueUnderStopStage;
         }
         // #############################################################################################
         // ############################## GET STRING VALUES ############################################
