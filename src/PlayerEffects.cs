@@ -42,10 +42,6 @@ namespace SpaceCraft
         {
             while (true)
             {
-                // Once no effects are left, this loop ends. The next
-                // ActivateEffect starts it again.
-                if (activeEffects.Count == 0) StopAllCoroutines();
-
                 // activeEffects and activeEffectsUi are parallel lists, so index i must match in
                 // both. Iterating backwards keeps removal safe.
                 for (int i = activeEffects.Count - 1; i > -1; i--)
@@ -64,6 +60,8 @@ namespace SpaceCraft
                     }
                 }
 
+                // Once no effects are left, this loop ends. The next
+                // ActivateEffect starts it again.
                 if (activeEffects.Count == 0) yield break;
 
                 yield return new WaitForSeconds(timeRepeat);

@@ -47,10 +47,6 @@ namespace SpaceCraft
                     {
                         dustParticlesFront.Play();
                     }
-                    else if (!spawnDustOnGround)
-                    {
-                        dustParticlesFront.Stop();
-                    }
                 }
                 else if (!spawnDustOnGround)
                 {
