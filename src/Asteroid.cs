@@ -202,9 +202,8 @@ namespace SpaceCraft
                     shakingPower = 0.1f;
                 }
                 playerController.GetPlayerCameraShake().SetShaking(true, shakingPower, 0.15f);
-                // Impact creation runs only when shakeOnImpact is set.
-                Managers.GetManager<AsteroidsImpactHandler>().CreateImpact(gameObject.transform.position, this);
             }
+            Managers.GetManager<AsteroidsImpactHandler>().CreateImpact(gameObject.transform.position, this);
             
             // Only players outside a livable area can be hurt: within 5 units they lose 65 health,
             // within 17 units they lose 30.

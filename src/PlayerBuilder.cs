@@ -20,7 +20,6 @@ namespace SpaceCraft
         public bool SetNewGhost(GroupConstructible groupConstructible)
         {
 
-            ghostGroupConstructible = groupConstructible;
             var ingredients = groupConstructible.GetRecipe().GetIngredientsGroupInRecipe();
             var hasIngredients = this.GetComponent<PlayerMainController>().GetPlayerBackpack().GetInventory().ContainsItems(ingredients);
             bool freeBuild = Managers.GetManager<GameSettingsHandler>().GetCurrentGameSettings().GetFreeCraft();
@@ -29,6 +28,7 @@ namespace SpaceCraft
             //can create only if didn't had ghost create before
             if (ghost == null && hasIngredientsOrFreebuild)
             {
+                ghostGroupConstructible = groupConstructible;
                 var builded = Object.Instantiate(ghostGroupConstructible.GetAssociatedGameObject());
                 ghost = builded.AddComponent<ConstructibleGhost>();
                 ghost.InitGhost(ghostGroupConstructible, GetComponent<PlayerAimController>());
